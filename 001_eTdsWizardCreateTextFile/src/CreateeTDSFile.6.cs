@@ -1,0 +1,73 @@
+/*
+ * Copies one source row's configured columns into row i of correction table j. Config column names
+ * are matched to source column names once spaces are removed, and each value is written as a
+ * string. It scans the source columns in a single forward pass, and any exception ends the copy
+ * and is logged.
+ */
+using System;
+using System.Data;
+using System.IO;
+
+namespace eTdsWizard.CreateTextFile
+{
+    public partial class CreateeTDSFile
+    {
+        #region Private Functions
+        /// <summary>
+        ///  Creating Updated Dataset .If Some Column Is delete in config .It Wont Be Exported in Form16.
+        ///  Because Config File Have Major Role in Form16 Creation.
+        /// </summary>
+        private void GetUpadtedCorrectionMode(DataTable dtFromScqConfig, DataTable dtWithTableData, DataSet dsFinalData, DataSet dsWithCorrectionData, ref int i, ref int j)
+        {
+            try
+            {
+                // Lets the blank row added below be accepted before LineNumber has a value.
+                dsWithCorrectionData.Tables[j].Columns["LineNumber"].AllowDBNull = true;
+
+                for (int k = 0; k < dtWithTableData.Rows.Count; k++)
+                {
+                    int l = 0;
+                    foreach (DataRow f in dtFromScqConfig.Rows)
+                    {
+                        string p = f["Column"].ToString();
+
+                        for (; l < dtWithTableData.Columns.Count; l++)
+                        {
+                            // For example, a config entry of "Line Number" matches the source
+                            // column "LineNumber".
+                            p = p.Replace(" ", "");
+
+                            if (p.Trim() == dtWithTableData.Columns[l].ColumnName)
+                            {
+                                // Only one row is added here, so i must not exceed the table's
+                                // current row count.
+                                if (!(dsWithCorrectionData.Tables[j].Rows.Count > i))
+                                {
+                                    DataRow newRow = dsWithCorrectionData.Tables[j].NewRow();
+                                    dsWithCorrectionData.Tables[j].Rows.Add(newRow);
+                                }
+                                dsWithCorrectionData.Tables[j].Rows[i][p] = dtWithTableData.Rows[k][p].ToString();
+
+                                break;
+
+                            }
+                        }
+                        // The next config name is searched from past this point. Config rows must
+                        // therefore follow the source column order, and an unmatched name ends
+                        // matching for the rest of that row.
+                        l++;
+
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                // A missing target column or a bad row index lands here and skips all remaining
+                // columns.
+                ErrorTracing.Logger.WriteLog(ex.Message);
+            }
+        }
+        #endregion
+    }
+
+}
