@@ -4,13 +4,9 @@ using System.Linq;
 using System.Text;
 using System.IO;
 using System.Data;
-using eTds.ET;
-using eTdsWizard.CommonUtils;
-using eTDS.Masters;
 using eTDSWizard.InitialLoadConfigFile;
 using eTdsWizard.ErrorTracing;
 using System.Reflection;
-using eTDSWizard.ExcelUpload;
 
 
 namespace eTdsWizard.CreateTextFile

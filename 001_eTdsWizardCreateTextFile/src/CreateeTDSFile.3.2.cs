@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using eTds.ET;
-using eTds.ILC;
 using System.Data;
 using System.Security.Cryptography;
 using System.Linq;

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.OleDb;
 using System.Linq;
-using eTds.ET;
 using eTdsWizard.CreateTextFile;
 using eTdsWizard.ErrorTracing;
 

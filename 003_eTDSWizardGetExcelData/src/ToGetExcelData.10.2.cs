@@ -14,7 +14,7 @@ using System.Data.SqlTypes;
 
 namespace eTDSWizard.GetExcelData
 {
-    public class ToGetExcelData
+    public partial class ToGetExcelData
     {
         /// <summary>
         /// Compares the corrected workbook with the filed data in dsCorrectionData. Returns one "

@@ -5,7 +5,6 @@ using System.Diagnostics;
 using System.Linq;
 using System.Windows.Forms;
 using eTdsWizard.ErrorTracing;
-using eTds_Excel_Object;
 
 namespace eTDSWizard.GetExcelData
 {

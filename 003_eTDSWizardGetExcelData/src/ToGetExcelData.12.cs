@@ -5,15 +5,8 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
 using System.Windows.Forms;
-using eTDSWizard.CreateSchemaTable;
 using Excel = Microsoft.Office.Interop.Excel;
-using eTdsWizard.Properties;
-using eTDSWizard.ErrorTracing;
-using eTDSWizard.Properties;
-using eTDSWizard.IncomeTaxValidater;
-using eTDSWizard.CommonClass;
 using System.Collections;
-using eTDSWizard.DebugAssertion;
 using System.Reflection;
 namespace eTDSWizard.GetExcelData
 {

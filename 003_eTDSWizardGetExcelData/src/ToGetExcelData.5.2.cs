@@ -10,7 +10,6 @@ using eTDSWizard.InitialLoadConfigFile;
 using ErrorTracing = eTdsWizard.ErrorTracing;
 using System.Data.OleDb;
 using System.Reflection;
-using eTDSWizard.eTdsCommon;
 
 namespace eTDSWizard.GetExcelData
 {

@@ -8,7 +8,6 @@
  * under the deductee's mode. For form 24Q in Q4, submitted salary details are copied into the
  * corrected salary rows, and the run refuses a correction that changes nothing.
  */
-using eTDSWizard.Classes;
 using eTdsWizard.ErrorTracing;
 using Microsoft.CSharp.RuntimeBinder;
 using System;

@@ -3,8 +3,6 @@ using System.Collections;
 using System.Linq;
 using System.Data;
 using System.Windows.Forms;
-using eTDSWizard.eTDS_ClassFiles;
-using eTDSWizard.Utilities;
 
 namespace eTDSWizard.GetExcelData
 {

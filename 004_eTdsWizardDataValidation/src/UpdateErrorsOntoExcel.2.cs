@@ -11,7 +11,7 @@ namespace eTdsWizard.DataValidation
     /// Reads the sheet configuration for one form, product and financial year, then reports on
     /// sheets and error logs against it.
     /// </summary>
-    public class UpdateErrorsOntoExcel
+    public partial class UpdateErrorsOntoExcel
     {
         DataTable dtSheetConfig;
         string strFormNo, strFinYear, strQuarter, strSheetConfigName, strApplicationPath;

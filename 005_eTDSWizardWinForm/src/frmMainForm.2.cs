@@ -6,7 +6,6 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using System.IO;
-using eTDSWizard2122.fvuUploadFiles.WinForm;
 using eTDSWizard.WinForm;
 using System.Security.Principal;
 using eTDSWizard2122.ProductSurrender.productactivation;

@@ -9,13 +9,11 @@ using System.Configuration;
 using System.Reflection;
 using System.Data.SqlClient;
 using eTDSWizard.GetExcelData;
-using eTds.IWshRuntimeLibrary;
 using System.Security.Cryptography.X509Certificates;
 using Microsoft.Win32;
 using System.Linq;
 using eTdsWizard.DataValidation;
-using eTDSWizard.CreateTextFile;
-using eTDSWizard.ETDS;
+using eTdsWizard.CreateTextFile;
 using System.Net;
 using eTDSWizard2021;
 using eTdsWizard.ErrorTracing;
@@ -126,7 +124,7 @@ namespace eTDSWizard.WinForm
                     // Returns false either on a read error (strErrorMessage set) or on a protected
                     // workbook (blnErrMsgProtected set). The two cases are handled separately
                     // below.
-                    bool blnRetexceldata = clsExceldata.PutExcelDataIntoReqDatasetSchema(strProductName, strSelectedYear, strSelectedFormNo, strSelectedQuarter, strExcelPath, out dsExceldata, out hashComp, out strErrorMessage, out blnErrMsgProtected);
+                    bool blnRetexceldata = clsExceldata.PutExcelDataIntoReqDatasetSchema(strProductName, strSelectedYear, strSelectedFormNo, strSelectedQuarter, strExcelPath, out dsExceldata, out hashComp, out strErrorMessage, ref blnErrMsgProtected);
 
                     if (blnRetexceldata == true)
                     {
@@ -306,7 +304,7 @@ namespace eTDSWizard.WinForm
 
                             #endregion
                             //called function for creating text file
-                            bool blnRetvalue = createFile.CreateFinalTextFile(dsExceldata, "^", strFolderName, strFileName, ref strErrorMessage);
+                            bool blnRetvalue = createFile.CreateFinalTextFile(dsExceldata, "^", strFolderName, strFileName, out strErrorMessage);
                             progressBar1.Value = 100;
                             Application.DoEvents();
                             if (blnRetvalue == true)
@@ -445,7 +443,7 @@ namespace eTDSWizard.WinForm
                 btnValidateeTds.Enabled = false;
                 // Errors from the Java validator come back in strErrText. An exception mentioning
                 // "Required Java version" is caught below and leads to the install offer.
-                createFile.ValidateWithJAR(strFolderName, strFileName, strCsiPath, ref strErrText);
+                createFile.ValidateWithJAR(strFolderName, strFileName, strCsiPath, out strErrText);
                 if (strErrText != "")
                 {
                     MessageBox.Show(strErrText, strMessageboxHeading, MessageBoxButtons.OK, MessageBoxIcon.Error);

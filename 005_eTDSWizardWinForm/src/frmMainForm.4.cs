@@ -346,7 +346,7 @@ namespace eTDSWizard.WinForm
 
                     var objget = new eTDSWizard.GetExcelData.ToGetExcelData();
                     bool blnContentFound;
-                    blnContentFound = objget.PutExcelDataIntoReqDatasetSchema(strType, strFY, strKey, strQuarter, excelFilePath, ref ds, ref HashReturnData, ref strErrorMessage, ref blnErrMsgProtected);
+                    blnContentFound = objget.PutExcelDataIntoReqDatasetSchema(strType, strFY, strKey, strQuarter, excelFilePath, out ds, out HashReturnData, out strErrorMessage, ref blnErrMsgProtected);
                     if (blnContentFound)
                     {
                         this.progressBar1.Value = 40;
@@ -461,7 +461,7 @@ namespace eTDSWizard.WinForm
                             strCompanyType = "N";
                             // exportFilePath is filled by the call and opened only when it reports
                             // success.
-                            blnFlag = objPrint.GeneratingTracesForm1612BA(ds, strKey, strType, strFY, strQuarter, strAssessmentYear, strCompanyType, strDate, ref exportFilePath);
+                            blnFlag = objPrint.GeneratingTracesForm1612BA(ds, strKey, strType, strFY, strQuarter, strAssessmentYear, strCompanyType, strDate, out exportFilePath);
                             if(blnFlag)
                             {
                                 if (DialogResult.Yes == MessageBox.Show("Successfully Exported. Do you want to open Path?", strMessageboxHeading, MessageBoxButtons.YesNo, MessageBoxIcon.Question))

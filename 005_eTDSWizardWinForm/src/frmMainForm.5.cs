@@ -504,7 +504,7 @@ namespace eTDSWizard.WinForm
 				dsChallanPrintModify.Tables.Remove("ChallanDetails");
 				dsChallanPrintModify.Tables.Add(dtChallanModified);
 
-				bool blnChallan = objPrintFF.GeneratingForm281Report(dsChallanPrintModify, "BatchHeader", "ChallanDetails", "true", ref strError);
+				bool blnChallan = objPrintFF.GeneratingForm281Report(dsChallanPrintModify, "BatchHeader", "ChallanDetails", "true", out strError);
 
 				if (blnChallan == false)
 				{

@@ -11,7 +11,6 @@ using System.Security.Cryptography;
 using System.Windows.Forms;
 using SBPDF;
 using SBPDFSecurity;
-using SoftLicensingLib;
 
 
 

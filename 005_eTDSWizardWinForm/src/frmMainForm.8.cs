@@ -12,11 +12,7 @@ using OpenQA.Selenium;
 using ClosedXML.Excel;
 using System.Net.NetworkInformation;
 using System.Security.Principal;
-using eTDS.ET;
-using eTDSScanner;
 using System.Data.OleDb;
-using eTDSWizard.clseTDSScanner;
-using eTDSWizard.WinForm.Properties;
 
 namespace eTDSWizard.WinForm
 {

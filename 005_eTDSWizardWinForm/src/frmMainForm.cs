@@ -3,10 +3,7 @@ using System;
 using System.Windows.Forms;
 using System.Data;
 
-using IWshRuntimeLibrary;
-using eTdsWizard.eTDSInfo;
-using eTdsWizard.Setup;
-using eTdsWizard.Readfiles;
+using eTDSWizard.ReadFiles;
 using eTdsWizard.CreateTextFile;
 using OpenQA.Selenium;
 using OpenQA.Selenium.Firefox;

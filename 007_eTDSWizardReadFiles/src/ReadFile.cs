@@ -69,7 +69,7 @@ namespace eTDSWizard.ReadFiles
                         CopyFileDataToDataSet(strFileName, "RecordType", strProductName, strFinYear);
                 }
                 //get template and sample name
-                loadConfigFiles.GetSampleAndTemplateName(strProductName, strApplicationPath, dsConfig.Tables["MasterConfig"], blnIsXLXSLicensed, strFinYear, strFormNo, strQuarter, ref strExcelTemplatePath, ref strExcelTemplateFile, ref strExcelSamplePath, ref strExcelSampleFile, ref strExcelSampleFile, ref strExcelSampleFile, ref strExcelSampleFile);                    
+                loadConfigFiles.GetSampleAndTemplateName(strProductName, strApplicationPath, dsConfig.Tables["MasterConfig"], blnIsXLXSLicensed, strFinYear, strFormNo, strQuarter, out strExcelTemplatePath, out strExcelTemplateFile, out strExcelSamplePath, out strExcelSampleFile, out strExcelSampleFile, out strExcelSampleFile, out strExcelSampleFile);                    
 
                 // Output name example: a TAN, "24Q", "Q1" and "2013-14" with an .xlsx template
                 // give "<TAN>_24Q_Q1_2013-14.xlsx".
@@ -145,7 +145,7 @@ namespace eTDSWizard.ReadFiles
                     CopyFileDataToDataSet(strFileName, "RecordType", "ReadConso", strFinYear);
                 }
                 //get template and sample name
-                loadConfigFiles.GetSampleAndTemplateName(strProductName, strApplicationPath, dsConfig.Tables["MasterConfig"], blnIsXLXSLicensed, strFinYear, strFormNo, strQuarter, ref strExcelTemplatePath, ref strExcelTemplateFile, ref strExcelSamplePath, ref strExcelSampleFile, ref strExcelSampleFile, ref strExcelSampleFile, ref strExcelSampleFile);                    
+                loadConfigFiles.GetSampleAndTemplateName(strProductName, strApplicationPath, dsConfig.Tables["MasterConfig"], blnIsXLXSLicensed, strFinYear, strFormNo, strQuarter, out strExcelTemplatePath, out strExcelTemplateFile, out strExcelSamplePath, out strExcelSampleFile, out strExcelSampleFile, out strExcelSampleFile, out strExcelSampleFile);                    
 
                 // The template is taken as .xlsx, and the output extension below follows from it.
                 strExcelTemplateFile = strExcelTemplateFile.Replace(".xls", ".xlsx");

@@ -1,0 +1,22 @@
+#!/bin/bash
+# Builds eTdsWizard and eTdsCorrection into bin/ and, with "test", runs the tests.
+#   ./build.sh        build both programs
+#   ./build.sh test   build, then run all tests (under Xvfb) and print "N passed, N failed"
+set -e
+cd "$(dirname "$0")"
+export MONO_IOMAP=all
+dotnet build build/eTdsCorrection/eTdsCorrection.csproj -nologo -v q -clp:NoSummary
+dotnet build stubs/ReportRenderer/ReportRenderer.csproj -nologo -v q -clp:NoSummary
+dotnet build stubs/ePayment/ePayment.csproj -nologo -v q -clp:NoSummary
+bash stubs/TracesConverter/build.sh bin
+[ "$1" = "test" ] || exit 0
+dotnet build tests/tests.csproj -nologo -v q -clp:NoSummary
+RUNNER=$(ls -d ${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
+set +e
+xvfb-run -a mono "$RUNNER" tests/bin/tests.dll -parallel none | tee /tmp/etds-test.log
+rc=${PIPESTATUS[0]}
+total=$(grep -oE "Total: [0-9]+" /tmp/etds-test.log | tail -1 | grep -oE "[0-9]+")
+failed=$(grep -oE "Failed: [0-9]+" /tmp/etds-test.log | tail -1 | grep -oE "[0-9]+")
+skipped=$(grep -oE "Skipped: [0-9]+" /tmp/etds-test.log | tail -1 | grep -oE "[0-9]+")
+echo "$(( ${total:-0} - ${failed:-0} - ${skipped:-0} )) passed, ${failed:-0} failed"
+[ -n "$total" ] && exit $rc || exit 1
