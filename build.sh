@@ -9,6 +9,9 @@ dotnet build build/eTdsCorrection/eTdsCorrection.csproj -nologo -v q -clp:NoSumm
 dotnet build stubs/ReportRenderer/ReportRenderer.csproj -nologo -v q -clp:NoSummary
 dotnet build stubs/ePayment/ePayment.csproj -nologo -v q -clp:NoSummary
 bash stubs/TracesConverter/build.sh bin
+dotnet build stubs/Captcha/Captcha.csproj -nologo -v q -clp:NoSummary
+dotnet build stubs/eTdsDNF/eTdsDNF.csproj -nologo -v q -clp:NoSummary
+bash stubs/FVU/build.sh bin/FVU FVU.jar
 [ "$1" = "test" ] || exit 0
 dotnet build tests/tests.csproj -nologo -v q -clp:NoSummary
 RUNNER=$(ls -d ${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)

@@ -75,7 +75,7 @@ namespace eTDSWizard.WinForm
         public static string strDNFActivationKey = Path.Combine(strDNFApplicationPath, "activation.dll");
         public static string strDNFLICDetailXMLFile = Path.Combine(strDNFApplicationPath, "LICDetails.xml");
         /// <summary>
-        /// Folder of javaw handed to CreateeTDSFile; empty lets the validator find java on PATH.
+        /// Folder of javaw handed to CreateeTDSFile; empty, so the validator looks in its own Java folders.
         /// </summary>
         public static string strGetJavapath = "";
         public static string strTeamViewer = Path.Combine(Application.StartupPath, "TeamViewer.exe");

@@ -22,7 +22,7 @@ namespace eTDSCorrection
     public class Correction : Form
     {
         const string strProductName = "Correction";
-        readonly string strApplicationPath = Application.StartupPath;
+        readonly string strApplicationPath = "C:\\eTdsWizard";
         readonly LoadConfigFiles loadConfigFiles = new LoadConfigFiles();
         DataTable dtMasterConfig;
         string strFolderName, strFileName;
