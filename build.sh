@@ -16,7 +16,7 @@ bash stubs/FVU/build.sh bin/FVU FVU.jar
 dotnet build tests/tests.csproj -nologo -v q -clp:NoSummary
 RUNNER=$(ls -d ${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
 set +e
-xvfb-run -a mono "$RUNNER" tests/bin/tests.dll -parallel none | tee /tmp/etds-test.log
+LANG=en_IN.UTF-8 xvfb-run -a mono "$RUNNER" tests/bin/tests.dll -parallel none | tee /tmp/etds-test.log
 rc=${PIPESTATUS[0]}
 total=$(grep -oE "Total: [0-9]+" /tmp/etds-test.log | tail -1 | grep -oE "[0-9]+")
 failed=$(grep -oE "Failed: [0-9]+" /tmp/etds-test.log | tail -1 | grep -oE "[0-9]+")

@@ -32,7 +32,6 @@ namespace eTDSWizard.GetExcelData
                     return false;
                 ((Excel.Range)excelWorksheet.Range[excelWorksheet.Cells[1, 1], excelWorksheet.Cells[intFormulaRowNo, 1]]).Clear();
                 ((Excel.Range)excelWorksheet.Cells[intFormulaRowNo, intFormulaColNo]).Clear();
-                excelWorksheet.Protect(strPassword);
                 excelApp.DisplayAlerts = false;
                 excelWorkbook.Save();
                 return true;

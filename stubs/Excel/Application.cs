@@ -50,12 +50,14 @@ namespace Microsoft.Office.Interop.Excel
             object Editable = null, object Notify = null, object Converter = null, object AddToMru = null, object Local = null, object CorruptLoad = null)
         {
             string path = Path.GetFullPath(Filename);
-            if (Path.GetExtension(path).Equals(".xls", StringComparison.OrdinalIgnoreCase))
-                throw new NotSupportedException("'" + path + "' is an Excel 97-2003 (.xls) workbook; only .xlsx workbooks can be opened here. Save it as .xlsx.");
             if (!File.Exists(path))
                 throw new FileNotFoundException("Sorry, we couldn't find " + path + ". Is it possible it was moved, renamed or deleted?", path);
+            // The content decides, as in Excel: an .xlsx workbook may carry an .xls name (the control sheet does).
+            byte[] content = File.ReadAllBytes(path);
+            if (content.Length < 2 || content[0] != (byte)'P' || content[1] != (byte)'K')
+                throw new NotSupportedException("'" + path + "' is not an .xlsx workbook (Excel 97-2003 .xls files cannot be opened here). Save it as .xlsx.");
             // ClosedXML reads the source again when it saves, so the copy stays open with the workbook.
-            var source = new MemoryStream(File.ReadAllBytes(path));
+            var source = new MemoryStream(content);
             return Track(new Workbook(app, new XLWorkbook(source), path, source));
         }
 

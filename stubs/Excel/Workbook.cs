@@ -60,7 +60,7 @@ namespace Microsoft.Office.Interop.Excel
             Write(path);
         }
 
-        /// <summary>Writes an .xlsx file whatever FileFormat says; the other parameters are ignored.</summary>
+        /// <summary>Writes an .xlsx workbook whatever FileFormat or the name says; the other parameters are ignored.</summary>
         public void SaveAs(object Filename = null, object FileFormat = null, object Password = null, object WriteResPassword = null,
             object ReadOnlyRecommended = null, object CreateBackup = null, XlSaveAsAccessMode AccessMode = XlSaveAsAccessMode.xlNoChange,
             object ConflictResolution = null, object AddToMru = null, object TextCodepage = null, object TextVisualLayout = null, object Local = null)
@@ -97,8 +97,6 @@ namespace Microsoft.Office.Interop.Excel
 
         private void Write(string target)
         {
-            if (System.IO.Path.GetExtension(target).Equals(".xls", StringComparison.OrdinalIgnoreCase))
-                throw new NotSupportedException("Only .xlsx workbooks can be written here, not '" + target + "'.");
             // Formula results are stored in the file as Excel does, so readers that do not
             // calculate (the OLE DB stand-in) see them. ClosedXML reads the stream it last saved
             // to when it saves again, so that one is kept instead of the previous one.

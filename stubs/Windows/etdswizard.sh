@@ -52,5 +52,7 @@ if [ "$exe" = "--setup" ]; then exit 0; fi
 
 PATH="$here:$PATH"
 MONO_IOMAP=all
-export PATH MONO_IOMAP
+# The returns' dates are day first (dd/MM/yyyy), as on an Indian Windows.
+LANG=en_IN.UTF-8
+export PATH MONO_IOMAP LANG
 exec mono "$exe" "$@"

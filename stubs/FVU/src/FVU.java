@@ -28,7 +28,7 @@ public class FVU {
     // Field positions (1-based, as in the NSDL file format) that are checked.
     static final int FH_UPLOAD_TYPE = 4, FH_TAN = 8, FH_BATCHES = 9;
     static final int BH_BATCH_NO = 3, BH_CHALLANS = 4, BH_FORM = 5, BH_TAN = 13, BH_PAN = 15,
-            BH_AY = 16, BH_FY = 17, BH_PERIOD = 18, BH_NAME = 19, BH_DEPOSIT_TOTAL = 49;
+            BH_AY = 16, BH_FY = 17, BH_PERIOD = 18, BH_NAME = 19, BH_DEPOSIT_TOTAL = 47;
     static final int CD_BATCH_NO = 3, CD_NO = 4, CD_DEDUCTEES = 5, CD_NIL = 6, CD_SERIAL = 12,
             CD_BSR = 16, CD_DATE = 18, CD_DEPOSIT = 27, CD_DEPOSITED_AS_DD = 29, CD_TDS = 30,
             CD_SC = 31, CD_CESS = 32, CD_TOTAL_TDS = 33, CD_BOOK_ENTRY = 37;
