@@ -14,9 +14,14 @@ dotnet build stubs/eTdsDNF/eTdsDNF.csproj -nologo -v q -clp:NoSummary
 bash stubs/FVU/build.sh bin/FVU FVU.jar
 [ "$1" = "test" ] || exit 0
 dotnet build tests/tests.csproj -nologo -v q -clp:NoSummary
+# The tests run from tests/bin as the program runs from bin/: the same links, java and cmd.exe stand-ins.
+bash stubs/FVU/build.sh tests/bin/FVU FVU.jar
+ETDS_BIN=tests/bin stubs/Windows/etdswizard.sh --setup
 RUNNER=$(ls -d ${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
+# The runner sits beside the program, so that Application.StartupPath is the program folder.
+cp "$(dirname "$RUNNER")"/* tests/bin/
 set +e
-LANG=en_IN.UTF-8 xvfb-run -a mono "$RUNNER" tests/bin/tests.dll -parallel none | tee /tmp/etds-test.log
+(cd tests/bin && PATH="$PWD/../../stubs/Windows:$PATH" LANG=en_IN.UTF-8 xvfb-run -a mono xunit.console.exe tests.dll -parallel none) | tee /tmp/etds-test.log
 rc=${PIPESTATUS[0]}
 total=$(grep -oE "Total: [0-9]+" /tmp/etds-test.log | tail -1 | grep -oE "[0-9]+")
 failed=$(grep -oE "Failed: [0-9]+" /tmp/etds-test.log | tail -1 | grep -oE "[0-9]+")

@@ -41,9 +41,9 @@ namespace eTDSWizard.WinForm
         public static string strFinYear = "2324";
         public static string strFinancialYear = "2023-2024";
         /// <summary>
-        /// Ceiling of the financial years offered (yyYY, e.g. 2324); set from strFinYear at start.
+        /// Ceiling of the financial years offered (yyYY, e.g. 2324), from strFinYear.
         /// </summary>
-        public static int finyear;
+        public static int finyear = int.Parse(strFinYear);
         /// <summary>
         /// Licence expiry date; empty while no licence is in force.
         /// </summary>
@@ -131,7 +131,6 @@ namespace eTDSWizard.WinForm
             }
             strCorrectionWebVersion = strCorrectionVersion;
 
-            finyear = int.Parse(strFinYear);
             CheckLicense();
 
             Application.Run(new frmMainForm());

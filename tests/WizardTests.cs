@@ -1,0 +1,61 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+
+// The main window as the program starts it, and the Create eTDS tab driven through its handlers.
+public class WizardTests
+{
+    static void Choose(Form form, string fy, string formNo, string quarter)
+    {
+        Ui.Select(Ui.Get<ComboBox>(form, "cmbFY"), fy);
+        Ui.Select(Ui.Get<ComboBox>(form, "cmbFormNo"), formNo);
+        Ui.Select(Ui.Get<ComboBox>(form, "cmbQuarter"), quarter);
+    }
+
+    [Fact]
+    public void ChoosingYearAndFormFillsFormsQuartersAndTemplate()
+    {
+        using (var form = Ui.OpenMainWindow(demo: true))
+        {
+            var cmbFormNo = Ui.Get<ComboBox>(form, "cmbFormNo");
+            Ui.Select(Ui.Get<ComboBox>(form, "cmbFY"), "2021-22");
+            Assert.Equal(new[] { "24Q", "26Q", "27EQ", "27Q" }, Ui.Items(cmbFormNo).OrderBy(s => s));
+            Ui.Select(cmbFormNo, "26Q");
+            Assert.Equal(new[] { "Q1", "Q2", "Q3", "Q4" }, Ui.Items(Ui.Get<ComboBox>(form, "cmbQuarter")));
+            Assert.Equal("Form26Q_Template.xlsx", Ui.Get<string>(form, "strTemplateFileName"));
+        }
+    }
+
+    [Fact]
+    public void CreateButtonWritesTheTextFileFromTheWorkbook()
+    {
+        string workbook = CreateEtdsTests.CopyWorkbook("Form26Q_Sample.xlsx");
+        using (var form = Ui.OpenMainWindow(demo: false))
+        {
+            Choose(form, "2021-22", "26Q", "Q3");
+            Ui.Get<TextBox>(form, "txtExcelFilePath").Text = workbook;
+            var messages = Ui.Click(form, "btnCreateeTds_Click");
+            string folder = Ui.Get<string>(form, "strFolderName");
+            string text = Path.Combine(folder, "Form26Q3.txt");
+            Assert.True(File.Exists(text), string.Join(" | ", messages));
+            Assert.Equal(2, File.ReadAllLines(text).Count(l => l.Split('^')[1] == "CD"));
+        }
+    }
+
+    [Fact]
+    public void DemoVersionWritesTheDemoFileInstead()
+    {
+        string workbook = CreateEtdsTests.CopyWorkbook("Form26Q_Sample.xlsx");
+        using (var form = Ui.OpenMainWindow(demo: true))
+        {
+            Choose(form, "2021-22", "26Q", "Q3");
+            Ui.Get<TextBox>(form, "txtExcelFilePath").Text = workbook;
+            var messages = Ui.Click(form, "btnCreateeTds_Click");
+            Assert.Contains(messages, m => m.Contains("Demo Version"));
+            string folder = Ui.Get<string>(form, "strFolderName");
+            Assert.Contains("Demo Company Corporation", File.ReadAllText(Path.Combine(folder, "Form26Q3.txt")));
+        }
+    }
+}
