@@ -16,6 +16,8 @@ bash stubs/FVU/build.sh bin/FVU FVU.jar
 dotnet build tests/tests.csproj -nologo -v q -clp:NoSummary
 # The tests run from tests/bin as the program runs from bin/: the same links, java and cmd.exe stand-ins.
 bash stubs/FVU/build.sh tests/bin/FVU FVU.jar
+cp bin/Captcha.exe bin/eTdsDNF2122.exe bin/ePayment.exe bin/eTdsWizardReport.exe bin/*.jar tests/bin/
+cp -n bin/*.dll tests/bin/
 ETDS_BIN=tests/bin stubs/Windows/etdswizard.sh --setup
 RUNNER=$(ls -d ${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
 # The runner sits beside the program, so that Application.StartupPath is the program folder.

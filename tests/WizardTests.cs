@@ -45,6 +45,24 @@ public class WizardTests
     }
 
     [Fact]
+    public void ValidateButtonStagesTheFvuFileForSubmission()
+    {
+        string workbook = CreateEtdsTests.CopyWorkbook("Form26Q_Sample.xlsx");
+        using (var form = Ui.OpenMainWindow(demo: false))
+        {
+            Choose(form, "2021-22", "26Q", "Q3");
+            Ui.Get<TextBox>(form, "txtExcelFilePath").Text = workbook;
+            Ui.Click(form, "btnCreateeTds_Click");
+            var messages = Ui.Click(form, "btnDownloadCSI_Click");
+            Assert.True(File.Exists(Ui.Get<TextBox>(form, "txtCSIFile").Text), string.Join(" | ", messages));
+            messages = Ui.Click(form, "btnValidateeTds_Click");
+            string folder = Ui.Get<string>(form, "strFolderName");
+            Assert.True(File.Exists(Path.Combine(folder, "FVU For Submission", "Form26Q3.fvu")), string.Join(" | ", messages));
+            Assert.True(File.Exists(Path.Combine(folder, "Form26Q3.html")));
+        }
+    }
+
+    [Fact]
     public void DemoVersionWritesTheDemoFileInstead()
     {
         string workbook = CreateEtdsTests.CopyWorkbook("Form26Q_Sample.xlsx");
