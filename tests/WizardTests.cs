@@ -63,6 +63,23 @@ public class WizardTests
     }
 
     [Fact]
+    public void ValidateAsksForTheCsiFileAndReportsAMissingTextFile()
+    {
+        string workbook = CreateEtdsTests.CopyWorkbook("Form26Q_Sample.xlsx");
+        using (var form = Ui.OpenMainWindow(demo: false))
+        {
+            Choose(form, "2021-22", "26Q", "Q3");
+            Ui.Get<TextBox>(form, "txtExcelFilePath").Text = workbook;
+            Ui.Click(form, "btnCreateeTds_Click");
+            Ui.Get<TextBox>(form, "txtCSIFile").Text = "";
+            Assert.Contains(Ui.Click(form, "btnValidateeTds_Click"), m => m.Contains("Please select CSI file."));
+            Ui.Get<TextBox>(form, "txtCSIFile").Text = Path.Combine(CreateEtdsTests.AppPath, "DemoCSI.sys");
+            File.Delete(Path.Combine(Ui.Get<string>(form, "strFolderName"), "Form26Q3.txt"));
+            Assert.Contains(Ui.Click(form, "btnValidateeTds_Click"), m => m.Contains("Form26Q3.txt file not found at location"));
+        }
+    }
+
+    [Fact]
     public void DemoVersionWritesTheDemoFileInstead()
     {
         string workbook = CreateEtdsTests.CopyWorkbook("Form26Q_Sample.xlsx");
