@@ -1,5 +1,6 @@
 // Stand-in for the SecureBlackbox unit SBWinCertStorage: the system stores named in SystemStores
-// are read from .NET's X509Store of the current user (e.g. "MY").
+// are read from .NET's X509Store of the current user ("MY" is StoreName.My: Windows store names
+// ignore case, Mono's store folders do not). Certificates come with their private keys.
 using System;
 using System.Collections.Generic;
 using System.Security.Cryptography.X509Certificates;
@@ -72,7 +73,10 @@ namespace SBWinCertStorage
             {
                 try
                 {
-                    X509Store store = new X509Store(SystemStores[i], StoreLocation.CurrentUser);
+                    StoreName storeName;
+                    X509Store store = Enum.TryParse(SystemStores[i], true, out storeName) && Enum.IsDefined(typeof(StoreName), storeName)
+                        ? new X509Store(storeName, StoreLocation.CurrentUser)
+                        : new X509Store(SystemStores[i], StoreLocation.CurrentUser);
                     store.Open(OpenFlags.ReadOnly);
                     try
                     {
