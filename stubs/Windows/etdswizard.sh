@@ -43,7 +43,8 @@ link Captcha.exe 'Captcha.exe '
 
 root_link() {
     if [ "$(readlink "$1" 2>/dev/null)" = "$2" ]; then return 0; fi
-    if [ ! -e "$1" ] && [ ! -L "$1" ] && [ -w / ]; then ln -s "$2" "$1"; return 0; fi
+    # made when missing or left dangling by a copy that is gone
+    if [ ! -e "$1" ] && [ -w / ]; then ln -sfn "$2" "$1"; return 0; fi
     echo "etdswizard.sh: programs under $1 will not start; make the link with: sudo ln -sfn '$2' '$1'" >&2
 }
 root_link /eTdsWizard "$here/eTdsWizard"
