@@ -102,6 +102,38 @@ public class CreateEtdsTests
         }
     }
 
+    // Field rules of the validation config: pattern (PAN), enum (deductee code), length (name) and
+    // data type (amount); each message lands on its row in the error column, by column letter.
+    [Fact]
+    public void FieldRulesAreReportedByColumnOnTheirRows()
+    {
+        string workbook = CopyWorkbook("Form26Q_Sample.xlsx");
+        using (var wb = new XLWorkbook(workbook))
+        {
+            var sheet = wb.Worksheet("Deductee");
+            sheet.Cell(2, 5).Value = "ABC12";
+            sheet.Cell(3, 4).Value = "99";
+            sheet.Cell(4, 7).Value = new string('N', 80);
+            sheet.Cell(4, 8).Value = "abc";
+            wb.Save();
+        }
+        Hashtable references;
+        DataSet ds = ReadWorkbook("26Q", "Q3", workbook, out references);
+        var validation = new eTdsWizard.DataValidation.DataValidation("eTdsWizard", "2021-22", "Q3", "26Q", AppPath);
+        DataTable log;
+        bool staticErrors;
+        string error;
+        Assert.False(validation.Validate(ds, workbook, out log, out staticErrors, out error));
+        using (var wb = new XLWorkbook(workbook))
+        {
+            var sheet = wb.Worksheet("Deductee");
+            Assert.Contains("E:", sheet.Cell(2, 21).GetString());
+            Assert.Contains("D:", sheet.Cell(3, 21).GetString());
+            Assert.Contains("G:", sheet.Cell(4, 21).GetString());
+            Assert.Contains("H:", sheet.Cell(4, 21).GetString());
+        }
+    }
+
     [Fact]
     public void CsiFileIsNeededUnlessEveryChallanIsBookEntryOrNil()
     {
