@@ -66,12 +66,22 @@ namespace eTDSWizard.WinForm
         {
             try
             {
-                if (!File.Exists(strParameterXML))
-                    return;
-
                 using (DataSet ds = new DataSet())
                 {
-                    ds.ReadXml(strParameterXML);
+                    // Read without a File.Exists check: under Mono the C:\eTdsWizard path is found
+                    // when it is opened, not when it is checked.
+                    try
+                    {
+                        ds.ReadXml(strParameterXML);
+                    }
+                    catch (FileNotFoundException)
+                    {
+                        return;
+                    }
+                    catch (DirectoryNotFoundException)
+                    {
+                        return;
+                    }
                     if (ds.Tables.Count == 0 || ds.Tables[0].Rows.Count == 0)
                         return;
 
@@ -111,15 +121,13 @@ namespace eTDSWizard.WinForm
         }
 
         /// <summary>
-        /// Fills the SMTP tab from SMTPDetails.xml in the application folder, when it exists.
+        /// Fills the SMTP tab from SMTPDetails.xml in the application folder, when there is one.
         /// </summary>
         private void loadSMTPDetails()
         {
             try
             {
                 string strSMTPFile = strApplicationPath + "\\SMTPDetails.xml";
-                if (!File.Exists(strSMTPFile))
-                    return;
 
                 using (DataSet ds = new DataSet())
                 {
@@ -137,6 +145,10 @@ namespace eTDSWizard.WinForm
                     txtCCTo.Text = ParameterText(dr, "CCTo");
                     chkSSL.Checked = ParameterFlag(dr, "SSL");
                 }
+            }
+            catch (IOException)
+            {
+                // No settings saved yet (opened without a File.Exists check, as ReadParameters does).
             }
             catch (Exception ex)
             {
@@ -159,8 +171,6 @@ namespace eTDSWizard.WinForm
         {
             try
             {
-                if (!File.Exists(strSignPositionXML))
-                    return;
 
                 using (DataSet ds = new DataSet())
                 {
@@ -180,6 +190,10 @@ namespace eTDSWizard.WinForm
                     else if (strPages == "Last")
                         obtLastPage.Checked = true;
                 }
+            }
+            catch (IOException)
+            {
+                // No position saved yet.
             }
             catch (Exception ex)
             {
@@ -378,15 +392,7 @@ namespace eTDSWizard.WinForm
                     MessageBox.Show(strCorrectionApplication + " application is missing", strMessageboxHeading, MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return;
                 }
-                try
-                {
-                    Process.Start(strCorrectionApplication, Program.blnIsDemoVersion.ToString());
-                }
-                catch (System.ComponentModel.Win32Exception) when (Environment.OSVersion.Platform == PlatformID.Unix || Environment.OSVersion.Platform == PlatformID.MacOSX)
-                {
-                    // Where the system cannot start a .exe itself, the runtime starts it.
-                    Process.Start("mono", "\"" + strCorrectionApplication + "\" " + Program.blnIsDemoVersion.ToString());
-                }
+                Process.Start(strCorrectionApplication, Program.blnIsDemoVersion.ToString());
             }
             catch (Exception ex)
             {

@@ -537,6 +537,7 @@ namespace eTDSWizard.WinForm
             this.tabControl1.SelectedIndex = 0;
             this.tabControl1.Size = new System.Drawing.Size(992, 592);
             this.tabControl1.TabIndex = 3;
+            this.tabControl1.SelectedIndexChanged += new System.EventHandler(this.tabControl1_SelectedIndexChanged);
             // 
             // tbCreateeTds
             // 
@@ -2349,6 +2350,25 @@ namespace eTDSWizard.WinForm
             this.label99.Size = new System.Drawing.Size(261, 14);
             this.label99.TabIndex = 5;
             this.label99.Text = ">> The demo version cannot surrender a license";
+            // 
+            // Start pages of the Useful Tools and Support browsers (InitializeComponentPart4 sets
+            // none): pages in the application folder, which their Navigating handlers load in place.
+            // 
+            this.wbIncomeCalc.Url = new System.Uri("C:\\eTdsWizard\\UsefulTools\\IncomeTaxCalculator.htm", System.UriKind.Absolute);
+            this.wbTDSCalc.Url = new System.Uri("C:\\eTdsWizard\\UsefulTools\\TDSCalculator.htm", System.UriKind.Absolute);
+            this.wbTDSRateChart.Url = new System.Uri("C:\\eTdsWizard\\UsefulTools\\TDSRateChart.htm", System.UriKind.Absolute);
+            this.wbTCSRateChart.Url = new System.Uri("C:\\eTdsWizard\\UsefulTools\\TCSRateChart.htm", System.UriKind.Absolute);
+            this.wbFilingDates.Url = new System.Uri("C:\\eTdsWizard\\UsefulTools\\FilingDates.htm", System.UriKind.Absolute);
+            this.wbFilingFees.Url = new System.Uri("C:\\eTdsWizard\\UsefulTools\\FilingFees.htm", System.UriKind.Absolute);
+            this.wbUsefulLinks.Url = new System.Uri("C:\\eTdsWizard\\UsefulTools\\UsefulLinks.htm", System.UriKind.Absolute);
+            this.wbSupports.Url = new System.Uri("C:\\eTdsWizard\\UsefulTools\\Support.htm", System.UriKind.Absolute);
+            this.webBrowser1.Url = new System.Uri("C:\\eTdsWizard\\UsefulTools\\Support.htm", System.UriKind.Absolute);
+            // 
+            // Controls of InitializeComponentPart4 whose text is wider under Mono: the 12pt caption
+            // of lblDownloadUpgrade ran past groupBox21, and the date of dtpSubmittedDate was cut.
+            // 
+            this.lblDownloadUpgrade.Location = new System.Drawing.Point(669, 116);
+            this.dtpSubmittedDate.Size = new System.Drawing.Size(102, 21);
             // 
             // tbLog
             // 
