@@ -11,6 +11,7 @@ dotnet build stubs/ePayment/ePayment.csproj -nologo -v q -clp:NoSummary
 bash stubs/TracesConverter/build.sh bin
 dotnet build stubs/Captcha/Captcha.csproj -nologo -v q -clp:NoSummary
 dotnet build stubs/eTdsDNF/eTdsDNF.csproj -nologo -v q -clp:NoSummary
+dotnet build stubs/ReadFVUConsol/ReadFVUConsol.csproj -nologo -v q -clp:NoSummary
 bash stubs/FVU/build.sh bin/FVU FVU.jar
 [ "$1" = "test" ] || exit 0
 dotnet build tests/tests.csproj -nologo -v q -clp:NoSummary

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using System.Linq;
 using Excel = Microsoft.Office.Interop.Excel;
 
@@ -32,39 +33,18 @@ namespace eTDSWizard.ReadFiles
         }
 
         /// <summary>
-        /// The header tables take the wizard's own mapping (DeductorExcelMappingConfig), the rest the
-        /// ReadConso mapping; the deductee and salary tables are first narrowed to their mapped
-        /// columns in the form's order.
+        /// The header tables were built from the wizard's own mapping (DeductorExcelMappingConfig)
+        /// and are placed by it; the other tables by the ReadConso mapping.
         /// </summary>
         public bool SetDataToExcelTemplate_Optimize(string strExcelFilePath, string strProductName, out string strErrorMessage)
         {
-            strErrorMessage = "";
             DataTable dtMapping = dsConfig.Tables.Contains("SalaryExcelMappingConfigSheet") ? dsConfig.Tables["SalaryExcelMappingConfigSheet"] : dsConfig.Tables["ExcelMappingConfig"];
             DataTable dtDeductorMapping = dsConfig.Tables.Contains("DeductorExcelMappingConfig") ? dsConfig.Tables["DeductorExcelMappingConfig"] : dtMapping;
-            ExcelImport excelImport = new ExcelImport();
-            List<Tuple<DataTable, DataTable>> tables = new List<Tuple<DataTable, DataTable>>();
-            for (int i = 0; i < dsReadTXT.Tables.Count; i++)
-            {
-                DataTable dtData = dsReadTXT.Tables[i];
-                if (dtData.TableName == "FileHeader" || dtData.TableName == "BatchHeader")
-                {
-                    tables.Add(Tuple.Create(dtData, dtDeductorMapping));
-                    continue;
-                }
-                if (i == 3 || (i == 4 && strFormNo == "24Q"))
-                {
-                    DataTable dtFiltered = GetTableMapping(dtMapping, dtData.TableName).CopyToDataTable();
-                    string strSheetName = i == 4 ? "SALARY_SUBMITTED" : dtFiltered.Rows[0].Field<string>("SheetName");
-                    dtData = excelImport.AppendDataTableWithRequiredColumn(dtFiltered, dsReadTXT, dtMapping, strFormNo, strSheetName, out strErrorMessage);
-                    if (strErrorMessage != "")
-                        return false;
-                    dtData.TableName = dsReadTXT.Tables[i].TableName;
-                }
-                tables.Add(Tuple.Create(dtData, dtMapping));
-            }
+            var tables = dsReadTXT.Tables.Cast<DataTable>().Select(t => Tuple.Create(t, t.TableName == "FileHeader" || t.TableName == "BatchHeader" ? dtDeductorMapping : dtMapping));
             return WriteTablesToExcel(strExcelFilePath, tables, out strErrorMessage);
         }
 
+        // The mapping rows of a table that name a sheet cell.
         private IEnumerable<DataRow> GetTableMapping(DataTable dtMapping, string strTableName)
         {
             return dtMapping.AsEnumerable().Where(s => s.Field<string>("TableName") == strTableName && s.Field<string>("FormNo") == strFormNo
@@ -78,29 +58,39 @@ namespace eTDSWizard.ReadFiles
             Excel.Workbook excelWorkbook = null;
             try
             {
-                DataTable dtSheetList = dsConfig.Tables["SheetListConfig"];
                 excelApp = new Excel.Application();
                 excelWorkbook = excelApp.Workbooks.Open(strExcelFilePath);
                 foreach (var table in tables)
                 {
                     DataTable dtData = table.Item1;
-                    foreach (DataRow drMap in GetTableMapping(table.Item2, dtData.TableName))
+                    foreach (var sheetMapping in GetTableMapping(table.Item2, dtData.TableName).GroupBy(s => s.Field<string>("SheetName")))
                     {
-                        string strColumn = drMap.Field<string>("Column");
-                        if (!dtData.Columns.Contains(strColumn) || dtData.Rows.Count == 0)
-                            continue;
-                        Excel.Worksheet excelSheet = (Excel.Worksheet)excelWorkbook.Worksheets[drMap.Field<string>("SheetName")];
+                        Excel.Worksheet excelSheet = (Excel.Worksheet)excelWorkbook.Worksheets[sheetMapping.Key];
                         excelSheet.Unprotect(strPassword);
-                        int intColNo = int.Parse(drMap.Field<string>("ColNo"));
-                        string strFormatType = drMap.Table.Columns.Contains("FormateType") ? drMap.Field<string>("FormateType") : "";
-                        if (drMap.Field<string>("RowNo") == "Details")
+                        bool blnOwnRows = true;
+                        int[] intDetailRows = sheetMapping.Any(s => s.Field<string>("RowNo") == "Details") ? GetDetailRows(dtData, table.Item2, sheetMapping.Key, out blnOwnRows) : new int[0];
+                        // Detail rows of their own are numbered in the sheet's first column, as
+                        // SetDataInExcel does; a column that the mapping puts there overwrites it.
+                        if (blnOwnRows)
+                            for (int i = 0; i < intDetailRows.Length; i++)
+                                excelSheet.Cells[intDetailRows[i], 1] = i + 1;
+                        foreach (DataRow drMap in sheetMapping)
                         {
-                            int intStartRow = int.Parse(dtSheetList.AsEnumerable().Where(s => s.Field<string>("SheetName") == drMap.Field<string>("SheetName") && s.Field<string>("FormNo") == strFormNo).Select(s => s.Field<string>("StartRow")).First());
-                            for (int i = 0; i < dtData.Rows.Count; i++)
-                                excelSheet.Cells[intStartRow + i, intColNo] = GetExcelValue(dtData.Rows[i][strColumn].ToString(), strFormatType);
+                            string strColumn = drMap.Field<string>("Column");
+                            if (!dtData.Columns.Contains(strColumn) || dtData.Rows.Count == 0)
+                                continue;
+                            int[] intRows = drMap.Field<string>("RowNo") == "Details" ? intDetailRows : int.TryParse(drMap.Field<string>("RowNo"), out int intRowNo) ? new[] { intRowNo } : new int[0];
+                            int intColNo = int.Parse(drMap.Field<string>("ColNo"));
+                            string strFormatType = drMap.Table.Columns.Contains("FormateType") ? drMap.Field<string>("FormateType") : "";
+                            string strEnumId = GetSplitEnumId(drMap, dtData.TableName);
+                            // An empty field leaves the template's cell as it is.
+                            for (int i = 0; i < intRows.Length; i++)
+                            {
+                                object objValue = GetExcelValue(dtData.Rows[i][strColumn].ToString(), strFormatType, strEnumId);
+                                if (objValue != null && intRows[i] > 0)
+                                    excelSheet.Cells[intRows[i], intColNo] = objValue;
+                            }
                         }
-                        else if (int.TryParse(drMap.Field<string>("RowNo"), out int intRowNo))
-                            excelSheet.Cells[intRowNo, intColNo] = GetExcelValue(dtData.Rows[0][strColumn].ToString(), strFormatType);
                     }
                 }
                 excelApp.DisplayAlerts = false;
@@ -122,14 +112,50 @@ namespace eTDSWizard.ReadFiles
             }
         }
 
-        // Text-file dates (ddMMyyyy) go in as dd/MM/yyyy and amounts as numbers, as a user types them.
-        private object GetExcelValue(string strValue, string strFormatType)
+        /// <summary>
+        /// The sheet row of each data row: one after another from the sheet's StartRow; a table whose
+        /// mapping names a parent table on the same sheet (ParentTable, ParentKey = ChildKey) goes on
+        /// its parent's rows, e.g. the section 16 and Chapter VI-A lines on their employee's row
+        /// (0 where the parent is missing).
+        /// </summary>
+        private int[] GetDetailRows(DataTable dtData, DataTable dtMapping, string strSheetName, out bool blnOwnRows)
         {
-            if (strFormatType == "Date" && strValue.Length == 8 && strValue.All(char.IsDigit))
-                return commonModule.GetDateWithSeparator(strValue);
-            if ((strFormatType == "Amount" || strFormatType == "Rate") && double.TryParse(strValue, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out double dblValue))
+            int intStartRow = int.Parse(dsConfig.Tables["SheetListConfig"].AsEnumerable().Where(s => s.Field<string>("SheetName") == strSheetName && s.Field<string>("FormNo") == strFormNo).Select(s => s.Field<string>("StartRow")).First());
+            DataRow drLink = !dtMapping.Columns.Contains("ParentTable") ? null : dtMapping.AsEnumerable().FirstOrDefault(s => s.Field<string>("TableName") == dtData.TableName && s.Field<string>("FormNo") == strFormNo && !string.IsNullOrEmpty(s.Field<string>("ParentTable")));
+            blnOwnRows = drLink == null || !dsReadTXT.Tables.Contains(drLink.Field<string>("ParentTable"))
+                || !GetTableMapping(dtMapping, drLink.Field<string>("ParentTable")).Any(s => s.Field<string>("SheetName") == strSheetName);
+            if (blnOwnRows)
+                return Enumerable.Range(intStartRow, dtData.Rows.Count).ToArray();
+            List<string> listParentKeys = dsReadTXT.Tables[drLink.Field<string>("ParentTable")].AsEnumerable().Select(s => s[drLink.Field<string>("ParentKey")].ToString()).ToList();
+            return dtData.AsEnumerable().Select(s => listParentKeys.IndexOf(s[drLink.Field<string>("ChildKey")].ToString())).Select(i => i < 0 ? 0 : intStartRow + i).ToArray();
+        }
+
+        // A cell that the mapping splits on "-" holds the list's "code-name" text: the column's enum.
+        private string GetSplitEnumId(DataRow drMap, string strTableName)
+        {
+            string strSplit = drMap.Table.Columns.Contains("Split") ? drMap.Field<string>("Split") : "";
+            if (string.IsNullOrEmpty(strSplit) || !strSplit.StartsWith("-"))
+                return "";
+            return dsConfig.Tables["ValidationConfig"].AsEnumerable()
+                .Where(s => s.Field<string>("FormNo") == strFormNo && s.Field<string>("TableName") == strTableName && s.Field<string>("Column") == drMap.Field<string>("Column"))
+                .Select(s => s.Field<string>("Enum")).FirstOrDefault() ?? "";
+        }
+
+        // As a user types the value: dates (ddMMyyyy in the file, or the reader's short date) as
+        // dates, amounts as numbers, list codes as their list text, anything else as text; null
+        // for an empty field.
+        private object GetExcelValue(string strValue, string strFormatType, string strEnumId)
+        {
+            strValue = strValue.TrimStart('\'');
+            if (strValue == "")
+                return null;
+            if (strFormatType == "Date" && (DateTime.TryParseExact(strValue, "ddMMyyyy", CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime dtDate) || DateTime.TryParse(strValue, out dtDate)))
+                return dtDate;
+            if ((strFormatType == "Amount" || strFormatType == "Rate") && double.TryParse(strValue, NumberStyles.Any, CultureInfo.InvariantCulture, out double dblValue))
                 return dblValue;
-            return strValue.TrimStart('\'');
+            if (strEnumId != "")
+                strValue = GetComboValueFromEnumTable(strEnumId, strValue) ?? strValue;
+            return "'" + strValue;
         }
     }
 }

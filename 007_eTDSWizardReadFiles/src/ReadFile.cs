@@ -148,7 +148,7 @@ namespace eTDSWizard.ReadFiles
                 loadConfigFiles.GetSampleAndTemplateName(strProductName, strApplicationPath, dsConfig.Tables["MasterConfig"], blnIsXLXSLicensed, strFinYear, strFormNo, strQuarter, out strExcelTemplatePath, out strExcelTemplateFile, out strExcelSamplePath, out strExcelSampleFile, out strExcelSampleFile, out strExcelSampleFile, out strExcelSampleFile);                    
 
                 // The template is taken as .xlsx, and the output extension below follows from it.
-                strExcelTemplateFile = strExcelTemplateFile.Replace(".xls", ".xlsx");
+                strExcelTemplateFile = System.IO.Path.ChangeExtension(strExcelTemplateFile, ".xlsx");
 
                 strNewExcelFileName = strTAN + "_" + strFormNo + "_" + strQuarter + "_" + strFinYear + System.IO.Path.GetExtension(strExcelTemplateFile);
                 strOutPutFileName = strNewExcelFileName;

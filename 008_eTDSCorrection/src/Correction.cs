@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Data;
+using System.Data.OleDb;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -160,10 +161,10 @@ namespace eTDSCorrection
                 return;
             }
             string strErrorMessage;
-            CreateCorrectionFile(cmbFY.Text, cmbFormNo.Text, cmbQuarter.Text, txtExcelFilePath.Text, out strErrorMessage);
-            lblStatus.Text = strErrorMessage == "" ? "Correction file created: " + Path.Combine(strFolderName, strFileName) : strErrorMessage;
-            btnValidate.Enabled = strErrorMessage == "";
-            if (strErrorMessage != "")
+            bool blnCreated = CreateCorrectionFile(cmbFY.Text, cmbFormNo.Text, cmbQuarter.Text, txtExcelFilePath.Text, out strErrorMessage);
+            lblStatus.Text = blnCreated ? "Correction file created: " + Path.Combine(strFolderName, strFileName) : strErrorMessage;
+            btnValidate.Enabled = blnCreated;
+            if (!blnCreated)
                 MessageBox.Show(strErrorMessage, Program.strMessageboxHeading, MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
 
@@ -182,7 +183,7 @@ namespace eTDSCorrection
                 if (!new ToGetExcelData().PutExcelDataIntoReqDatasetSchema(strProductName, strFinYear, strFormNo, strQuarter, strExcelPath, out dsFinalData, out dsAllSheetData, out dtChallanCorrected, out htReferenceVariable, out strErrorMessage, ref blnErrMsgProtected))
                     return false;
                 eTdsWizard.DataValidation.DataValidation dataValidation = new eTdsWizard.DataValidation.DataValidation(strProductName, strFinYear, strQuarter, strFormNo, strApplicationPath);
-                if (!dataValidation.Validate(dsFinalData, strExcelPath, dsAllSheetData, out dtErrorLog, out blnStaticErrors, out strErrorMessage))
+                if (!dataValidation.Validate(dsFinalData, strExcelPath, dsAllSheetData, out dtErrorLog, out blnStaticErrors, out strErrorMessage, GetDeducteeRowNumbers(strExcelPath)))
                 {
                     if (strErrorMessage == "")
                         strErrorMessage = blnStaticErrors ? "Errors are listed in " + Path.Combine(strApplicationPath, "StaticErrors.txt") : "Errors are marked in the excel file.";
@@ -202,6 +203,23 @@ namespace eTDSCorrection
             }
         }
 
+        /// <summary>
+        /// Sheet row of each Deductee_Corrected record (its deductee and challan serial numbers), so
+        /// that the validation marks a deductee's errors on its own row.
+        /// </summary>
+        private static DataTable GetDeducteeRowNumbers(string strExcelPath)
+        {
+            DataTable dtSheet = new DataTable();
+            new OleDbDataAdapter("SELECT * FROM [Deductee_Corrected$A1:C]", "Provider=Microsoft.ACE.OLEDB.12.0;Data Source=" + strExcelPath + ";Extended Properties='Excel 12.0 Xml;HDR=YES;IMEX=1'").Fill(dtSheet);
+            DataTable dtRowNumbers = new DataTable();
+            dtRowNumbers.Columns.Add("DeducteeRecordNo");
+            dtRowNumbers.Columns.Add("ChallanDetailRecordNumber");
+            dtRowNumbers.Columns.Add("ExcelRowNumber", typeof(int));
+            for (int i = 0; i < dtSheet.Rows.Count; i++)
+                dtRowNumbers.Rows.Add(dtSheet.Rows[i][1].ToString(), dtSheet.Rows[i][2].ToString(), i + 1);
+            return dtRowNumbers;
+        }
+
         private void btnValidate_Click(object sender, EventArgs e)
         {
             if (!File.Exists(txtTdsFile.Text))
@@ -210,7 +228,14 @@ namespace eTDSCorrection
                 return;
             }
             string strErrorMessage;
-            createFile.ValidateWithJAR(strFolderName, strFileName, txtCSIFile.Text, txtTdsFile.Text, out strErrorMessage);
+            try
+            {
+                createFile.ValidateWithJAR(strFolderName, strFileName, txtCSIFile.Text, txtTdsFile.Text, out strErrorMessage);
+            }
+            catch (Exception ex)
+            {
+                strErrorMessage = ex.Message;
+            }
             string strFvu = Path.Combine(strFolderName, Path.ChangeExtension(strFileName, ".fvu"));
             if (strErrorMessage == "" && File.Exists(strFvu))
                 lblStatus.Text = "Correction file validated: " + strFvu;

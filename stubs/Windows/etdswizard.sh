@@ -11,7 +11,7 @@
 #   "C:\eTdsWizard". Mono (MONO_IOMAP=all) opens such a file as "C:/eTdsWizard/...", but checks,
 #   lists and makes folders under the literal name "C:\eTdsWizard", so both names are linked to
 #   bin: C:/eTdsWizard -> bin and "C:\eTdsWizard" -> bin. Likewise "C:\eTdsWizard\FVU" (the FVU
-#   jar's folder as the ValidJAR config names it) -> bin/FVU.
+#   jar's folder as the ValidJAR config names it) -> bin/FVU, "C:\eTdsWizard\Templates" -> bin/Templates.
 # - Java: the validator uses C:\Program Files\Zulu\zulu-17\bin when javaw.exe is found there; that
 #   name is linked to the javaw stand-in, and this folder (javaw, cmd.sh) goes first on PATH.
 # - Programs: Mono starts "C:\X\prog" as "/X/prog". So /eTdsWizard must exist: it is a link to
@@ -37,6 +37,7 @@ link .. 'C:/eTdsWizard'
 link .. 'C:/eTdsDNF2122'
 link . 'C:\eTdsWizard'
 link FVU 'C:\eTdsWizard\FVU'
+link Templates 'C:\eTdsWizard\Templates'
 link "$here/javaw" 'C:\Program Files\Zulu\zulu-17\bin\javaw.exe'
 link eTdsDNF2122.exe 'C:\eTdsDNF2122\eTdsDNF2122.exe'
 link Captcha.exe 'Captcha.exe '

@@ -166,8 +166,8 @@ public class FVU {
                     challans++;
                     deducteeNo = 0;
                     ddSums = new BigDecimal[]{BigDecimal.ZERO, BigDecimal.ZERO, BigDecimal.ZERO, BigDecimal.ZERO, BigDecimal.ZERO};
-                    expectNumber(f, line, CD_BATCH_NO, batchNo, "Batch number");
-                    expectNumber(f, line, CD_NO, challanNo, "Challan record number");
+                    if (!isCorrection()) expectNumber(f, line, CD_BATCH_NO, batchNo, "Batch number");
+                    if (!isCorrection()) expectNumber(f, line, CD_NO, challanNo, "Challan record number");
                     BigDecimal deposit = amount(f, line, CD_DEPOSIT);
                     batchDeposit = batchDeposit.add(deposit);
                     totalDeposit = totalDeposit.add(deposit);
@@ -183,9 +183,9 @@ public class FVU {
                     }
                     deducteeNo++;
                     deductees++;
-                    expectNumber(f, line, DD_BATCH_NO, batchNo, "Batch number");
-                    expectNumber(f, line, DD_CHALLAN_NO, challanNo, "Challan record number");
-                    expectNumber(f, line, DD_NO, deducteeNo, "Deductee record number");
+                    if (!isCorrection()) expectNumber(f, line, DD_BATCH_NO, batchNo, "Batch number");
+                    if (!isCorrection()) expectNumber(f, line, DD_CHALLAN_NO, challanNo, "Challan record number");
+                    if (!isCorrection()) expectNumber(f, line, DD_NO, deducteeNo, "Deductee record number");
                     BigDecimal tds = amount(f, line, DD_TDS), sc = amount(f, line, DD_SC), cess = amount(f, line, DD_CESS);
                     BigDecimal total = amount(f, line, DD_TOTAL_TDS);
                     if (!isCorrection() && total.compareTo(tds.add(sc).add(cess)) != 0)
@@ -274,6 +274,7 @@ public class FVU {
         return bsr.trim() + "|" + date.trim() + "|" + s;
     }
 
+    /** A correction file carries the batch, challan and deductee numbers as filed, not in sequence. */
     boolean isCorrection() {
         return "C".equalsIgnoreCase(uploadType);
     }

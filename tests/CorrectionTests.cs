@@ -1,0 +1,99 @@
+using System;
+using System.IO;
+using System.Linq;
+using ClosedXML.Excel;
+using eTDSCorrection;
+using Xunit;
+
+// The Create Correction job of the correction utility: Correction.CreateCorrectionFile reads the
+// correction workbook, validates it (errors go onto the workbook) and writes the correction text file.
+public class CorrectionTests
+{
+    const string NoChange = "Correction can not be carried out,because no changes has been done..!";
+
+    // The filed 26Q statement of the sample, with one corrected deductee record (or none).
+    static string Workbook26Q(Action<IXLWorksheet> correct)
+    {
+        string path = CreateEtdsTests.CopyWorkbook("Form26Q_Correction_Sample.xlsx");
+        using (var wb = new XLWorkbook(path))
+        {
+            var corrected = wb.Worksheet("Deductee_Corrected");
+            corrected.Rows(2, corrected.LastRowUsed().RowNumber()).Clear();
+            correct(corrected);
+            wb.Save();
+        }
+        return path;
+    }
+
+    static string[][] CreateCorrection(string form, string quarter, string workbook)
+    {
+        string error;
+        Assert.True(new Correction().CreateCorrectionFile("2021-22", form, quarter, workbook, out error), error);
+        string file = Path.Combine(CreateEtdsTests.AppPath, "CorrectionFiles", "202122", form, quarter, "Corr" + form.Substring(0, form.Length - 1) + quarter + ".txt");
+        return File.ReadAllLines(file).Select(l => l.Split('^')).ToArray();
+    }
+
+    // Deductee 2 of challan 1 was filed with TDS 10000; the correction raises it to 12000.
+    [Fact]
+    public void ChangedDeducteeAmountGivesC3CorrectionFile()
+    {
+        string workbook = Workbook26Q(sheet =>
+        {
+            sheet.Cell(2, 1).Value = "Modify";
+            sheet.Cell(2, 2).Value = 2;
+            sheet.Cell(2, 3).Value = 1;
+            sheet.Cell(2, 12).Value = 12000;
+            sheet.Cell(2, 15).Value = 12000;
+            sheet.Cell(2, 16).Value = 12000;
+        });
+        var lines = CreateCorrection("26Q", "Q3", workbook);
+
+        Assert.Equal(new[] { "1", "2", "3", "4" }, lines.Select(l => l[0]));
+        Assert.Equal(new[] { "FH", "BH", "CD", "DD" }, lines.Select(l => l[1]));
+        Assert.Equal("C", lines[0][3]);                               // upload type: correction
+        Assert.Equal("1", lines[0][8]);                               // one batch
+        Assert.Equal(new[] { "26Q", "C3", "1" }, new[] { lines[1][4], lines[1][5], lines[1][6] });
+        Assert.Equal("MUMA12345B", lines[1][12]);
+        Assert.Equal("1", lines[2][3]);                               // challan 1 as filed
+        Assert.Equal("2000.00", lines[2][29]);                        // TDS of the challan's deductees: the change
+        var deductee = lines[3];
+        Assert.Equal(new[] { "1", "2", "U" }, new[] { deductee[3], deductee[4], deductee[5] });
+        Assert.Equal("AABCT5678Q", deductee[9]);                      // unchanged cells keep the filed values
+        Assert.Equal(new[] { "12000.00", "12000.00", "10000.00", "12000.00", "10000.00" }, new[] { deductee[13], deductee[16], deductee[17], deductee[18], deductee[19] });
+    }
+
+    [Fact]
+    public void WorkbookWithoutChangesIsRefused()
+    {
+        string error;
+        Assert.False(new Correction().CreateCorrectionFile("2021-22", "26Q", "Q3", Workbook26Q(sheet => { }), out error));
+        Assert.Equal(NoChange, error);
+    }
+
+    // An invalid corrected value is marked on its row of Deductee_Corrected; no file is written.
+    [Fact]
+    public void InvalidCorrectedPanIsMarkedOnItsRow()
+    {
+        string workbook = Workbook26Q(sheet =>
+        {
+            sheet.Cell(2, 1).Value = "Modify";
+            sheet.Cell(2, 2).Value = 1;
+            sheet.Cell(2, 3).Value = 2;
+            sheet.Cell(2, 6).Value = "BADPAN";
+        });
+        string error;
+        Assert.False(new Correction().CreateCorrectionFile("2021-22", "26Q", "Q2", workbook, out error));
+        Assert.Equal("Errors are marked in the excel file.", error);
+        using (var wb = new XLWorkbook(workbook))
+            Assert.Contains("Invalid PAN", wb.Worksheet("Deductee_Corrected").Cell(2, 24).GetString());
+    }
+
+    [Fact]
+    public void Sample24QGivesC3CorrectionFile()
+    {
+        var lines = CreateCorrection("24Q", "Q3", CreateEtdsTests.CopyWorkbook("Form24Q_Correction_Sample.xlsx"));
+        Assert.Equal(new[] { "FH", "BH", "CD", "DD" }, lines.Select(l => l[1]));
+        Assert.Equal(new[] { "24Q", "C3" }, new[] { lines[1][4], lines[1][5] });
+        Assert.Equal(new[] { "1", "1", "U", "5600.00", "7280.00" }, new[] { lines[3][3], lines[3][4], lines[3][5], lines[3][13], lines[3][17] });
+    }
+}
