@@ -25,7 +25,11 @@ namespace eTdsWizard.DataValidation
             return int.Parse(GetFormSheets().Where(s => s.Field<string>("SheetName") == strSheetName).Select(s => s.Field<string>("LastCol")).First()) + 1;
         }
 
-        public void ResetExcelErrorMessageColumn(string excelPath, out string strErrorMessage)
+        /// <summary>
+        /// Opens the workbook, lets the action change it, saves it and closes it; an error is
+        /// logged and returned in strErrorMessage.
+        /// </summary>
+        private void UpdateWorkbook(string excelPath, Action<Excel.Workbook> action, out string strErrorMessage)
         {
             strErrorMessage = "";
             Excel.Application excelApp = null;
@@ -34,6 +38,28 @@ namespace eTdsWizard.DataValidation
             {
                 excelApp = new Excel.Application();
                 excelWorkbook = excelApp.Workbooks.Open(excelPath);
+                action(excelWorkbook);
+                excelApp.DisplayAlerts = false;
+                excelWorkbook.Save();
+            }
+            catch (Exception ex)
+            {
+                strErrorMessage = ex.Message;
+                Logger.WriteLog(ex.Message + " " + GetType().FullName + " UpdateWorkbook()");
+            }
+            finally
+            {
+                if (excelWorkbook != null)
+                    excelWorkbook.Close(false);
+                if (excelApp != null)
+                    excelApp.Quit();
+            }
+        }
+
+        public void ResetExcelErrorMessageColumn(string excelPath, out string strErrorMessage)
+        {
+            UpdateWorkbook(excelPath, excelWorkbook =>
+            {
                 foreach (DataRow drSheet in GetFormSheets())
                 {
                     Excel.Worksheet excelWorksheet = (Excel.Worksheet)excelWorkbook.Worksheets[drSheet.Field<string>("SheetName")];
@@ -44,21 +70,7 @@ namespace eTdsWizard.DataValidation
                     if (intLastRow >= intStartRow)
                         ((Excel.Range)excelWorksheet.Range[excelWorksheet.Cells[intStartRow, intErrorColumn], excelWorksheet.Cells[intLastRow, intErrorColumn]]).ClearContents();
                 }
-                excelApp.DisplayAlerts = false;
-                excelWorkbook.Save();
-            }
-            catch (Exception ex)
-            {
-                strErrorMessage = ex.Message;
-                Logger.WriteLog(ex.Message + " " + System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.FullName + " " + System.Reflection.MethodBase.GetCurrentMethod().Name + "()");
-            }
-            finally
-            {
-                if (excelWorkbook != null)
-                    excelWorkbook.Close(false);
-                if (excelApp != null)
-                    excelApp.Quit();
-            }
+            }, out strErrorMessage);
         }
 
         /// <summary>
@@ -70,51 +82,30 @@ namespace eTdsWizard.DataValidation
             blnStaticErrors = false;
             // A merged cell carries its flags comma-joined, e.g. "Y,Y" for two warnings.
             Func<DataRow, bool> isWarning = s => (s.Field<string>("Warning") ?? "").Split(',').All(w => w.Trim().ToUpper() == "Y");
-            bool blnIsValid = dtFinalErrorsLog.AsEnumerable().All(isWarning);
-            Excel.Application excelApp = null;
-            Excel.Workbook excelWorkbook = null;
-            try
+            Func<DataRow, bool> isStatic = s => string.IsNullOrEmpty(s.Field<string>("ExcelSheetName")) || string.IsNullOrEmpty(s.Field<string>("ExcelColumn"))
+                || s.Field<string>("ExcelColumn").ToUpper() == "STATIC" || s.Field<string>("ExcelColumn").ToUpper() == "STATICCOMPUTE";
+            DataRow[] drStatic = dtFinalErrorsLog.AsEnumerable().Where(isStatic).ToArray();
+            if (drStatic.Length > 0)
             {
-                Func<DataRow, bool> isStatic = s => string.IsNullOrEmpty(s.Field<string>("ExcelSheetName")) || string.IsNullOrEmpty(s.Field<string>("ExcelColumn"))
-                    || s.Field<string>("ExcelColumn").ToUpper() == "STATIC" || s.Field<string>("ExcelColumn").ToUpper() == "STATICCOMPUTE";
-                DataRow[] drStatic = dtFinalErrorsLog.AsEnumerable().Where(isStatic).ToArray();
-                if (drStatic.Length > 0)
-                {
-                    File.WriteAllText(Path.Combine(strApplicationPath, "StaticErrors.txt"), CreatestaticErrorTextFile(drStatic.CopyToDataTable()).ToString());
-                    blnStaticErrors = true;
-                }
+                File.WriteAllText(Path.Combine(strApplicationPath, "StaticErrors.txt"), CreatestaticErrorTextFile(drStatic.CopyToDataTable()).ToString());
+                blnStaticErrors = true;
+            }
 
-                var cellErrors = dtFinalErrorsLog.AsEnumerable().Where(s => !isStatic(s)).GroupBy(s => new { Sheet = s.Field<string>("ExcelSheetName"), Row = s.Field<string>("ExcelRow") }).ToList();
-                if (cellErrors.Count == 0)
-                    return blnIsValid;
-
-                excelApp = new Excel.Application();
-                excelWorkbook = excelApp.Workbooks.Open(excelPath);
-                foreach (var cell in cellErrors)
+            var cellErrors = dtFinalErrorsLog.AsEnumerable().Where(s => !isStatic(s)).GroupBy(s => new { Sheet = s.Field<string>("ExcelSheetName"), Row = s.Field<string>("ExcelRow") }).ToList();
+            if (cellErrors.Count > 0)
+                UpdateWorkbook(excelPath, excelWorkbook =>
                 {
-                    Excel.Worksheet excelWorksheet = (Excel.Worksheet)excelWorkbook.Worksheets[cell.Key.Sheet];
-                    excelWorksheet.Unprotect(strPassword);
-                    // A numeric column becomes its letters, e.g. 3 gives "C: <message>".
-                    string strMessages = string.Join(" | ", cell.Select(s => (double.TryParse(s.Field<string>("ExcelColumn"), out double dblColumn) ? commonModule.getColumnName(dblColumn) : s.Field<string>("ExcelColumn"))
-                        + ": " + (isWarning(s) ? "Warning - " : "") + s.Field<string>("ErrorMessage")));
-                    excelWorksheet.Cells[int.Parse(cell.Key.Row), GetErrorColumn(cell.Key.Sheet)] = strMessages;
-                }
-                excelApp.DisplayAlerts = false;
-                excelWorkbook.Save();
-            }
-            catch (Exception ex)
-            {
-                strErrorMessage = ex.Message;
-                Logger.WriteLog(ex.Message + " " + System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.FullName + " " + System.Reflection.MethodBase.GetCurrentMethod().Name + "()");
-            }
-            finally
-            {
-                if (excelWorkbook != null)
-                    excelWorkbook.Close(false);
-                if (excelApp != null)
-                    excelApp.Quit();
-            }
-            return blnIsValid;
+                    foreach (var cell in cellErrors)
+                    {
+                        Excel.Worksheet excelWorksheet = (Excel.Worksheet)excelWorkbook.Worksheets[cell.Key.Sheet];
+                        excelWorksheet.Unprotect(strPassword);
+                        // A numeric column becomes its letters, e.g. 3 gives "C: <message>".
+                        string strMessages = string.Join(" | ", cell.Select(s => (double.TryParse(s.Field<string>("ExcelColumn"), out double dblColumn) ? commonModule.getColumnName(dblColumn) : s.Field<string>("ExcelColumn"))
+                            + ": " + (isWarning(s) ? "Warning - " : "") + s.Field<string>("ErrorMessage")));
+                        excelWorksheet.Cells[int.Parse(cell.Key.Row), GetErrorColumn(cell.Key.Sheet)] = strMessages;
+                    }
+                }, out strErrorMessage);
+            return dtFinalErrorsLog.AsEnumerable().All(isWarning);
         }
     }
 }
