@@ -13,18 +13,19 @@ dotnet build stubs/Captcha/Captcha.csproj -nologo -v q -clp:NoSummary
 dotnet build stubs/eTdsDNF/eTdsDNF.csproj -nologo -v q -clp:NoSummary
 dotnet build stubs/ReadFVUConsol/ReadFVUConsol.csproj -nologo -v q -clp:NoSummary
 bash stubs/FVU/build.sh bin/FVU FVU.jar
+gcc -shared -fPIC -O2 -o bin/winpath.so stubs/Windows/winpath.c -ldl
 [ "$1" = "test" ] || exit 0
 dotnet build tests/tests.csproj -nologo -v q -clp:NoSummary
 # The tests run from tests/bin as the program runs from bin/: the same links, java and cmd.exe stand-ins.
 bash stubs/FVU/build.sh tests/bin/FVU FVU.jar
-cp bin/Captcha.exe bin/eTdsDNF2122.exe bin/ePayment.exe bin/eTdsWizardReport.exe bin/*.jar tests/bin/
+cp bin/Captcha.exe bin/eTdsDNF2122.exe bin/ePayment.exe bin/eTdsWizardReport.exe bin/*.jar bin/winpath.so tests/bin/
 cp -n bin/*.dll tests/bin/
 ETDS_BIN=tests/bin stubs/Windows/etdswizard.sh --setup
 RUNNER=$(ls -d ${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
 # The runner sits beside the program, so that Application.StartupPath is the program folder.
 cp "$(dirname "$RUNNER")"/* tests/bin/
 set +e
-(cd tests/bin && PATH="$PWD/../../stubs/Windows:$PATH" LANG=en_IN.UTF-8 xvfb-run -a mono xunit.console.exe tests.dll -parallel none) | tee /tmp/etds-test.log
+(cd tests/bin && PATH="$PWD/../../stubs/Windows:$PATH" LANG=en_IN.UTF-8 xvfb-run -a env LD_PRELOAD="$PWD/winpath.so" mono xunit.console.exe tests.dll -parallel none) | tee /tmp/etds-test.log
 rc=${PIPESTATUS[0]}
 total=$(grep -oE "Total: [0-9]+" /tmp/etds-test.log | tail -1 | grep -oE "[0-9]+")
 failed=$(grep -oE "Failed: [0-9]+" /tmp/etds-test.log | tail -1 | grep -oE "[0-9]+")

@@ -406,7 +406,7 @@ namespace eTDSWizard.WinForm
 
         /// <summary>
         /// Product whose MasterConfig rows serve the chosen paper-print option, as
-        /// btnPaperReturn_Click picks it.
+        /// btnPaperReturn_Click picks it; the paper return and the challan read the eTDS workbook.
         /// </summary>
         private string PaperPrintProductName()
         {
@@ -416,7 +416,7 @@ namespace eTDSWizard.WinForm
                 return "PrintModule27D";
             if (optForm1612BA.Checked)
                 return "PrintModule";
-            return strProductName;
+            return "eTdsWizard";
         }
 
         /// <summary>
@@ -426,6 +426,9 @@ namespace eTDSWizard.WinForm
         /// </summary>
         private void SetControls()
         {
+            // The option's product serves the form, quarter and section-code lists
+            // (cmbFormNo1_SelectedIndexChanged reads strProductName); the other tabs set it back.
+            strProductName = PaperPrintProductName();
             txtExcelPathPrint.Text = "";
             grpChallanParameter.Visible = optChallan.Checked;
             grpChallanParameter.Enabled = false;
@@ -449,7 +452,7 @@ namespace eTDSWizard.WinForm
             cmbFY1.Items.Clear();
             if (dsConfig.Tables.Contains("MasterConfig"))
             {
-                IEnumerable<string> finYears = LaodFinYear(PaperPrintProductName());
+                IEnumerable<string> finYears = LaodFinYear(strProductName);
                 if (finYears != null)
                 {
                     foreach (string f in finYears)
@@ -497,7 +500,7 @@ namespace eTDSWizard.WinForm
                 return;
             }
 
-            cmbFormNo1.DataSource = LoadFormType(cmbFY1.Text.ToString(), PaperPrintProductName());
+            cmbFormNo1.DataSource = LoadFormType(cmbFY1.Text.ToString(), strProductName);
             cmbFormNo1.SelectedIndex = -1;
             if (optForm27D.Checked && cmbFormNo1.Items.Count > 0)
                 cmbFormNo1.SelectedIndex = 0;

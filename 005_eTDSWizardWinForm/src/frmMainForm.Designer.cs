@@ -2370,6 +2370,17 @@ namespace eTDSWizard.WinForm
             this.lblDownloadUpgrade.Location = new System.Drawing.Point(669, 116);
             this.dtpSubmittedDate.Size = new System.Drawing.Size(102, 21);
             // 
+            // TRACES Forms (InitializeComponentPart2): the Selections box (groupBox12) reached below
+            // groupBox10 and covered the Check JAVA box (groupBox13). Selections now ends above
+            // Check JAVA, with room for its lowest row (Form 16: Excel file and Export) and for the
+            // estimation-slip box inside it; groupBox10 holds both.
+            // 
+            this.groupBox10.Size = new System.Drawing.Size(958, 474);
+            this.groupBox12.Size = new System.Drawing.Size(943, 230);
+            this.groupBox32.Size = new System.Drawing.Size(938, 226);
+            this.groupBox13.Location = new System.Drawing.Point(7, 303);
+            this.groupBox13.Size = new System.Drawing.Size(943, 168);
+            // 
             // tbLog
             // 
             this.tbLog.Controls.Add(this.groupBox4);

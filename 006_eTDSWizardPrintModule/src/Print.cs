@@ -1482,7 +1482,7 @@ namespace eTDSWizard.PrintModule
                                                                 TotalOLTAS_INT = s.Average(x => string.IsNullOrEmpty(x.Field<string>("OLTAS_INT")) ? 0 :Convert.ToDouble(x.Field<string>("OLTAS_INT"))),
                                                                 TotalFee = s.Average(x => string.IsNullOrEmpty(x.Field<string>("Fee")) ? 0 : Convert.ToDouble(x.Field<string>("Fee"))),
                                                                 TotalOLTAS_OTH = s.Average(x => string.IsNullOrEmpty(x.Field<string>("OLTAS_OTH")) ? 0 : Convert.ToDouble(x.Field<string>("OLTAS_OTH"))),                                  
-                                                                TotalOLTAS = s.Average(x => string.IsNullOrEmpty(x.Field<string>("TotalOLTAS")) ? 0 : Convert.ToDouble(x.Field<string>("TotalOLTAS")))
+                                                                TotalOLTAS = s.Average(x => string.IsNullOrEmpty(x.Field<string>("TotalTaxDeposited")) ? 0 : Convert.ToDouble(x.Field<string>("TotalTaxDeposited")))
                                                             });
 
             dtWithTableMarge.Columns.Add("SumOLTAS_TDS", typeof(string));
@@ -1690,6 +1690,9 @@ namespace eTDSWizard.PrintModule
 
             }
 
+            // Else the Java that the FVU step (CreateeTDSFile.ValidateWithJAR) uses.
+            if (strJavaPath == "" && File.Exists(@"C:\Program Files\Zulu\zulu-17\bin\javaw.exe"))
+                strJavaPath = @"C:\Program Files\Zulu\zulu-17\bin";
 
             return strJavaPath;
         }

@@ -41,6 +41,13 @@ link Templates 'C:\eTdsWizard\Templates'
 link "$here/javaw" 'C:\Program Files\Zulu\zulu-17\bin\javaw.exe'
 link eTdsDNF2122.exe 'C:\eTdsDNF2122\eTdsDNF2122.exe'
 link Captcha.exe 'Captcha.exe '
+# Print (006): with winpath.so (see below) "C:\X" paths lead through C:/, so Java is linked there
+# too (java.exe for the Check JAVA button), and the report renderer, which Print starts itself,
+# must be executable.
+mkdir -p 'C:/Program Files/Zulu/zulu-17/bin'
+link "$here/javaw.exe" 'C:/Program Files/Zulu/zulu-17/bin/javaw.exe'
+link "$here/javaw.exe" 'C:/Program Files/Zulu/zulu-17/bin/java.exe'
+[ ! -f eTdsWizardReport.exe ] || chmod +x eTdsWizardReport.exe
 
 root_link() {
     if [ "$(readlink "$1" 2>/dev/null)" = "$2" ]; then return 0; fi
@@ -56,5 +63,8 @@ PATH="$here:$PATH"
 MONO_IOMAP=all
 # The returns' dates are day first (dd/MM/yyyy), as on an Indian Windows.
 LANG=en_IN.UTF-8
-export PATH MONO_IOMAP LANG
+# Backslashes as path separators for every file-system call (stubs/Windows/winpath.c), built by
+# build.sh into the program folder.
+[ ! -f "$bin/winpath.so" ] || LD_PRELOAD="$bin/winpath.so${LD_PRELOAD:+:$LD_PRELOAD}"
+export PATH MONO_IOMAP LANG LD_PRELOAD
 exec mono "$exe" "$@"

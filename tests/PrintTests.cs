@@ -1,0 +1,196 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+
+// The Print Forms tab driven through its handlers: each report family from its workbook (or the
+// TRACES zip) to a PDF that holds the deductor's values.
+public class PrintTests
+{
+    static readonly string AppPath = CreateEtdsTests.AppPath;
+
+    // Text of a PDF (pdftotext from poppler-utils).
+    static string PdfText(string pdf)
+    {
+        Assert.True(File.Exists(pdf), pdf + " was not written");
+        var start = new ProcessStartInfo("pdftotext", "-layout \"" + pdf + "\" -") { UseShellExecute = false, RedirectStandardOutput = true };
+        using (Process p = Process.Start(start))
+        {
+            string text = p.StandardOutput.ReadToEnd();
+            p.WaitForExit();
+            return text;
+        }
+    }
+
+    static string Fresh(params string[] parts)
+    {
+        string file = Path.Combine(new[] { AppPath }.Concat(parts).ToArray());
+        File.Delete(file);
+        return file;
+    }
+
+    // Paper Forms: option, year, form and quarter as a user picks them, then "Print".
+    static Form PaperForm(string option, string workbook, string formNo = null, string quarter = null)
+    {
+        var form = Ui.OpenMainWindow(demo: false);
+        Ui.Get<RadioButton>(form, option).Checked = true;
+        Ui.Select(Ui.Get<ComboBox>(form, "cmbFY1"), "2021-22");
+        if (formNo != null)
+        {
+            Ui.Select(Ui.Get<ComboBox>(form, "cmbFormNo1"), formNo);
+            Ui.Select(Ui.Get<ComboBox>(form, "cmbQuarter1"), quarter);
+        }
+        Ui.Get<TextBox>(form, "txtExcelPathPrint").Text = CreateEtdsTests.CopyWorkbook(workbook);
+        return form;
+    }
+
+    [Fact]
+    public void PaperReturn26QPrintsTheReturnOfTheWorkbook()
+    {
+        string pdf = Fresh("Reports", "Form26Q", "Form26QData.pdf");
+        using (var form = PaperForm("optPaperReturn", "Form26Q_Sample.xlsx", "26Q", "Q3"))
+        {
+            var messages = Ui.Click(form, "btnPaperReturn_Click");
+            Assert.True(File.Exists(pdf), string.Join(" | ", messages));
+        }
+        string text = PdfText(pdf);
+        Assert.Contains("FORM No. 26Q", text);
+        Assert.Contains("Acme Industries Private Limited", text);
+        Assert.Contains("MUMA12345B", text);
+        Assert.Contains("December-2021", text);
+    }
+
+    [Fact]
+    public void PaperReturn24QPrintsTheSalaryReturn()
+    {
+        string pdf = Fresh("Reports", "Form24Q", "Form24QData.pdf");
+        using (var form = PaperForm("optPaperReturn", "Form24Q_Sample.xlsx", "24Q", "Q4"))
+        {
+            var messages = Ui.Click(form, "btnPaperReturn_Click");
+            Assert.True(File.Exists(pdf), string.Join(" | ", messages));
+        }
+        string text = PdfText(pdf);
+        Assert.Contains("FORM No. 24Q", text);
+        Assert.Contains("Acme Industries Private Limited", text);
+        Assert.Contains("March-2022", text);
+    }
+
+    [Fact]
+    public void Form16With12BAPrintsOneCertificatePerEmployee()
+    {
+        string folder = Path.Combine(AppPath, "Form16_MUMA12345B_2021-22");
+        string pdf = Fresh("Form16_MUMA12345B_2021-22", "ABCPS1234K.pdf");
+        using (var form = PaperForm("optForm1612BA", "Form16_12BA_Sample.xlsx"))
+        {
+            var messages = Ui.Click(form, "btnPaperReturn_Click");
+            Assert.True(File.Exists(pdf), string.Join(" | ", messages));
+        }
+        Assert.Equal(3, Directory.GetFiles(folder, "*.pdf").Length);
+        string text = PdfText(pdf);
+        Assert.Contains("Suresh Patel", text);
+        Assert.Contains("Acme Industries Private Limited", text);
+        Assert.Contains("MUMA12345B", text);
+        Assert.Contains("116480.00", text);
+    }
+
+    [Fact]
+    public void TcsStatementPrintsForm27DFromThe27EQWorkbook()
+    {
+        string pdf = Fresh("Reports", "Form27D", "Form27D.pdf");
+        using (var form = Ui.OpenMainWindow(demo: false))
+        {
+            Ui.Get<RadioButton>(form, "optForm27D").Checked = true;
+            Ui.Select(Ui.Get<ComboBox>(form, "cmbFY1"), "2021-22");
+            Assert.Equal("27EQ", Ui.Get<ComboBox>(form, "cmbFormNo1").Text);
+            Ui.Select(Ui.Get<ComboBox>(form, "cmbQuarter1"), "Q3");
+            Ui.Get<TextBox>(form, "txtExcelPathPrint").Text = CreateEtdsTests.CopyWorkbook("Form27EQ_Sample.xlsx");
+            var messages = Ui.Click(form, "btnPaperReturn_Click");
+            Assert.True(File.Exists(pdf), string.Join(" | ", messages));
+        }
+        string text = PdfText(pdf);
+        Assert.Contains("FORM No. 27D", text);
+        Assert.Contains("MUMA12345B", text);
+    }
+
+    [Fact]
+    public void ChallanPrintsTheChosenChallanAsItns281()
+    {
+        string pdf = Fresh("Reports", "Form281", "Form281.pdf");
+        using (var form = PaperForm("optChallan", "Form26Q_Sample.xlsx", "26Q", "Q3"))
+        {
+            var messages = Ui.Click(form, "btnPaperReturn_Click");
+            Assert.Contains(messages, m => m.Contains("Successfully validated."));
+            Ui.Select(Ui.Get<ComboBox>(form, "cmbChallanNo"), "2");
+            Ui.Select(Ui.Get<ComboBox>(form, "cmbTDSCode"), "94C");
+            Ui.Get<RadioButton>(form, "optCompanies").Checked = true;
+            messages = Ui.Click(form, "btnChallanPrint_Click");
+            Assert.True(File.Exists(pdf), string.Join(" | ", messages));
+        }
+        string text = PdfText(pdf);
+        Assert.Contains("ITNS 281", text);
+        Assert.Contains("MUMA12345B", text);
+        Assert.Contains("Acme Industries Private Limited", text);
+        Assert.Contains("94C", text);
+    }
+
+    // A Form 16A download from TRACES: a zip with the caret-separated certificate text.
+    static string TracesZip()
+    {
+        string folder = Path.Combine(Path.GetTempPath(), "etds_" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(Path.Combine(folder, "in"));
+        var fh = new string[33];
+        for (int i = 0; i < fh.Length; i++) fh[i] = "";
+        fh[0] = "FH"; fh[2] = "16A"; fh[3] = "Acme Industries Private Limited"; fh[13] = "AAACA1234A"; fh[14] = "MUMA12345B";
+        fh[15] = "2022"; fh[26] = "20211001"; fh[27] = "20211231"; fh[28] = "20220115";
+        var sp = new string[32];
+        for (int i = 0; i < sp.Length; i++) sp[i] = "";
+        sp[0] = "SP"; sp[1] = "AAAPL1234C"; sp[2] = "Lalit Traders"; sp[30] = "ABCDEFG";
+        File.WriteAllText(Path.Combine(folder, "in", "MUMA12345B_16A.txt"), string.Join("^", fh) + "\n" + string.Join("^", sp) + "\n");
+        string zip = Path.Combine(folder, "MUMA12345B_16A.zip");
+        ZipFile.CreateFromDirectory(Path.Combine(folder, "in"), zip);
+        return zip;
+    }
+
+    [Fact]
+    public void Traces16AExportConvertsTheZipIntoCertificates()
+    {
+        string pdf = Fresh("MUMA12345B_2021-2022", "Q3", "MUMA12345B_2021-2022_16A", "AAAPL1234C_ABCDEFG.pdf");
+        using (var form = Ui.OpenMainWindow(demo: false))
+        {
+            Ui.Get<RadioButton>(form, "optTraces16A").Checked = true;
+            Ui.Select(Ui.Get<ComboBox>(form, "cmbFYTraces"), "2021-2022");
+            Ui.Select(Ui.Get<ComboBox>(form, "cmbTracesQuarter"), "Q3");
+            Ui.Get<TextBox>(form, "txtTAN").Text = "MUMA12345B";
+            Ui.Get<TextBox>(form, "txtZIPFile").Text = TracesZip();
+            var messages = Ui.Click(form, "btnExportReport_Click");
+            Assert.True(File.Exists(pdf), string.Join(" | ", messages));
+            Assert.Contains(messages, m => m.Contains("Successfully Exported"));
+        }
+        string text = PdfText(pdf);
+        Assert.Contains("Acme Industries Private Limited", text);
+        Assert.Contains("Lalit Traders", text);
+    }
+
+    [Fact]
+    public void CheckJavaFindsTheJavaOfTheTracesConverters()
+    {
+        using (var form = Ui.OpenMainWindow(demo: false))
+        {
+            var messages = Ui.Click(form, "btnCheckJava_Click");
+            Assert.Contains(messages, m => m.Contains("Java is installed"));
+        }
+    }
+
+    [Fact]
+    public void PrintWithoutAWorkbookAsksForIt()
+    {
+        using (var form = Ui.OpenMainWindow(demo: false))
+        {
+            Ui.Get<RadioButton>(form, "optPaperReturn").Checked = true;
+            Assert.Contains(Ui.Click(form, "btnPaperReturn_Click"), m => m.Contains("Select Excel File"));
+        }
+    }
+}
