@@ -17,7 +17,7 @@ gcc -shared -fPIC -O2 -o bin/winpath.so stubs/Windows/winpath.c -ldl
 [ "$1" = "test" ] || exit 0
 dotnet build tests/tests.csproj -nologo -v q -clp:NoSummary
 # The tests run from tests/bin as the program runs from bin/: the same links, java and cmd.exe stand-ins.
-bash stubs/FVU/build.sh tests/bin/FVU FVU.jar
+mkdir -p tests/bin/FVU && cp bin/FVU/FVU.jar tests/bin/FVU/
 cp bin/Captcha.exe bin/eTdsDNF2122.exe bin/ePayment.exe bin/eTdsWizardReport.exe bin/*.jar bin/winpath.so tests/bin/
 cp -n bin/*.dll tests/bin/
 ETDS_BIN=tests/bin stubs/Windows/etdswizard.sh --setup
