@@ -136,31 +136,41 @@ public class PrintTests
         Assert.Contains("94C", text);
     }
 
-    // A Form 16A download from TRACES: a zip with the caret-separated certificate text.
-    static string TracesZip()
+    // A Form 16A (or Form 16) download from TRACES: a zip with the caret-separated certificate text.
+    static string TracesZip(string formNo = "16A", string pan = "AAAPL1234C", string name = "Lalit Traders")
     {
         string folder = Path.Combine(Path.GetTempPath(), "etds_" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(Path.Combine(folder, "in"));
         var fh = new string[33];
         for (int i = 0; i < fh.Length; i++) fh[i] = "";
-        fh[0] = "FH"; fh[2] = "16A"; fh[3] = "Acme Industries Private Limited"; fh[13] = "AAACA1234A"; fh[14] = "MUMA12345B";
+        fh[0] = "FH"; fh[2] = formNo; fh[3] = "Acme Industries Private Limited"; fh[13] = "AAACA1234A"; fh[14] = "MUMA12345B";
         fh[15] = "2022"; fh[26] = "20211001"; fh[27] = "20211231"; fh[28] = "20220115";
         var sp = new string[32];
         for (int i = 0; i < sp.Length; i++) sp[i] = "";
-        sp[0] = "SP"; sp[1] = "AAAPL1234C"; sp[2] = "Lalit Traders"; sp[30] = "ABCDEFG";
-        File.WriteAllText(Path.Combine(folder, "in", "MUMA12345B_16A.txt"), string.Join("^", fh) + "\n" + string.Join("^", sp) + "\n");
-        string zip = Path.Combine(folder, "MUMA12345B_16A.zip");
+        sp[0] = "SP"; sp[1] = pan; sp[2] = name; sp[30] = "ABCDEFG";
+        File.WriteAllText(Path.Combine(folder, "in", "MUMA12345B_" + formNo + ".txt"), string.Join("^", fh) + "\n" + string.Join("^", sp) + "\n");
+        string zip = Path.Combine(folder, "MUMA12345B_" + formNo + ".zip");
         ZipFile.CreateFromDirectory(Path.Combine(folder, "in"), zip);
         return zip;
     }
 
+    // pdftk, which merges the first page in front of the certificate, runs on after Print returns.
+    static string Merged(string pdf)
+    {
+        for (int i = 0; i < 100 && !File.Exists(pdf); i++) System.Threading.Thread.Sleep(200);
+        System.Threading.Thread.Sleep(500);
+        return PdfText(pdf);
+    }
+
     [Fact]
-    public void Traces16AExportConvertsTheZipIntoCertificates()
+    public void Traces16AExportConvertsTheZipIntoCertificatesWithTheirFirstPage()
     {
         string pdf = Fresh("MUMA12345B_2021-2022", "Q3", "MUMA12345B_2021-2022_16A", "AAAPL1234C_ABCDEFG.pdf");
+        string final = Fresh("MUMA12345B_2021-2022", "Q3", "MUMA12345B_2021-2022_Final16A", "AAAPL1234C_ABCDEFG.pdf");
         using (var form = Ui.OpenMainWindow(demo: false))
         {
             Ui.Get<RadioButton>(form, "optTraces16A").Checked = true;
+            Ui.Get<CheckBox>(form, "chkFirstPage").Checked = true;
             Ui.Select(Ui.Get<ComboBox>(form, "cmbFYTraces"), "2021-2022");
             Ui.Select(Ui.Get<ComboBox>(form, "cmbTracesQuarter"), "Q3");
             Ui.Get<TextBox>(form, "txtTAN").Text = "MUMA12345B";
@@ -172,6 +182,29 @@ public class PrintTests
         string text = PdfText(pdf);
         Assert.Contains("Acme Industries Private Limited", text);
         Assert.Contains("Lalit Traders", text);
+        text = Merged(final);
+        Assert.Equal(2, text.Split('\f').Length - 1);
+        Assert.Contains("Lalit Traders", text);
+    }
+
+    [Fact]
+    public void TracesForm16JoinsPartAWithPartBAnd12BAFromTheWorkbook()
+    {
+        string final = Fresh("MUMA12345B_2021-2022", "MUMA12345B_2021-2022_Form16", "ABCPS1234K_ABCDEFG.pdf");
+        using (var form = Ui.OpenMainWindow(demo: false))
+        {
+            Ui.Get<RadioButton>(form, "optTraces16").Checked = true;
+            Ui.Select(Ui.Get<ComboBox>(form, "cmbFYTraces"), "2021-2022");
+            Ui.Get<TextBox>(form, "txtTAN").Text = "MUMA12345B";
+            Ui.Get<TextBox>(form, "txtZIPFile").Text = TracesZip("16", "ABCPS1234K", "Suresh Patel");
+            Ui.Get<TextBox>(form, "txtTracesExcelFile").Text = CreateEtdsTests.CopyWorkbook("Form16_12BA_Sample.xlsx");
+            var messages = Ui.Click(form, "btnExportReport_Click");
+            Assert.Contains(messages, m => m.Contains("Successfully Exported"));
+        }
+        string text = Merged(final);
+        Assert.Contains("FORM No. 12BA", text);
+        Assert.Contains("Suresh Patel", text);
+        Assert.Contains("116480.00", text);
     }
 
     [Fact]

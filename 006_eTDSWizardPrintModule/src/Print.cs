@@ -1845,8 +1845,8 @@ namespace eTDSWizard.PrintModule
                 string[] FileExistOrnot16APDF;
                 string[] FileExistOrnotFirstPagePDF;
 
-                FileExistOrnot16APDF = Directory.GetFiles(pathTracesForm, "*Pdf");
-                FileExistOrnotFirstPagePDF = Directory.GetFiles(pathFirstPage, "*Pdf");
+                FileExistOrnot16APDF = Directory.GetFiles(pathTracesForm, "*pdf");
+                FileExistOrnotFirstPagePDF = Directory.GetFiles(pathFirstPage, "*pdf");
 
                 if ((FileExistOrnot16APDF.Length > 0) && (FileExistOrnotFirstPagePDF.Length > 0))
                 {
@@ -1856,14 +1856,14 @@ namespace eTDSWizard.PrintModule
                     foreach (string value in FileExistOrnot16APDF)
                     {
                         path16A = value;
-                        panNumber = path16A.Split('\\').Last().Split('.').First().Split('_').First();
+                        panNumber = Path.GetFileName(path16A).Split('.').First().Split('_').First();
 
                         foreach (string valueFirst in FileExistOrnotFirstPagePDF)
                         {
                             pathfirst = valueFirst;
-                            if (panNumber.Contains(pathfirst.Split('\\').Last().Split('.').First().Split('_').First()))
+                            if (panNumber.Contains(Path.GetFileName(pathfirst).Split('.').First().Split('_').First()))
                             {
-                                Process.Start(new ProcessStartInfo("\"" + pathTracesExe + "\\" + strMergeUtility + "\" \"" + pathfirst + "\" \"" + path16A + "\" cat output \"" + PathFinalForm + '\\' + path16A.Split('\\').Last() + "\"") { CreateNoWindow = true, UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardInput = true, RedirectStandardError = true });
+                                Process.Start(new ProcessStartInfo(pathTracesExe + "\\" + strMergeUtility, "\"" + pathfirst + "\" \"" + path16A + "\" cat output \"" + PathFinalForm + '\\' + Path.GetFileName(path16A) + "\"") { CreateNoWindow = true, UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardInput = true, RedirectStandardError = true });
                                 isValid = true;
                                 break;
                             }
@@ -2588,7 +2588,7 @@ namespace eTDSWizard.PrintModule
            
             string strOrgTargetPath = strTargetPath;
 
-            permAssetsPdfFiles = Directory.GetFiles(strPartAPath, "*.Pdf");
+            permAssetsPdfFiles = Directory.GetFiles(strPartAPath, "*.pdf");
 
 
             if (permAssetsPdfFiles.Length > 0)
@@ -2605,7 +2605,7 @@ namespace eTDSWizard.PrintModule
                 foreach (string pdfFileName in permAssetsPdfFiles)
                 {
                     pdfPATH1A = pdfFileName;
-                    panNumber1A = pdfPATH1A.Split('\\').Last().Split('.').First().Split('_').First();
+                    panNumber1A = Path.GetFileName(pdfPATH1A).Split('.').First().Split('_').First();
 
                     pdfPATH1AFileName = " \"" + strFirstPagePath + "\\" + panNumber1A + ".pdf\"";
                     pdfPartAFilePath = " \"" + pdfPATH1A + "\"";
@@ -2631,7 +2631,7 @@ namespace eTDSWizard.PrintModule
                     if (!System.IO.File.Exists(str12BAPath + "\\" + panNumber1A + ".pdf"))
                         pdf12BAPath = " ";
 
-                    Process.Start(new ProcessStartInfo("\"" + pathTracesExe + "\\" +strMergeUtility + "\"" + pdfPATH1AFileName + pdfPartAFilePath + pdfPATH1BFilePath + pdf12BAPath + " cat output \"" + strTargetPath + "\\" + pdfFileName.Split('\\').Last() + "\"") { CreateNoWindow = true, UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardInput = true, RedirectStandardError = true });
+                    Process.Start(new ProcessStartInfo(pathTracesExe + "\\" +strMergeUtility, pdfPATH1AFileName + pdfPartAFilePath + pdfPATH1BFilePath + pdf12BAPath + " cat output \"" + strTargetPath + "\\" + Path.GetFileName(pdfFileName) + "\"") { CreateNoWindow = true, UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardInput = true, RedirectStandardError = true });
                     isValid = true;
                 }
 
