@@ -50,11 +50,15 @@ public class CorrectionTests
 
         Assert.Equal(new[] { "1", "2", "3", "4" }, lines.Select(l => l[0]));
         Assert.Equal(new[] { "FH", "BH", "CD", "DD" }, lines.Select(l => l[1]));
+        Assert.Equal(18, lines[0].Length);                            // every field of the file header
         Assert.Equal("C", lines[0][3]);                               // upload type: correction
         Assert.Equal("1", lines[0][8]);                               // one batch
         Assert.Equal(new[] { "26Q", "C3", "1" }, new[] { lines[1][4], lines[1][5], lines[1][6] });
         Assert.Equal("MUMA12345B", lines[1][12]);
+        Assert.Equal("1", lines[1][3]);                               // challans in the batch
+        Assert.Equal("15000.00", lines[1][46]);                       // their deposits
         Assert.Equal("1", lines[2][3]);                               // challan 1 as filed
+        Assert.Equal("1", lines[2][4]);                               // deductees of the challan in the file
         Assert.Equal("2000.00", lines[2][29]);                        // TDS of the challan's deductees: the change
         var deductee = lines[3];
         Assert.Equal(new[] { "1", "2", "U" }, new[] { deductee[3], deductee[4], deductee[5] });

@@ -77,9 +77,9 @@ namespace eTdsWizard.CreateTextFile
                               .Select(t => new
                               {
                                   eTdsCorrMode = t.Key,
-                                  Total_OLTAS = t.Sum(j => Convert.ToDouble(j.Field<string>("TDSAmount"))) + t.Sum(j => Convert.ToDouble(j.Field<string>("SCHARGE")))
-                                 + t.Sum(j => Convert.ToDouble(j.Field<string>("InterestAmount"))) + t.Sum(j => Convert.ToDouble(j.Field<string>("LateDeductionFeeAmount")))
-                                 + t.Sum(j => Convert.ToDouble(j.Field<string>("PenaltyAmount"))) + t.Sum(j => Convert.ToDouble(j.Field<string>("IncomeTaxAmountAsPerTaxReturnForm")))
+                                  Total_OLTAS = t.Sum(j => Convert.ToDouble(j.Field<string>("OLTAS_TDS"))) + t.Sum(j => Convert.ToDouble(j.Field<string>("OLTAS_SC")))
+                                 + t.Sum(j => Convert.ToDouble(j.Field<string>("OLTAS_INT"))) + t.Sum(j => Convert.ToDouble(j.Field<string>("Fee")))
+                                 + t.Sum(j => Convert.ToDouble(j.Field<string>("OLTAS_OTH"))) + t.Sum(j => Convert.ToDouble(j.Field<string>("OLTAS_CESS")))
                               });
 
                     foreach (var arrangedOLTROllUp in OLTASChallanDetail)
@@ -313,11 +313,10 @@ namespace eTdsWizard.CreateTextFile
                                 deducteeTableRecords = dsFinalData.Tables[tableNameDeducteeDetails].AsEnumerable().Where(s => s.Field<string>("ChallanDetailRecordNumber") == eachChallan.ChallanNo).Distinct().Count();
                             }
 
-                            // Reads BatchNumber from the batch header through the challan's record
-                            // number. Because FirstOrDefault gives null when no header row
-                            // matches, the ToString call then throws and the outer catch ends the
-                            // method.
-                            var FileHeaderBatchNumber = dsFinalData.Tables[tableNameBatchHeader].AsEnumerable().Where(s => s.Field<string>("ChallanDetailRecordNumber") == eachChallan.ChallanNo)
+                            // Reads BatchNumber from the batch header row of the challan's mode.
+                            // Because FirstOrDefault gives null when no header row matches, the
+                            // ToString call then throws and the outer catch ends the method.
+                            var FileHeaderBatchNumber = dsFinalData.Tables[tableNameBatchHeader].AsEnumerable().Where(s => s.Field<string>(eTDSCorrectionModeColumnName) == eachChallan.Mode)
                                 .Select(s => s.Field<string>("BatchNumber")).FirstOrDefault().ToString();
 
 

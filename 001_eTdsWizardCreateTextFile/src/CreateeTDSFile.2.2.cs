@@ -487,11 +487,11 @@ namespace eTdsWizard.CreateTextFile
                                     }
                                 }
                             }
-                            // Other lines have their last three characters removed when the
-                            // third-from-last character is '^'. Lines of fewer than three
-                            // characters throw here, and the catch logs the error and drops that
-                            // line.
-                            if (dasdc[dasdc.Length - 3].ToString() == "^" && !(jai[i3].Contains("^BH^") || jai[i3].Contains("^SD^") || jai[i3].Contains("^S16^") || jai[i3].Contains("^C6A^")))
+                            // Other lines, except the file header, have their last three
+                            // characters removed when the third-from-last character is '^'. Lines
+                            // of fewer than three characters throw here, and the catch logs the
+                            // error and drops that line.
+                            if (dasdc[dasdc.Length - 3].ToString() == "^" && !(jai[i3].Contains("^FH^") || jai[i3].Contains("^BH^") || jai[i3].Contains("^SD^") || jai[i3].Contains("^S16^") || jai[i3].Contains("^C6A^")))
                             {
                                 jai[i3] = String.Empty;
                                 for (int fd = 0; fd < dasdc.Length - 3; fd++)
