@@ -25,10 +25,27 @@ public class CorrectionTests
         return path;
     }
 
-    static string[][] CreateCorrection(string form, string quarter, string workbook)
+    // The window's choices and its Create Correction button, as a user makes the file; then, with
+    // the filed statement's file and the challans' CSI file given, its Validate button.
+    static string[][] CreateCorrection(string form, string quarter, string workbook, string tdsFile = null, string csiFile = null)
     {
-        string error;
-        Assert.True(new Correction().CreateCorrectionFile("2021-22", form, quarter, workbook, out error), error);
+        using (var window = new Correction())
+        {
+            window.Show();
+            Ui.Select(Ui.Get<System.Windows.Forms.ComboBox>(window, "cmbFY"), "2021-22");
+            Ui.Select(Ui.Get<System.Windows.Forms.ComboBox>(window, "cmbFormNo"), form);
+            Ui.Select(Ui.Get<System.Windows.Forms.ComboBox>(window, "cmbQuarter"), quarter);
+            Ui.Get<System.Windows.Forms.TextBox>(window, "txtExcelFilePath").Text = workbook;
+            var messages = Ui.Click(window, "btnCreateCorrection_Click");
+            Assert.True(Ui.Get<System.Windows.Forms.Button>(window, "btnValidate").Enabled, string.Join(" | ", messages));
+            if (tdsFile != null)
+            {
+                Ui.Get<System.Windows.Forms.TextBox>(window, "txtTdsFile").Text = tdsFile;
+                Ui.Get<System.Windows.Forms.TextBox>(window, "txtCSIFile").Text = csiFile;
+                messages = Ui.Click(window, "btnValidate_Click");
+                Assert.StartsWith("Correction file validated", Ui.Get<System.Windows.Forms.Label>(window, "lblStatus").Text + string.Join(" | ", messages));
+            }
+        }
         string file = Path.Combine(CreateEtdsTests.AppPath, "CorrectionFiles", "202122", form, quarter, "Corr" + form.Substring(0, form.Length - 1) + quarter + ".txt");
         return File.ReadAllLines(file).Select(l => l.Split('^')).ToArray();
     }
@@ -95,7 +112,11 @@ public class CorrectionTests
     [Fact]
     public void Sample24QGivesC3CorrectionFile()
     {
-        var lines = CreateCorrection("24Q", "Q3", CreateEtdsTests.CopyWorkbook("Form24Q_Correction_Sample.xlsx"));
+        string filed = Path.Combine(Path.GetTempPath(), "etds_filed_24Q3.tds");
+        string csi = Path.Combine(Path.GetTempPath(), "etds_MUMA12345B.csi");
+        File.WriteAllText(filed, "1^FH^NS1^R^31122021^1^D^MUMA12345B^1^eTdsWizard^^^^^^^^\n");
+        File.WriteAllText(csi, "CSI^MUMA12345B^01102021^31122021\n0510308^07112021^00123^0021^200^12480.00\n");
+        var lines = CreateCorrection("24Q", "Q3", CreateEtdsTests.CopyWorkbook("Form24Q_Correction_Sample.xlsx"), filed, csi);
         Assert.Equal(new[] { "FH", "BH", "CD", "DD" }, lines.Select(l => l[1]));
         Assert.Equal(new[] { "24Q", "C3" }, new[] { lines[1][4], lines[1][5] });
         Assert.Equal(new[] { "1", "1", "U", "5600.00", "7280.00" }, new[] { lines[3][3], lines[3][4], lines[3][5], lines[3][13], lines[3][17] });
