@@ -154,11 +154,11 @@ public class PrintTests
         return zip;
     }
 
-    // pdftk, which merges the first page in front of the certificate, runs on after Print returns.
+    // pdftk, which merges the PDFs, runs on after Print returns: the text once the PDF is whole.
     static string Merged(string pdf)
     {
-        for (int i = 0; i < 100 && !File.Exists(pdf); i++) System.Threading.Thread.Sleep(200);
-        System.Threading.Thread.Sleep(500);
+        for (int i = 0; i < 100 && !(File.Exists(pdf) && File.ReadAllText(pdf).TrimEnd().EndsWith("%%EOF")); i++)
+            System.Threading.Thread.Sleep(200);
         return PdfText(pdf);
     }
 
