@@ -261,24 +261,55 @@ public class SigningTests
     // again on Dispose. Mono's store keeps a certificate's private key in a key container named by
     // the certificate's hash as Mono.Security computes it; the certificate is made with
     // Mono.Security, which Mono ships.
+    // Now and then (a few in a hundred) Mono's store gives the new certificate back without its key
+    // or with a key that the CMS signer cannot read; such a one is made again.
     private sealed class StoreCertificate : IDisposable
     {
         public readonly string CommonName;
-        private readonly X509Certificate2 certificate;
-        private readonly string keyContainer;
+        private X509Certificate2 certificate;
+        private string keyContainer;
 
         public string Thumbprint => certificate.Thumbprint;
 
         public StoreCertificate(string commonName)
         {
             CommonName = commonName;
+            for (int attempt = 1; ; attempt++)
+            {
+                Create();
+                if (attempt == 5 || SignsFromStore())
+                    break;
+                Dispose();
+            }
+        }
+
+        private bool SignsFromStore()
+        {
+            using (var store = new X509Store(StoreName.My, StoreLocation.CurrentUser))
+            {
+                store.Open(OpenFlags.ReadOnly);
+                X509Certificate2 stored = store.Certificates.Find(X509FindType.FindByThumbprint, Thumbprint, false).Cast<X509Certificate2>().FirstOrDefault();
+                try
+                {
+                    new SignedCms(new ContentInfo(new byte[] { 1 }), true).ComputeSignature(new CmsSigner(stored));
+                    return true;
+                }
+                catch (Exception)
+                {
+                    return false;
+                }
+            }
+        }
+
+        private void Create()
+        {
             using (var rsa = new RSACryptoServiceProvider(2048))
             {
                 Assembly monoSecurity = Assembly.Load("Mono.Security, Version=4.0.0.0, Culture=neutral, PublicKeyToken=0738eb9f132ed756");
                 dynamic builder = Activator.CreateInstance(monoSecurity.GetType("Mono.Security.X509.X509CertificateBuilder"), (byte)3);
                 builder.SerialNumber = Guid.NewGuid().ToByteArray().Take(16).ToArray();
-                builder.IssuerName = "CN=" + commonName;
-                builder.SubjectName = "CN=" + commonName;
+                builder.IssuerName = "CN=" + CommonName;
+                builder.SubjectName = "CN=" + CommonName;
                 builder.NotBefore = DateTime.UtcNow.AddDays(-1);
                 builder.NotAfter = DateTime.UtcNow.AddDays(30);
                 builder.SubjectPublicKey = rsa;
