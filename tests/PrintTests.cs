@@ -79,6 +79,23 @@ public class PrintTests
     }
 
     [Fact]
+    public void Annexure24QPrintsTheEmployeesChapterVIADeductions()
+    {
+        string pdf = Fresh("Reports", "Form24Q", "Form24QAnnexData.pdf");
+        using (var form = PaperForm("optPaperReturnAnnexure", "Form24Q_Sample.xlsx", "24Q", "Q4"))
+        {
+            var messages = Ui.Click(form, "btnPaperReturn_Click");
+            Assert.True(File.Exists(pdf), string.Join(" | ", messages));
+        }
+        string text = PdfText(pdf);
+        Assert.Contains("Annexure II", text);
+        Assert.Contains("Suresh Patel", text);
+        // The Chapter VI-A rows of the salary sheet, per employee: 80C alone, the others summed.
+        Assert.Matches(@"section 80C:\s+150000\.00", text);
+        Assert.Matches(@"Other Chapter VI-A deductions:\s+25000\.00", text);
+    }
+
+    [Fact]
     public void Form16With12BAPrintsOneCertificatePerEmployee()
     {
         string folder = Path.Combine(AppPath, "Form16_MUMA12345B_2021-22");

@@ -15,7 +15,7 @@ using System.Xml;
 
 namespace eTDSWizard.PrintModule
 {
-    public class Print
+    public partial class Print
     {
         #region Initialization
         string strAppPath;
@@ -1274,6 +1274,7 @@ namespace eTDSWizard.PrintModule
                 }
                 else
                 {
+                    dsFinalWithData = ChapVIATablesOfAnnexure(dsFinalWithData);
                     dtWithTableMarge_Annex = MergeTables(dsFinalWithData.Tables[4], dtWithTableMarge, "BatchNumber");
                     dtWithTableMarge_Annex.Columns.Add("ENTAllowAmount");
                     dtWithTableMarge_Annex.Columns.Add("PTaxAmount");
