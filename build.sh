@@ -25,10 +25,10 @@ RUNNER=$(ls -d ${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9
 # The runner sits beside the program, so that Application.StartupPath is the program folder.
 cp "$(dirname "$RUNNER")"/* tests/bin/
 set +e
-(cd tests/bin && PATH="$PWD/../../stubs/Windows:$PATH" LANG=en_IN.UTF-8 xvfb-run -a env LD_PRELOAD="$PWD/winpath.so" mono xunit.console.exe tests.dll -parallel none) | tee /tmp/etds-test.log
+(cd tests/bin && PATH="$PWD/../../stubs/Windows:$PATH" LANG=en_IN.UTF-8 xvfb-run -a env LD_PRELOAD="$PWD/winpath.so" mono xunit.console.exe tests.dll -parallel none) | tee "${TMPDIR:-/tmp}/etds-test.log"
 rc=${PIPESTATUS[0]}
-total=$(grep -oE "Total: [0-9]+" /tmp/etds-test.log | tail -1 | grep -oE "[0-9]+")
-failed=$(grep -oE "Failed: [0-9]+" /tmp/etds-test.log | tail -1 | grep -oE "[0-9]+")
-skipped=$(grep -oE "Skipped: [0-9]+" /tmp/etds-test.log | tail -1 | grep -oE "[0-9]+")
+total=$(grep -oE "Total: [0-9]+" "${TMPDIR:-/tmp}/etds-test.log" | tail -1 | grep -oE "[0-9]+")
+failed=$(grep -oE "Failed: [0-9]+" "${TMPDIR:-/tmp}/etds-test.log" | tail -1 | grep -oE "[0-9]+")
+skipped=$(grep -oE "Skipped: [0-9]+" "${TMPDIR:-/tmp}/etds-test.log" | tail -1 | grep -oE "[0-9]+")
 echo "$(( ${total:-0} - ${failed:-0} - ${skipped:-0} )) passed, ${failed:-0} failed"
 [ -n "$total" ] && exit $rc || exit 1
