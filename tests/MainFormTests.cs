@@ -92,6 +92,20 @@ public class MainFormTests : IDisposable
         Assert.False(File.Exists(Program.strLICDetailXMLFile));
     }
 
+    // The licence re-check of every 5 minutes: the licence server refuses, the user is told and
+    // the window stays open, still the demo version.
+    [Fact]
+    public void AFailedLicenceRecheckIsShownAndTheWindowStaysOpen()
+    {
+        using (var form = Ui.OpenMainWindow(demo: true))
+        {
+            Assert.Contains("licence server not reachable", Assert.Single(Ui.Click(form, "OnTimerEvent")));
+            Application.DoEvents();
+            Assert.True(form.Visible);
+        }
+        Assert.True(Program.blnIsDemoVersion);
+    }
+
     [Fact]
     public void TheLogTabListsTheValidatedFiles()
     {
@@ -167,7 +181,7 @@ public class MainFormTests : IDisposable
         return null;
     }
 
-    private static void SetField(object form, string name, object value)
+    internal static void SetField(object form, string name, object value)
     {
         typeof(frmMainForm).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, value);
     }

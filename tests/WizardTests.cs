@@ -79,6 +79,35 @@ public class WizardTests
         }
     }
 
+    // Create writes the last selections beside the program; Fast Forward in a new window reads them back.
+    [Fact]
+    public void FastForwardRefillsTheLastCreatedReturn()
+    {
+        string workbook = CreateEtdsTests.CopyWorkbook("Form26Q_Sample.xlsx");
+        string lastFile = Path.Combine(Path.GetDirectoryName(workbook), "LastFile.txt");
+        using (var form = Ui.OpenMainWindow(demo: false))
+        {
+            MainFormTests.SetField(form, "strLastFilePath", lastFile);
+            Choose(form, "2021-22", "26Q", "Q3");
+            Ui.Get<TextBox>(form, "txtExcelFilePath").Text = workbook;
+            Ui.Click(form, "btnCreateeTds_Click");
+        }
+        using (var form = Ui.OpenMainWindow(demo: false))
+        {
+            MainFormTests.SetField(form, "strLastFilePath", lastFile);
+            Choose(form, "2021-22", "27Q", "Q1");
+            Ui.Get<CheckBox>(form, "chkFastForward").Checked = true;
+            Assert.Equal("2021-22", Ui.Get<ComboBox>(form, "cmbFY").Text);
+            Assert.Equal("26Q", Ui.Get<ComboBox>(form, "cmbFormNo").Text);
+            Assert.Equal("Q3", Ui.Get<ComboBox>(form, "cmbQuarter").Text);
+            Assert.Equal(workbook, Ui.Get<TextBox>(form, "txtExcelFilePath").Text);
+            Ui.Get<CheckBox>(form, "chkFastForward").Checked = false;
+            Assert.Equal(-1, Ui.Get<ComboBox>(form, "cmbFY").SelectedIndex);
+            Assert.Equal(-1, Ui.Get<ComboBox>(form, "cmbQuarter").SelectedIndex);
+            Assert.Equal("", Ui.Get<TextBox>(form, "txtExcelFilePath").Text);
+        }
+    }
+
     [Fact]
     public void DemoVersionWritesTheDemoFileInstead()
     {

@@ -565,6 +565,9 @@ namespace eTDSWizard.WinForm
         private void chkFastForward_CheckedChanged(object sender, EventArgs e)
         {
             Program.blnFastForward = chkFastForward.Checked;
+            // Emptied as at start: under Mono a list bound to data does not go back to no selection
+            // (its CurrencyManager turns position -1 into 0, which runs the form's handler without a year).
+            cmbFormNo.DataSource = cmbQuarter.DataSource = null;
             cmbFY.SelectedIndex = -1;
             cmbFormNo.SelectedIndex = -1;
             cmbQuarter.SelectedIndex = -1;
@@ -589,18 +592,18 @@ namespace eTDSWizard.WinForm
                         // Split Array by Enter char
                         StrArrayFileContant = StrFileContant.Split('\n');
 
-                        cmbFY.SelectedIndex = cmbFY.Items.IndexOf((StrArrayFileContant[0].Substring(0, StrArrayFileContant[0].IndexOf('\r'))));
-                        cmbFormNo.SelectedIndex = cmbFormNo.Items.IndexOf((StrArrayFileContant[1].Substring(0, StrArrayFileContant[1].IndexOf('\r'))));
-                        cmbQuarter.SelectedIndex = cmbQuarter.Items.IndexOf((StrArrayFileContant[2].Substring(0, StrArrayFileContant[2].IndexOf('\r'))));
+                        cmbFY.SelectedIndex = cmbFY.FindStringExact(StrArrayFileContant[0].TrimEnd('\r'));
+                        cmbFormNo.SelectedIndex = cmbFormNo.FindStringExact(StrArrayFileContant[1].TrimEnd('\r'));
+                        cmbQuarter.SelectedIndex = cmbQuarter.FindStringExact(StrArrayFileContant[2].TrimEnd('\r'));
 
                         if (StrArrayFileContant[3] != "" && StrArrayFileContant[3] != "")
                         {
-                            txtExcelFilePath.Text = StrArrayFileContant[3].Substring(0, StrArrayFileContant[3].IndexOf('\r'));
+                            txtExcelFilePath.Text = StrArrayFileContant[3].TrimEnd('\r');
                         }
 
                         if (StrArrayFileContant[4] != "" && StrArrayFileContant[4] != "")
                         {
-                            txtCSIFile.Text = StrArrayFileContant[4].Substring(0, StrArrayFileContant[4].IndexOf('\r'));
+                            txtCSIFile.Text = StrArrayFileContant[4].TrimEnd('\r');
                         }
                     }
                 }
