@@ -120,36 +120,29 @@ public class SigningTests
     }
 
     [Fact]
-    public void TheSmtpTabShowsTheSavedSettings()
+    public void TheSmtpTabSavesItsSettingsForTheNextStart()
     {
         using (var dirs = new Folders())
         {
-            var table = new DataTable("SMTPDetails");
             var values = new Dictionary<string, string>
             {
-                { "SMTPServer", "smtp.example.com" }, { "PortNumber", "587" }, { "UserName", "tds@example.com" }, { "Password", "secret" },
-                { "SenderName", "Accounts" }, { "SenderMailID", "tds@example.com" }, { "CCTo", "cc@example.com" }, { "SSL", "True" }
+                { "txtSMTPServer", "smtp.example.com" }, { "txtPortNumber", "587" }, { "txtUserName", "tds@example.com" }, { "txtPasswordSMTP", "secret" },
+                { "txtSenderName", "Accounts" }, { "txtSenderMailID", "tds@example.com" }, { "txtCCTo", "cc@example.com" }
             };
-            foreach (string column in values.Keys)
-                table.Columns.Add(column);
-            table.Rows.Add(values.Values.Cast<object>().ToArray());
-            using (var ds = new DataSet())
+            using (var form = Ui.OpenMainWindow(demo: false))
             {
-                ds.Tables.Add(table);
-                ds.WriteXml(Path.Combine(dirs.Root, "SMTPDetails.xml"));
+                SetField(form, "strApplicationPath", dirs.Root);
+                foreach (var value in values)
+                    Field<TextBox>(form, value.Key).Text = value.Value;
+                Field<CheckBox>(form, "chkSSL").Checked = true;
+                Assert.Contains("Updated successfully!!!", Assert.Single(Ui.Click(form, "btnSaveSMTP_Click")));
             }
-
-            using (var form = new frmMainForm())
+            using (var form = Ui.OpenMainWindow(demo: false))
             {
                 SetField(form, "strApplicationPath", dirs.Root);
                 Call(form, "loadSMTPDetails");
-                Assert.Equal("smtp.example.com", Field<TextBox>(form, "txtSMTPServer").Text);
-                Assert.Equal("587", Field<TextBox>(form, "txtPortNumber").Text);
-                Assert.Equal("tds@example.com", Field<TextBox>(form, "txtUserName").Text);
-                Assert.Equal("secret", Field<TextBox>(form, "txtPasswordSMTP").Text);
-                Assert.Equal("Accounts", Field<TextBox>(form, "txtSenderName").Text);
-                Assert.Equal("tds@example.com", Field<TextBox>(form, "txtSenderMailID").Text);
-                Assert.Equal("cc@example.com", Field<TextBox>(form, "txtCCTo").Text);
+                foreach (var value in values)
+                    Assert.Equal(value.Value, Field<TextBox>(form, value.Key).Text);
                 Assert.True(Field<CheckBox>(form, "chkSSL").Checked);
             }
         }

@@ -157,6 +157,30 @@ namespace eTDSWizard.WinForm
         }
 
         /// <summary>
+        /// Saves the SMTP tab in SMTPDetails.xml with the columns loadSMTPDetails reads back.
+        /// </summary>
+        private void btnSaveSMTP_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                DataTable dtSMTP = new DataTable("SMTPDetails");
+                foreach (string strColumn in new[] { "SMTPServer", "PortNumber", "UserName", "Password", "SenderName", "SenderMailID", "CCTo", "SSL" })
+                    dtSMTP.Columns.Add(strColumn);
+                dtSMTP.Rows.Add(txtSMTPServer.Text, txtPortNumber.Text, txtUserName.Text, txtPasswordSMTP.Text, txtSenderName.Text, txtSenderMailID.Text, txtCCTo.Text, chkSSL.Checked.ToString());
+                using (DataSet ds = new DataSet())
+                {
+                    ds.Tables.Add(dtSMTP);
+                    ds.WriteXml(strApplicationPath + "\\SMTPDetails.xml");
+                }
+                MessageBox.Show("Updated successfully!!!", strMessageboxHeading, MessageBoxButtons.OK, MessageBoxIcon.Information);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message, strMessageboxHeading, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+        }
+
+        /// <summary>
         /// File that keeps the last signature position between runs.
         /// </summary>
         private string strSignPositionXML

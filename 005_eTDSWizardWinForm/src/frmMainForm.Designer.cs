@@ -690,6 +690,7 @@ namespace eTDSWizard.WinForm
             this.chkFastForward.TabIndex = 9;
             this.chkFastForward.Text = "Fast Forward";
             this.chkFastForward.UseVisualStyleBackColor = true;
+            this.chkFastForward.CheckedChanged += new System.EventHandler(this.chkFastForward_CheckedChanged);
             // 
             // lblSection
             // 
@@ -1798,6 +1799,7 @@ namespace eTDSWizard.WinForm
             this.btnSaveSMTP.TabIndex = 23;
             this.btnSaveSMTP.Text = "Save";
             this.btnSaveSMTP.UseVisualStyleBackColor = true;
+            this.btnSaveSMTP.Click += new System.EventHandler(this.btnSaveSMTP_Click);
             // 
             // tbCorrection
             // 
