@@ -107,6 +107,9 @@ namespace eTDSWizard.WinForm
 
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
+            // An exception that leaves a handler shows its message and the program goes on, as with
+            // .NET's standard error dialog (Mono ends the program where no handler is set).
+            Application.ThreadException += (sender, e) => ShowException(e.Exception);
 
             // Version of this program and its release date, as 008 reads them.
             System.Reflection.Assembly thisAssembly = typeof(Program).Assembly;
@@ -134,6 +137,14 @@ namespace eTDSWizard.WinForm
             CheckLicense();
 
             Application.Run(new frmMainForm());
+        }
+
+        /// <summary>
+        /// Shows the message of an exception that a handler or the licence re-check did not catch.
+        /// </summary>
+        internal static void ShowException(Exception ex)
+        {
+            MessageBox.Show(ex.Message, strMessageboxHeading, MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
 
         /// <summary>

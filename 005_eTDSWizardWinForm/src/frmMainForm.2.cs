@@ -316,7 +316,9 @@ namespace eTDSWizard.WinForm
             oReturnStatus = valid_Regkey();
             if (!oReturnStatus.pro_status)
             {
-                throw new Exception(oReturnStatus.pro_description);
+                // Mono raises a timer's Tick outside the window's exception handling, where an exception
+                // ends the program: the failure is shown as one that leaves a handler.
+                Program.ShowException(new Exception(oReturnStatus.pro_description));
             }
         }
 
