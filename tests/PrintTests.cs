@@ -3,7 +3,9 @@ using System.Diagnostics;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
+using ClosedXML.Excel;
 using Xunit;
 
 // The Print Forms tab driven through its handlers: each report family from its workbook (or the
@@ -47,6 +49,22 @@ public class PrintTests
         return form;
     }
 
+    // A sheet of the workbook that the Print tab names, changed before "Print".
+    static void Edit(Form form, string sheet, Action<IXLWorksheet> edit)
+    {
+        using (var wb = new XLWorkbook(Ui.Get<TextBox>(form, "txtExcelPathPrint").Text))
+        {
+            edit(wb.Worksheet(sheet));
+            wb.Save();
+        }
+    }
+
+    // The values printed after a label, in the order of the records.
+    static string[] Values(string text, string label)
+    {
+        return Regex.Matches(text, Regex.Escape(label) + @":\s+(.+)").Cast<Match>().Select(m => m.Groups[1].Value.Trim()).ToArray();
+    }
+
     [Fact]
     public void PaperReturn26QPrintsTheReturnOfTheWorkbook()
     {
@@ -61,6 +79,16 @@ public class PrintTests
         Assert.Contains("Acme Industries Private Limited", text);
         Assert.Contains("MUMA12345B", text);
         Assert.Contains("December-2021", text);
+
+        // The annexure prints each deductee with its challan's total (tax 15000 and interest 1), not its own amount.
+        string annexure = Fresh("Reports", "Form26Q", "Form26QAnnexData.pdf");
+        using (var form = PaperForm("optPaperReturnAnnexure", "Form26Q_Sample.xlsx", "26Q", "Q3"))
+        {
+            Edit(form, "Challan", sheet => sheet.Cell("E2").Value = 1);
+            var messages = Ui.Click(form, "btnPaperReturn_Click");
+            Assert.True(File.Exists(annexure), string.Join(" | ", messages));
+        }
+        Assert.Equal(new[] { "15001.00", "15001.00", "6000.00" }, Values(PdfText(annexure), "Total tax deposited (challan)"));
     }
 
     [Fact]
@@ -69,6 +97,7 @@ public class PrintTests
         string pdf = Fresh("Reports", "Form24Q", "Form24QData.pdf");
         using (var form = PaperForm("optPaperReturn", "Form24Q_Sample.xlsx", "24Q", "Q4"))
         {
+            Edit(form, "Challan", sheet => sheet.Cell("E3").Value = 5);
             var messages = Ui.Click(form, "btnPaperReturn_Click");
             Assert.True(File.Exists(pdf), string.Join(" | ", messages));
         }
@@ -76,6 +105,9 @@ public class PrintTests
         Assert.Contains("FORM No. 24Q", text);
         Assert.Contains("Acme Industries Private Limited", text);
         Assert.Contains("March-2022", text);
+        // The challans' totals (12000 + 480 cess; 3000 + 120 cess + 5 interest) on each deductee's line and summed once each.
+        Assert.Equal(new[] { "12480.00", "12480.00", "3125.00" }, Values(text, "Total tax deposited"));
+        Assert.Equal(new[] { "15605" }, Values(text, "Grand total deposited"));
     }
 
     [Fact]
@@ -124,12 +156,21 @@ public class PrintTests
             Assert.Equal("27EQ", Ui.Get<ComboBox>(form, "cmbFormNo1").Text);
             Ui.Select(Ui.Get<ComboBox>(form, "cmbQuarter1"), "Q3");
             Ui.Get<TextBox>(form, "txtExcelPathPrint").Text = CreateEtdsTests.CopyWorkbook("Form27EQ_Sample.xlsx");
+            // A fourth collectee like the third, both under one certificate number; the first two have none.
+            Edit(form, "Collectee", sheet =>
+            {
+                sheet.Range("A4:S4").CopyTo(sheet.Cell("A5"));
+                sheet.Cell("A5").Value = 4;
+                sheet.Cell("R4").Value = sheet.Cell("R5").Value = "AB1234567C";
+            });
             var messages = Ui.Click(form, "btnPaperReturn_Click");
             Assert.True(File.Exists(pdf), string.Join(" | ", messages));
         }
         string text = PdfText(pdf);
         Assert.Contains("FORM No. 27D", text);
         Assert.Contains("MUMA12345B", text);
+        // Each certificate page carries the amount of its certificate: a collectee's own, or its certificate number's.
+        Assert.Equal(new[] { "One Thousand", "Two Thousand", "Twenty Four Thousand", "Twenty Four Thousand" }, Values(text, "Total tax deposited (in words)"));
     }
 
     [Fact]

@@ -429,12 +429,14 @@ namespace eTDSWizard.PrintModule
                     dtWithTableMarge.Rows[i]["ToDate"] = toDate;
                 }
 
+                // A collectee row without a certificate number is a certificate of its own.
+                Func<DataRow, string> certificateOf = r => r["CertificateNo"].ToString() != "" ? r["CertificateNo"].ToString() : r["ChallanDetailRecordNumber"] + "/" + r["DeducteeRecordNo"];
                 var result = from b in dtWithTableMarge.AsEnumerable()
-                             group b by b.Field<string>("CertificateNo") into g
+                             group b by certificateOf(b) into g
                              select new
                              {
                                  TotalTaxDeducted = g.Sum(item => Convert.ToDouble(item.Field<string>("TotalTaxDeposited"))).ToString(),
-                                 CertificateNo = g.Max(item => item.Field<string>("CertificateNo")).ToString()
+                                 CertificateNo = g.Key
                              };
 
                 if (result.Count() > 1 || result != null)
@@ -448,7 +450,7 @@ namespace eTDSWizard.PrintModule
 
                         for (int j = 0; j < dtWithTableMarge.Rows.Count; j++)
                         {
-                            if (dtWithTableMarge.Rows[j]["CertificateNo"].ToString() == certificateNumbers[i])
+                            if (certificateOf(dtWithTableMarge.Rows[j]) == certificateNumbers[i])
                             {
 
                                 dtWithTableMarge.Rows[j]["TotalAmmountInWords"] = InWords.ToString();
@@ -660,6 +662,7 @@ namespace eTDSWizard.PrintModule
                 }
                 else
                 {
+                    dtWithTableMarge.Columns.Add("TotalOLTAS", typeof(string), "TotalTaxDeposited");
                     dtWithTableMarge_Annex = MergeTables(dsFinalWithData.Tables[3], dtWithTableMarge, "ChallanDetailRecordNumber");
                     dtWithTableMarge_Annex.TableName = "Form" + strSelectedFormNo + "AnnexData";
                     pathDataSourceXml = pathXmlTemp + "\\" + dtWithTableMarge_Annex.TableName + "_Data.xml";
@@ -1235,6 +1238,7 @@ namespace eTDSWizard.PrintModule
                     DataTable dtWithTableMarge_Temp = dtWithTableMarge;
                     try
                     {
+                        dsFinalWithData.Tables[2].Columns.Add("TotalOLTAS", typeof(string), "TotalTaxDeposited");
                         dtWithTableMarge = MergeTables(dsFinalWithData.Tables[2], dtWithTableMarge, "BatchNumber");
                         dtWithTableMarge = MergeTables(dsFinalWithData.Tables[3], dtWithTableMarge, "ChallanDetailRecordNumber");
                         List<string> challanSerialNumber = dtWithTableMarge.AsEnumerable().Select(s => s.Field<string>("ChallanDetailRecordNumber")).Distinct().ToList();
@@ -1483,7 +1487,7 @@ namespace eTDSWizard.PrintModule
                                                                 TotalOLTAS_INT = s.Average(x => string.IsNullOrEmpty(x.Field<string>("OLTAS_INT")) ? 0 :Convert.ToDouble(x.Field<string>("OLTAS_INT"))),
                                                                 TotalFee = s.Average(x => string.IsNullOrEmpty(x.Field<string>("Fee")) ? 0 : Convert.ToDouble(x.Field<string>("Fee"))),
                                                                 TotalOLTAS_OTH = s.Average(x => string.IsNullOrEmpty(x.Field<string>("OLTAS_OTH")) ? 0 : Convert.ToDouble(x.Field<string>("OLTAS_OTH"))),                                  
-                                                                TotalOLTAS = s.Average(x => string.IsNullOrEmpty(x.Field<string>("TotalTaxDeposited")) ? 0 : Convert.ToDouble(x.Field<string>("TotalTaxDeposited")))
+                                                                TotalOLTAS = s.Average(x => string.IsNullOrEmpty(x.Field<string>("TotalOLTAS")) ? 0 : Convert.ToDouble(x.Field<string>("TotalOLTAS")))
                                                             });
 
             dtWithTableMarge.Columns.Add("SumOLTAS_TDS", typeof(string));
