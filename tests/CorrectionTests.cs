@@ -109,16 +109,86 @@ public class CorrectionTests
             Assert.Contains("Invalid PAN", wb.Worksheet("Deductee_Corrected").Cell(2, 24).GetString());
     }
 
+    // The filed statement (its file header) and the CSI file with the given challans of the
+    // samples (BSR^date^serial^minor head^amount), for the Validate button.
+    static string[] FiledFiles(string form, params string[] challans)
+    {
+        string filed = Path.Combine(Path.GetTempPath(), "etds_filed_" + form + "3.tds");
+        string csi = Path.Combine(Path.GetTempPath(), "etds_MUMA12345B_" + form + ".csi");
+        File.WriteAllText(filed, "1^FH^NS1^R^31122021^1^D^MUMA12345B^1^eTdsWizard^^^^^^^^\n");
+        File.WriteAllText(csi, "CSI^MUMA12345B^01102021^31122021\n" + string.Join("", challans.Select(c => "0510308^" + c + "\n")));
+        return new[] { filed, csi };
+    }
+
+    // A corrected challan row of Challan_Corrected: mode, challan, TDS, surcharge, cess, interest,
+    // fee, others, then the filed BSR code, date, serial, minor head, book entry, NIL and total.
+    static void CorrectChallan(IXLWorksheet deducteeSheet, int challan, double[] amounts, DateTime date, string serial, double total)
+    {
+        var sheet = deducteeSheet.Worksheet.Workbook.Worksheet("Challan_Corrected");
+        sheet.Cell(2, 1).Value = "Modify";
+        sheet.Cell(2, 2).Value = challan;
+        for (int i = 0; i < amounts.Length; i++)
+            sheet.Cell(2, 3 + i).Value = amounts[i];
+        sheet.Cell(2, 10).Value = "0510308";
+        sheet.Cell(2, 11).Value = date;
+        sheet.Cell(2, 12).Value = serial;
+        sheet.Cell(2, 13).Value = "200";
+        sheet.Cell(2, 14).Value = "N";
+        sheet.Cell(2, 15).Value = "N";
+        sheet.Cell(2, 16).Value = total;
+    }
+
     [Fact]
     public void Sample24QGivesC3CorrectionFile()
     {
-        string filed = Path.Combine(Path.GetTempPath(), "etds_filed_24Q3.tds");
-        string csi = Path.Combine(Path.GetTempPath(), "etds_MUMA12345B.csi");
-        File.WriteAllText(filed, "1^FH^NS1^R^31122021^1^D^MUMA12345B^1^eTdsWizard^^^^^^^^\n");
-        File.WriteAllText(csi, "CSI^MUMA12345B^01102021^31122021\n0510308^07112021^00123^0021^200^12480.00\n");
-        var lines = CreateCorrection("24Q", "Q3", CreateEtdsTests.CopyWorkbook("Form24Q_Correction_Sample.xlsx"), filed, csi);
+        string[] filed = FiledFiles("24Q", "07112021^00123^0021^200^12480.00");
+        var lines = CreateCorrection("24Q", "Q3", CreateEtdsTests.CopyWorkbook("Form24Q_Correction_Sample.xlsx"), filed[0], filed[1]);
         Assert.Equal(new[] { "FH", "BH", "CD", "DD" }, lines.Select(l => l[1]));
         Assert.Equal(new[] { "24Q", "C3" }, new[] { lines[1][4], lines[1][5] });
         Assert.Equal(new[] { "1", "1", "U", "5600.00", "7280.00" }, new[] { lines[3][3], lines[3][4], lines[3][5], lines[3][13], lines[3][17] });
+    }
+
+    // A deductee added to challan 2, which is filed unchanged, while challan 1 is corrected (100
+    // of its TDS was interest): a C2 batch and a C3 batch, numbered in turn, with their challan
+    // counts and deposits and the challan's count of deductees; the Validate button passes it.
+    [Fact]
+    public void DeducteeAddedToUnchangedChallanGetsCountsAndBatchNumbers()
+    {
+        string workbook = Workbook26Q(sheet =>
+        {
+            CorrectChallan(sheet, 1, new double[] { 14900, 0, 0, 100, 0, 0 }, new DateTime(2021, 11, 7), "00123", 15000);
+            object[] added = { "Add", 2, 2, "94C", "02", "DEFPK1234L", "", "Kiran Rao", 50000, new DateTime(2021, 11, 5), new DateTime(2021, 11, 5), 500, 0, 0, 500, 500, 1 };
+            for (int i = 0; i < added.Length; i++)
+                sheet.Cell(2, 1 + i).Value = added[i];
+        });
+        string[] filed = FiledFiles("26Q", "07112021^00123^0021^200^15000.00", "07122021^00456^0021^200^6000.00");
+        var lines = CreateCorrection("26Q", "Q3", workbook, filed[0], filed[1]);
+
+        Assert.Equal(new[] { "FH", "BH", "CD", "BH", "CD", "DD" }, lines.Select(l => l[1]));
+        Assert.Equal("2", lines[0][8]);
+        var batches = lines.Where(l => l[1] == "BH").ToArray();
+        Assert.Equal(new[] { "1^C2^1^15000.00", "2^C3^1^0.00" }, batches.Select(l => string.Join("^", l[2], l[5], l[3], l[46])));
+        Assert.Equal(new[] { "2", "2", "1" }, new[] { lines[4][2], lines[4][3], lines[4][4] });   // challan 2 in batch 2, one deductee
+        Assert.Equal(new[] { "2", "2", "2", "A" }, new[] { lines[5][2], lines[5][3], lines[5][4], lines[5][5] });
+    }
+
+    // Challan 1 corrected (100 of its TDS was "others") together with its own deductee 1.
+    [Fact]
+    public void ChallanCorrectedWithItsOwnDeducteeGivesOneC3Batch()
+    {
+        string workbook = CreateEtdsTests.CopyWorkbook("Form24Q_Correction_Sample.xlsx");
+        using (var wb = new XLWorkbook(workbook))
+        {
+            CorrectChallan(wb.Worksheet("Deductee_Corrected"), 1, new double[] { 11900, 0, 480, 0, 0, 100 }, new DateTime(2021, 11, 7), "00123", 12480);
+            wb.Save();
+        }
+        string[] filed = FiledFiles("24Q", "07112021^00123^0021^200^12480.00");
+        var lines = CreateCorrection("24Q", "Q3", workbook, filed[0], filed[1]);
+
+        Assert.Equal(new[] { "FH", "BH", "CD", "DD" }, lines.Select(l => l[1]));
+        Assert.Equal(new[] { "1", "C3", "1", "12480.00" }, new[] { lines[1][2], lines[1][5], lines[1][3], lines[1][46] });
+        Assert.Equal(new[] { "1", "1", "1" }, new[] { lines[2][2], lines[2][3], lines[2][4] });
+        Assert.Equal(new[] { "11900.00", "480.00", "100.00" }, new[] { lines[2][21], lines[2][23], lines[2][25] });
+        Assert.Equal(new[] { "1", "1", "U", "5600.00" }, new[] { lines[3][3], lines[3][4], lines[3][5], lines[3][13] });
     }
 }

@@ -30,9 +30,9 @@ namespace eTdsWizard.CreateTextFile
             string tranTypeFromBatchHeader = dsFinalData.Tables[tableNameBatchHeader].Columns["TransactionType"].ColumnName;
 
             int batchNo = 0;
-            // Any exception, such as a missing table or column or an amount that does not parse as
-            // a number, is swallowed. Rows changed before the failure keep their new values, so
-            // the dataset can be left part-updated.
+            // Any exception, such as a missing table or column, is logged and goes no further.
+            // Rows changed before the failure keep their new values, so the dataset can be left
+            // part-updated.
             try
             {
 
@@ -72,14 +72,16 @@ namespace eTdsWizard.CreateTextFile
                         eTdsCorrMode = r.Field<string>("eTdsCorrMode")
                     }).Select(g => g.First()).CopyToDataTable();
 
+                    // A challan filed unchanged has blank OLTAS amounts; a blank counts as 0.
+                    Func<DataRow, string, double> amount = (r, c) => Convert.ToDouble(String.IsNullOrEmpty(r.Field<string>(c)) ? "0.0" : r.Field<string>(c));
                     var OLTASChallanDetail = onlyOLT.AsEnumerable()
                               .GroupBy(p => p.Field<string>("eTdsCorrMode"))
                               .Select(t => new
                               {
                                   eTdsCorrMode = t.Key,
-                                  Total_OLTAS = t.Sum(j => Convert.ToDouble(j.Field<string>("OLTAS_TDS"))) + t.Sum(j => Convert.ToDouble(j.Field<string>("OLTAS_SC")))
-                                 + t.Sum(j => Convert.ToDouble(j.Field<string>("OLTAS_INT"))) + t.Sum(j => Convert.ToDouble(j.Field<string>("Fee")))
-                                 + t.Sum(j => Convert.ToDouble(j.Field<string>("OLTAS_OTH"))) + t.Sum(j => Convert.ToDouble(j.Field<string>("OLTAS_CESS")))
+                                  Total_OLTAS = t.Sum(j => amount(j, "OLTAS_TDS")) + t.Sum(j => amount(j, "OLTAS_SC"))
+                                 + t.Sum(j => amount(j, "OLTAS_INT")) + t.Sum(j => amount(j, "Fee"))
+                                 + t.Sum(j => amount(j, "OLTAS_OTH")) + t.Sum(j => amount(j, "OLTAS_CESS"))
                               });
 
                     foreach (var arrangedOLTROllUp in OLTASChallanDetail)
@@ -357,8 +359,9 @@ namespace eTdsWizard.CreateTextFile
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                eTdsWizard.ErrorTracing.Logger.WriteLog(ex.Message + " " + GetType().FullName + " UpdateRecordCountInDataSet()");
             }
         }
 

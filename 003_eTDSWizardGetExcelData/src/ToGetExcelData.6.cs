@@ -218,7 +218,7 @@ namespace eTDSWizard.GetExcelData
                                 // to the deductee's mode, nothing is copied. For example, deductee
                                 // mode D with a challan row in D is skipped, while deductee mode U
                                 // with a challan row in D goes on.
-                                if (dwNo.Count() > 0 && dwNo.AsEnumerable().Where(gr => gr.challanMode.ToString() == "W" || gr.challanMode.ToString() == "D").Select(s => s.challanMode).FirstOrDefault().ToString() == correctedChallanNo.ElementAt(i).ChallanMode.ToString())
+                                if (dwNo.Count() > 0 && dwNo.AsEnumerable().Any(gr => (gr.challanMode == "W" || gr.challanMode == "D") && gr.challanMode == correctedChallanNo.ElementAt(i).ChallanMode.ToString()))
                                 {
                                     continue;
                                 }
