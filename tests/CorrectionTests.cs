@@ -120,6 +120,12 @@ public class CorrectionTests
         return new[] { filed, csi };
     }
 
+    static void FillRow(IXLWorksheet sheet, int row, params object[] values)
+    {
+        for (int i = 0; i < values.Length; i++)
+            sheet.Cell(row, 1 + i).Value = values[i];
+    }
+
     // A corrected challan row of Challan_Corrected: mode, challan, TDS, surcharge, cess, interest,
     // fee, others, then the filed BSR code, date, serial, minor head, book entry, NIL and total.
     static void CorrectChallan(IXLWorksheet deducteeSheet, int challan, double[] amounts, DateTime date, string serial, double total)
@@ -157,9 +163,7 @@ public class CorrectionTests
         string workbook = Workbook26Q(sheet =>
         {
             CorrectChallan(sheet, 1, new double[] { 14900, 0, 0, 100, 0, 0 }, new DateTime(2021, 11, 7), "00123", 15000);
-            object[] added = { "Add", 2, 2, "94C", "02", "DEFPK1234L", "", "Kiran Rao", 50000, new DateTime(2021, 11, 5), new DateTime(2021, 11, 5), 500, 0, 0, 500, 500, 1 };
-            for (int i = 0; i < added.Length; i++)
-                sheet.Cell(2, 1 + i).Value = added[i];
+            FillRow(sheet, 2, "Add", 2, 2, "94C", "02", "DEFPK1234L", "", "Kiran Rao", 50000, new DateTime(2021, 11, 5), new DateTime(2021, 11, 5), 500, 0, 0, 500, 500, 1);
         });
         string[] filed = FiledFiles("26Q", "07112021^00123^0021^200^15000.00", "07122021^00456^0021^200^6000.00");
         var lines = CreateCorrection("26Q", "Q3", workbook, filed[0], filed[1]);
@@ -190,5 +194,39 @@ public class CorrectionTests
         Assert.Equal(new[] { "1", "1", "1" }, new[] { lines[2][2], lines[2][3], lines[2][4] });
         Assert.Equal(new[] { "11900.00", "480.00", "100.00" }, new[] { lines[2][21], lines[2][23], lines[2][25] });
         Assert.Equal(new[] { "1", "1", "U", "5600.00" }, new[] { lines[3][3], lines[3][4], lines[3][5], lines[3][13] });
+    }
+
+    // The salary records of a 24Q Q4 statement: employee 2's record deleted, employee 1's record
+    // changed (its filed record deleted and the corrected one added under the next serial number,
+    // as a C4 batch changes salary records) and a new employee added. The C4 batch carries the
+    // SD records, numbered after the batch before it; the Validate button passes the file.
+    [Fact]
+    public void SalaryRecordsChangedAddedAndDeletedGiveC4Batch()
+    {
+        string workbook = CreateEtdsTests.CopyWorkbook("Form24Q_Correction_Sample.xlsx");
+        using (var wb = new XLWorkbook(workbook))
+        {
+            wb.Worksheet("Deductee_Corrected").Row(2).Clear();
+            DateTime from = new DateTime(2021, 4, 1), to = new DateTime(2022, 3, 31);
+            FillRow(wb.Worksheet("Salary_Submitted"), 2, 1, "ABCPS1234K", "Suresh Patel", from, to, 1147500, 111280, "Y");
+            FillRow(wb.Worksheet("Salary_Submitted"), 3, 2, "BCDPM4321R", "Meena Iyer", from, to, 847600, 64501, "Y");
+            var corrected = wb.Worksheet("Salary_Corrected");
+            FillRow(corrected, 2, "Delete", 1);
+            FillRow(corrected, 3, "Delete", 2);
+            FillRow(corrected, 4, "Add", 3, "ABCPS1234K", "Suresh Patel", from, to, 1200000, 120000);
+            FillRow(corrected, 5, "Add", 4, "CDEPR5678T", "Rahul Verma", from, to, 700000, 30000);
+            wb.Save();
+        }
+        string[] filed = FiledFiles("24Q");
+        var lines = CreateCorrection("24Q", "Q4", workbook, filed[0], filed[1]);
+
+        var batch = lines.Single(l => l[1] == "BH" && l[5] == "C4");
+        Assert.Equal(lines.Count(l => l[1] == "BH").ToString(), batch[2]);     // the last batch
+        Assert.Equal("4", batch[48]);                                           // its salary records
+        var salary = lines.SkipWhile(l => l != batch).Skip(1).ToArray();
+        Assert.Equal(new[] { "SD", "SD", "SD", "SD" }, salary.Select(l => l[1]));
+        Assert.All(salary, l => Assert.Equal(batch[2], l[2]));
+        Assert.Equal(new[] { "1^D^ABCPS1234K", "2^D^BCDPM4321R", "3^A^ABCPS1234K", "4^A^CDEPR5678T" }, salary.Select(l => string.Join("^", l[5], l[4], l[6])));
+        Assert.Equal(new[] { "1147500.00", "847600.00", "1200000.00", "700000.00" }, salary.Select(l => l[32]));
     }
 }

@@ -180,7 +180,7 @@ namespace eTdsWizard.CreateTextFile
                         if (dsFinalData.Tables.Count > 4)
                         {
                             string salaryDetailsTableName = dsFinalData.Tables["SalaryDetails"].TableName;
-                            int cntRowSalaryMode = dsFinalData.Tables[salaryDetailsTableName].AsEnumerable().Where(s => s.Field<string>("Mode") == mode).Count();
+                            int cntRowSalaryMode = dsFinalData.Tables[salaryDetailsTableName].AsEnumerable().Where(s => s.Field<string>(eTDSCorrectionModeColumnName) == mode).Count();
 
                             if (cntRowSalaryMode >= 1)
                             {
@@ -210,7 +210,7 @@ namespace eTdsWizard.CreateTextFile
                                         {
 
                                             dsFinalData.Tables[tableNameBatchHeader].Rows[i]["BatchNumber"] = batchNo.ToString();
-                                            dsFinalData.Tables[tableNameBatchHeader].Rows[i]["CountofSalaryDetailsRecords"] = dsFinalData.Tables[salaryDetailsTableName].AsEnumerable().Where(s => s.Field<string>("Mode") == mode).Count();
+                                            dsFinalData.Tables[tableNameBatchHeader].Rows[i]["CountofSalaryDetailsRecords"] = dsFinalData.Tables[salaryDetailsTableName].AsEnumerable().Where(s => s.Field<string>(eTDSCorrectionModeColumnName) == mode).Count();
 
                                             for (int j = 0; j < dsFinalData.Tables[salaryDetailsTableName].Rows.Count; j++)
                                             {
@@ -244,7 +244,7 @@ namespace eTdsWizard.CreateTextFile
 
                                             dsFinalData.Tables[tableNameBatchHeader].Rows[i]["BatchNumber"] = batchNo.ToString();
 
-                                            dsFinalData.Tables[tableNameBatchHeader].Rows[i]["CountofSalaryDetailsRecords"] = dsFinalData.Tables[salaryDetailsTableName].AsEnumerable().Where(s => s.Field<string>("Mode") == mode).Count();
+                                            dsFinalData.Tables[tableNameBatchHeader].Rows[i]["CountofSalaryDetailsRecords"] = dsFinalData.Tables[salaryDetailsTableName].AsEnumerable().Where(s => s.Field<string>(eTDSCorrectionModeColumnName) == mode).Count();
                                             dsFinalData.Tables[tableNameBatchHeader].Rows[i]["BatchTotal_GrossTotIncAsPerSalDetail"] = OLTASRollUpSal.Where(s => s.eTdsCorrMode == mode).Select(s => s.Total_OLTAS).FirstOrDefault().ToString("F");
                                         }
 

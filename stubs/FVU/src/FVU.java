@@ -27,7 +27,7 @@ import java.util.Map;
 public class FVU {
     // Field positions (1-based, as in the NSDL file format) that are checked.
     static final int FH_UPLOAD_TYPE = 4, FH_TAN = 8, FH_BATCHES = 9;
-    static final int BH_BATCH_NO = 3, BH_CHALLANS = 4, BH_FORM = 5, BH_TAN = 13, BH_PAN = 15,
+    static final int BH_BATCH_NO = 3, BH_CHALLANS = 4, BH_FORM = 5, BH_TRANSACTION = 6, BH_TAN = 13, BH_PAN = 15,
             BH_AY = 16, BH_FY = 17, BH_PERIOD = 18, BH_NAME = 19, BH_DEPOSIT_TOTAL = 47;
     static final int CD_BATCH_NO = 3, CD_NO = 4, CD_DEDUCTEES = 5, CD_NIL = 6, CD_SERIAL = 12,
             CD_BSR = 16, CD_DATE = 18, CD_DEPOSIT = 27, CD_DEPOSITED_AS_DD = 29, CD_TDS = 30,
@@ -199,7 +199,9 @@ public class FVU {
                     totalPaid = totalPaid.add(amount(f, line, DD_AMOUNT_PAID));
                     break;
                 case "SD":
-                    if (bh == null || previous.equals("FH") || previous.equals("BH"))
+                    // A correction batch of salary records (C4) holds no challans: its SD records follow the BH.
+                    boolean salaryBatch = bh != null && isCorrection() && "C4".equals(field(bh, BH_TRANSACTION));
+                    if (bh == null || previous.equals("FH") || previous.equals("BH") && !salaryBatch)
                         error(line, type, 2, "Salary record (SD) out of order: it must follow the batch's challan and deductee records");
                     break;
                 default: // S16, C6A
