@@ -30,9 +30,9 @@ namespace eTdsWizard.CreateTextFile
             string tranTypeFromBatchHeader = dsFinalData.Tables[tableNameBatchHeader].Columns["TransactionType"].ColumnName;
 
             int batchNo = 0;
-            // Any exception, such as a missing table or column or an amount that does not parse as
-            // a number, is swallowed. Rows changed before the failure keep their new values, so
-            // the dataset can be left part-updated.
+            // Any exception, such as a missing table or column, is logged and goes no further.
+            // Rows changed before the failure keep their new values, so the dataset can be left
+            // part-updated.
             try
             {
 
@@ -72,14 +72,16 @@ namespace eTdsWizard.CreateTextFile
                         eTdsCorrMode = r.Field<string>("eTdsCorrMode")
                     }).Select(g => g.First()).CopyToDataTable();
 
+                    // A challan filed unchanged has blank OLTAS amounts; a blank counts as 0.
+                    Func<DataRow, string, double> amount = (r, c) => Convert.ToDouble(String.IsNullOrEmpty(r.Field<string>(c)) ? "0.0" : r.Field<string>(c));
                     var OLTASChallanDetail = onlyOLT.AsEnumerable()
                               .GroupBy(p => p.Field<string>("eTdsCorrMode"))
                               .Select(t => new
                               {
                                   eTdsCorrMode = t.Key,
-                                  Total_OLTAS = t.Sum(j => Convert.ToDouble(j.Field<string>("OLTAS_TDS"))) + t.Sum(j => Convert.ToDouble(j.Field<string>("OLTAS_SC")))
-                                 + t.Sum(j => Convert.ToDouble(j.Field<string>("OLTAS_INT"))) + t.Sum(j => Convert.ToDouble(j.Field<string>("Fee")))
-                                 + t.Sum(j => Convert.ToDouble(j.Field<string>("OLTAS_OTH"))) + t.Sum(j => Convert.ToDouble(j.Field<string>("OLTAS_CESS")))
+                                  Total_OLTAS = t.Sum(j => amount(j, "OLTAS_TDS")) + t.Sum(j => amount(j, "OLTAS_SC"))
+                                 + t.Sum(j => amount(j, "OLTAS_INT")) + t.Sum(j => amount(j, "Fee"))
+                                 + t.Sum(j => amount(j, "OLTAS_OTH")) + t.Sum(j => amount(j, "OLTAS_CESS"))
                               });
 
                     foreach (var arrangedOLTROllUp in OLTASChallanDetail)
@@ -178,7 +180,7 @@ namespace eTdsWizard.CreateTextFile
                         if (dsFinalData.Tables.Count > 4)
                         {
                             string salaryDetailsTableName = dsFinalData.Tables["SalaryDetails"].TableName;
-                            int cntRowSalaryMode = dsFinalData.Tables[salaryDetailsTableName].AsEnumerable().Where(s => s.Field<string>("Mode") == mode).Count();
+                            int cntRowSalaryMode = dsFinalData.Tables[salaryDetailsTableName].AsEnumerable().Where(s => s.Field<string>(eTDSCorrectionModeColumnName) == mode).Count();
 
                             if (cntRowSalaryMode >= 1)
                             {
@@ -208,7 +210,7 @@ namespace eTdsWizard.CreateTextFile
                                         {
 
                                             dsFinalData.Tables[tableNameBatchHeader].Rows[i]["BatchNumber"] = batchNo.ToString();
-                                            dsFinalData.Tables[tableNameBatchHeader].Rows[i]["CountofSalaryDetailsRecords"] = dsFinalData.Tables[salaryDetailsTableName].AsEnumerable().Where(s => s.Field<string>("Mode") == mode).Count();
+                                            dsFinalData.Tables[tableNameBatchHeader].Rows[i]["CountofSalaryDetailsRecords"] = dsFinalData.Tables[salaryDetailsTableName].AsEnumerable().Where(s => s.Field<string>(eTDSCorrectionModeColumnName) == mode).Count();
 
                                             for (int j = 0; j < dsFinalData.Tables[salaryDetailsTableName].Rows.Count; j++)
                                             {
@@ -242,7 +244,7 @@ namespace eTdsWizard.CreateTextFile
 
                                             dsFinalData.Tables[tableNameBatchHeader].Rows[i]["BatchNumber"] = batchNo.ToString();
 
-                                            dsFinalData.Tables[tableNameBatchHeader].Rows[i]["CountofSalaryDetailsRecords"] = dsFinalData.Tables[salaryDetailsTableName].AsEnumerable().Where(s => s.Field<string>("Mode") == mode).Count();
+                                            dsFinalData.Tables[tableNameBatchHeader].Rows[i]["CountofSalaryDetailsRecords"] = dsFinalData.Tables[salaryDetailsTableName].AsEnumerable().Where(s => s.Field<string>(eTDSCorrectionModeColumnName) == mode).Count();
                                             dsFinalData.Tables[tableNameBatchHeader].Rows[i]["BatchTotal_GrossTotIncAsPerSalDetail"] = OLTASRollUpSal.Where(s => s.eTdsCorrMode == mode).Select(s => s.Total_OLTAS).FirstOrDefault().ToString("F");
                                         }
 
@@ -357,8 +359,9 @@ namespace eTdsWizard.CreateTextFile
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                eTdsWizard.ErrorTracing.Logger.WriteLog(ex.Message + " " + GetType().FullName + " UpdateRecordCountInDataSet()");
             }
         }
 
