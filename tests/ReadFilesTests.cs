@@ -33,15 +33,16 @@ public class ReadFilesTests
     }
 
     [Theory]
-    [InlineData("26Q", "Deductee")]
-    [InlineData("27Q", "Deductee")]
-    [InlineData("27EQ", "Collectee")]
-    public void ReturnReadsBackIntoTheTemplateAndMakesTheSameReturn(string formNo, string deducteeSheet)
+    [InlineData("26Q", "Q3", "Deductee", 5, 9)]
+    [InlineData("27Q", "Q3", "Deductee", 5, 9)]
+    [InlineData("27EQ", "Q3", "Collectee", 5, 10)]
+    [InlineData("24Q", "Q4", "Deductee", 4, 8)]
+    public void ReturnReadsBackIntoTheTemplateAndMakesTheSameReturn(string formNo, string quarter, string deducteeSheet, int panColumn, int dateColumn)
     {
-        string text = CreateTextFile(formNo, "Q3");
+        string text = CreateTextFile(formNo, quarter);
         string[][] lines = File.ReadAllLines(text).Select(l => l.Split('^')).ToArray();
         List<string> messages;
-        string output = Read("optReadFVU", text, "MUMA12345B_" + formNo + "_Q3_2021-22.xlsx", out messages);
+        string output = Read("optReadFVU", text, "MUMA12345B_" + formNo + "_" + quarter + "_2021-22.xlsx", out messages);
         Assert.Contains(messages, m => m.Contains("Excel file created successfully"));
         string[] batch = lines[1], challan = lines.First(l => l[1] == "CD"), deductee = lines.First(l => l[1] == "DD");
         using (var wb = new XLWorkbook(output))
@@ -52,15 +53,15 @@ public class ReadFilesTests
             Assert.Equal(challan[15], wb.Worksheet("Challan").Cell(2, 9).GetString());
             Assert.Equal(challan[11], wb.Worksheet("Challan").Cell(2, 11).GetString());
             Assert.Equal(double.Parse(challan[21]), wb.Worksheet("Challan").Cell(2, 2).GetDouble());
-            Assert.Equal(deductee[9], wb.Worksheet(deducteeSheet).Cell(2, 5).GetString());
-            Assert.Equal(deductee[12], wb.Worksheet(deducteeSheet).Cell(2, 7).GetString());
-            Assert.Equal(DateTime.ParseExact(deductee[22], "ddMMyyyy", null), wb.Worksheet(deducteeSheet).Cell(2, formNo == "27EQ" ? 10 : 9).GetDateTime());
+            Assert.Equal(deductee[9], wb.Worksheet(deducteeSheet).Cell(2, panColumn).GetString());
+            Assert.Equal(deductee[12], wb.Worksheet(deducteeSheet).Cell(2, panColumn + 2).GetString());
+            Assert.Equal(DateTime.ParseExact(deductee[22], "ddMMyyyy", null), wb.Worksheet(deducteeSheet).Cell(2, dateColumn).GetDateTime());
         }
         // The workbook read back makes the same text file again.
         string again = Path.Combine(Path.GetDirectoryName(text), "again", "again.xlsx");
         Directory.CreateDirectory(Path.GetDirectoryName(again));
         File.Copy(output, again);
-        Assert.Equal(lines, CreateEtdsTests.CreateTextFile(formNo, "Q3", again));
+        Assert.Equal(lines, CreateEtdsTests.CreateTextFile(formNo, quarter, again));
     }
 
     [Fact]
@@ -89,6 +90,21 @@ public class ReadFilesTests
             Assert.Equal(25000, salary.Cell(2, 53).GetDouble());
             Assert.Equal(0, salary.Cell(4, 42).GetDouble());
             Assert.Equal("AAAPL1234C", salary.Cell(3, 78).GetString());
+        }
+    }
+
+    [Fact]
+    public void ConsolidatedSalaryReturnFillsThe24QTemplate()
+    {
+        // The Read Consolidated Utility's read: product ReadConso, whose 24Q branch has its own mapping.
+        string folder = Path.Combine(Application.StartupPath, "ReadFVU"), workbook, error;
+        Assert.True(new eTDSWizard.ReadFiles.ReadFile().ReadTextFile_optimize("ReadConso", Application.StartupPath, CreateTextFile("24Q", "Q4"), "MasterConfig.xml", folder, false, out workbook, out error, false), error);
+        using (var wb = new XLWorkbook(Path.Combine(folder, workbook)))
+        {
+            Assert.Equal("Acme Industries Private Limited", wb.Worksheet("Deductor").Cell(4, 3).GetString());
+            Assert.Equal(new[] { "00123", "00456" }, new[] { 2, 3 }.Select(r => wb.Worksheet("Challan").Cell(r, 11).GetString()));
+            Assert.Equal("CDEPR5678T", wb.Worksheet("Deductee").Cell(4, 4).GetString());
+            Assert.StartsWith("92B", wb.Worksheet("Deductee").Cell(4, 3).GetString());
         }
     }
 

@@ -48,7 +48,17 @@ namespace eTDSWizard.ReadFiles
         private IEnumerable<DataRow> GetTableMapping(DataTable dtMapping, string strTableName)
         {
             return dtMapping.AsEnumerable().Where(s => s.Field<string>("TableName") == strTableName && s.Field<string>("FormNo") == strFormNo
-                && !string.IsNullOrEmpty(s.Field<string>("SheetName")) && int.TryParse(s.Field<string>("ColNo"), out int intColNo));
+                && !string.IsNullOrEmpty(s.Field<string>("SheetName")) && GetColNo(s) > 0);
+        }
+
+        // The sheet column of a mapping row: its ColNo or, for a column computed from a column of the
+        // sheet that no other row fills (the bank challan / DDO serial no. from column 11), that
+        // column; 0 for none.
+        private int GetColNo(DataRow drMap)
+        {
+            string strColNo = drMap.Field<string>("ColNo") == "StaticCompute" && drMap.Table.Columns.Contains("StaticComputeColumnNo") ? drMap.Field<string>("StaticComputeColumnNo") : drMap.Field<string>("ColNo");
+            bool blnFilled = strColNo != drMap.Field<string>("ColNo") && drMap.Table.AsEnumerable().Any(s => s.Field<string>("FormNo") == strFormNo && s.Field<string>("SheetName") == drMap.Field<string>("SheetName") && s.Field<string>("ColNo") == strColNo);
+            return !blnFilled && int.TryParse(strColNo, out int intColNo) ? intColNo : 0;
         }
 
         private bool WriteTablesToExcel(string strExcelFilePath, IEnumerable<Tuple<DataTable, DataTable>> tables, out string strErrorMessage)
@@ -80,7 +90,7 @@ namespace eTDSWizard.ReadFiles
                             if (!dtData.Columns.Contains(strColumn) || dtData.Rows.Count == 0)
                                 continue;
                             int[] intRows = drMap.Field<string>("RowNo") == "Details" ? intDetailRows : int.TryParse(drMap.Field<string>("RowNo"), out int intRowNo) ? new[] { intRowNo } : new int[0];
-                            int intColNo = int.Parse(drMap.Field<string>("ColNo"));
+                            int intColNo = GetColNo(drMap);
                             string strFormatType = drMap.Table.Columns.Contains("FormateType") ? drMap.Field<string>("FormateType") : "";
                             string strEnumId = GetSplitEnumId(drMap, dtData.TableName);
                             // An empty field leaves the template's cell as it is.
