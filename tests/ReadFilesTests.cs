@@ -97,8 +97,20 @@ public class ReadFilesTests
     public void ConsolidatedSalaryReturnFillsThe24QTemplate()
     {
         // The Read Consolidated Utility's read: product ReadConso, whose 24Q branch has its own mapping.
-        string folder = Path.Combine(Application.StartupPath, "ReadFVU"), workbook, error;
-        Assert.True(new eTDSWizard.ReadFiles.ReadFile().ReadTextFile_optimize("ReadConso", Application.StartupPath, CreateTextFile("24Q", "Q4"), "MasterConfig.xml", folder, false, out workbook, out error, false), error);
+        // The third employee also claims OTHERS and 80TTA, which the reader keeps apart.
+        string sample = CreateEtdsTests.CopyWorkbook("Form24Q_Sample.xlsx");
+        using (var wb = new XLWorkbook(sample))
+        {
+            var salary = wb.Worksheet("Salary");
+            new[] { 38, 39, 40 }.ToList().ForEach(c => salary.Cell(4, c).Value = 5000);
+            new[] { 59, 60, 61 }.ToList().ForEach(c => salary.Cell(4, c).Value = 8000);
+            salary.Cell(4, 36).Value = 13000;
+            salary.Cell(4, 31).Value = salary.Cell(4, 30).GetDouble() - 13000;
+            wb.Save();
+        }
+        CreateEtdsTests.CreateTextFile("24Q", "Q4", sample);
+        string folder = Path.Combine(Application.StartupPath, "ReadFVU"), workbook, error, text = Path.Combine(Path.GetDirectoryName(sample), "out", "Form24Q4.txt");
+        Assert.True(new eTDSWizard.ReadFiles.ReadFile().ReadTextFile_optimize("ReadConso", Application.StartupPath, text, "MasterConfig.xml", folder, false, out workbook, out error, false), error);
         using (var wb = new XLWorkbook(Path.Combine(folder, workbook)))
         {
             Assert.Equal("Acme Industries Private Limited", wb.Worksheet("Deductor").Cell(4, 3).GetString());
@@ -106,6 +118,11 @@ public class ReadFilesTests
             Assert.Equal("CDEPR5678T", wb.Worksheet("Deductee").Cell(4, 4).GetString());
             Assert.StartsWith("92B", wb.Worksheet("Deductee").Cell(4, 3).GetString());
         }
+        // The Salary sheet too: the workbook makes the same return again.
+        string again = Path.Combine(Path.GetDirectoryName(text), "again", "again.xlsx");
+        Directory.CreateDirectory(Path.GetDirectoryName(again));
+        File.Copy(Path.Combine(folder, workbook), again);
+        Assert.Equal(File.ReadAllLines(text).Select(l => l.Split('^')), CreateEtdsTests.CreateTextFile("24Q", "Q4", again));
     }
 
     [Fact]

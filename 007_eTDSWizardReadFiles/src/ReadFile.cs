@@ -756,6 +756,12 @@ namespace eTDSWizard.ReadFiles
                                         row[intFinYear < 2013 ? intColumnCount - 4 : intColumnCount - 68] = strLineArray[intNextLine + 1][6].ToString();
                                         intNextLine++;
                                     }
+                                    // The wizard writes 16(ia) after 16(iii): its record number follows theirs.
+                                    if (intNextLine < strLineArray.Count - 1 && strLineArray[intNextLine + 1][1].ToString() == "S16" && strLineArray[intNextLine + 1][5].ToString() == "16(ia)")
+                                    {
+                                        row[intColumnCount - 67] = strLineArray[intNextLine + 1][6].ToString();
+                                        intNextLine++;
+                                    }
                                     if (intNextLine < strLineArray.Count - 1 && strLineArray[intNextLine + 1][5].ToString() == "80CCE")
                                     {
                                         row[intFinYear < 2013 ? intColumnCount - 3 : intColumnCount - 66] = strLineArray[intNextLine + 1][6].ToString();
@@ -775,9 +781,7 @@ namespace eTDSWizard.ReadFiles
                                         else
                                         {
                                             row[intColumnCount - 64] = strLineArray[intNextLine + 1][6].ToString();
-                                            // From 2013, OTHERS also carries fields 7 and 8. The
-                                            // 80TTA branch writes the same two columns, so when
-                                            // both lines are present the 80TTA values win.
+                                            // From 2013, OTHERS also carries fields 7 and 8.
                                             row[intColumnCount - 42] = strLineArray[intNextLine + 1][7].ToString();
                                             row[intColumnCount - 41] = strLineArray[intNextLine + 1][8].ToString();
                                         }
@@ -834,12 +838,8 @@ namespace eTDSWizard.ReadFiles
                                     }
                                     if (intNextLine < strLineArray.Count - 1 && strLineArray[intNextLine + 1][5].ToString() == "80TTA")
                                     {
-                                        row[intColumnCount - 43] = strLineArray[intNextLine + 1][7].ToString();
-                                        row[intColumnCount - 42] = strLineArray[intNextLine + 1][8].ToString();
-                                        row[intColumnCount - 41] = strLineArray[intNextLine + 1][6].ToString();
-                                        // 80TTA values are written to two column groups, -43..-41
-                                        // and -46..-44. The 87A branch below then overwrites
-                                        // column -43.
+                                        // 80TTA goes to -46..-44; -42 and -41 hold the OTHERS gross
+                                        // and qualifying amounts.
                                         row[intColumnCount - 46] = strLineArray[intNextLine + 1][7].ToString();
                                         row[intColumnCount - 45] = strLineArray[intNextLine + 1][8].ToString();
                                         row[intColumnCount - 44] = strLineArray[intNextLine + 1][6].ToString();
@@ -852,33 +852,33 @@ namespace eTDSWizard.ReadFiles
                                     }
 
                                     // From 2013 the SD line carries extra fields beyond the 18
-                                    // skipped columns. Fields 34-37 keep their positions, while
-                                    // 39-60 and 63-76 go to the tail block. With 150 columns,
-                                    // field 39 lands in 150 - 79 + 39 = 110.
+                                    // skipped columns. Fields 34-38 keep their positions, while
+                                    // 39-75 (the 2021-22 SD record) go to the tail block. With 150
+                                    // columns, field 39 lands in 150 - 79 + 39 = 110.
                                     if (intFinYear >= 2013)
                                     {
-                                        for (int intCol = 34; intCol <= 37; intCol++)
+                                        for (int intCol = 34; intCol <= 38; intCol++)
                                         {
                                             row[intCol] = strLineArray[k][intCol].ToString();
                                         }
-                                        for (int intCol = 39; intCol <= 60; intCol++)
+                                        for (int intCol = 39; intCol <= 68; intCol++)
                                         {
                                             row[intColumnCount - 79 + intCol] = strLineArray[k][intCol].ToString();
                                         }
-                                        // Fields 61 and 62 are dates. They are stored with a
+                                        // Fields 69 and 70 are dates. They are stored with a
                                         // leading apostrophe so Excel keeps them as text. Blank
                                         // values leave the target column untouched.
-                                        if (!string.IsNullOrEmpty(strLineArray[k][61].ToString()) && !string.IsNullOrWhiteSpace(strLineArray[k][61].ToString()))
+                                        if (!string.IsNullOrEmpty(strLineArray[k][69].ToString()) && !string.IsNullOrWhiteSpace(strLineArray[k][69].ToString()))
                                         {
-                                            DateTime dtDate = DateTime.ParseExact(commonModule.GetDateWithSeparator(strLineArray[k][61].ToString()), "dd/MM/yyyy", CultureInfo.InvariantCulture);
-                                            row[intColumnCount - 18] = "'" + dtDate.ToShortDateString();
+                                            DateTime dtDate = DateTime.ParseExact(commonModule.GetDateWithSeparator(strLineArray[k][69].ToString()), "dd/MM/yyyy", CultureInfo.InvariantCulture);
+                                            row[intColumnCount - 10] = "'" + dtDate.ToShortDateString();
                                         }
-                                        if (!string.IsNullOrEmpty(strLineArray[k][62].ToString()) && !string.IsNullOrWhiteSpace(strLineArray[k][62].ToString()))
+                                        if (!string.IsNullOrEmpty(strLineArray[k][70].ToString()) && !string.IsNullOrWhiteSpace(strLineArray[k][70].ToString()))
                                         {
-                                            DateTime dtDate = DateTime.ParseExact(commonModule.GetDateWithSeparator(strLineArray[k][62].ToString()), "dd/MM/yyyy", CultureInfo.InvariantCulture);
-                                            row[intColumnCount - 17] = "'" + dtDate.ToShortDateString();
+                                            DateTime dtDate = DateTime.ParseExact(commonModule.GetDateWithSeparator(strLineArray[k][70].ToString()), "dd/MM/yyyy", CultureInfo.InvariantCulture);
+                                            row[intColumnCount - 9] = "'" + dtDate.ToShortDateString();
                                         }
-                                        for (int intCol = 63; intCol <= 76; intCol++)
+                                        for (int intCol = 71; intCol <= 75; intCol++)
                                         {
                                             row[intColumnCount - 79 + intCol] = strLineArray[k][intCol].ToString();
                                         }
