@@ -120,6 +120,24 @@ public class CorrectionTests
         return new[] { filed, csi };
     }
 
+    static readonly DateTime From = new DateTime(2021, 4, 1), To = new DateTime(2022, 3, 31);
+
+    // The 24Q Q4 sample with no deductee correction, the two filed employees on Salary_Submitted
+    // and the given rows of Salary_Corrected.
+    static string Workbook24QSalary(Action<IXLWorksheet> correct)
+    {
+        string path = CreateEtdsTests.CopyWorkbook("Form24Q_Correction_Sample.xlsx");
+        using (var wb = new XLWorkbook(path))
+        {
+            wb.Worksheet("Deductee_Corrected").Row(2).Clear();
+            FillRow(wb.Worksheet("Salary_Submitted"), 2, 1, "ABCPS1234K", "Suresh Patel", From, To, 1147500, 111280, "Y");
+            FillRow(wb.Worksheet("Salary_Submitted"), 3, 2, "BCDPM4321R", "Meena Iyer", From, To, 847600, 64501, "Y");
+            correct(wb.Worksheet("Salary_Corrected"));
+            wb.Save();
+        }
+        return path;
+    }
+
     static void FillRow(IXLWorksheet sheet, int row, params object[] values)
     {
         for (int i = 0; i < values.Length; i++)
@@ -203,20 +221,13 @@ public class CorrectionTests
     [Fact]
     public void SalaryRecordsChangedAddedAndDeletedGiveC4Batch()
     {
-        string workbook = CreateEtdsTests.CopyWorkbook("Form24Q_Correction_Sample.xlsx");
-        using (var wb = new XLWorkbook(workbook))
+        string workbook = Workbook24QSalary(corrected =>
         {
-            wb.Worksheet("Deductee_Corrected").Row(2).Clear();
-            DateTime from = new DateTime(2021, 4, 1), to = new DateTime(2022, 3, 31);
-            FillRow(wb.Worksheet("Salary_Submitted"), 2, 1, "ABCPS1234K", "Suresh Patel", from, to, 1147500, 111280, "Y");
-            FillRow(wb.Worksheet("Salary_Submitted"), 3, 2, "BCDPM4321R", "Meena Iyer", from, to, 847600, 64501, "Y");
-            var corrected = wb.Worksheet("Salary_Corrected");
             FillRow(corrected, 2, "Delete", 1);
             FillRow(corrected, 3, "Delete", 2);
-            FillRow(corrected, 4, "Add", 3, "ABCPS1234K", "Suresh Patel", from, to, 1200000, 120000);
-            FillRow(corrected, 5, "Add", 4, "CDEPR5678T", "Rahul Verma", from, to, 700000, 30000);
-            wb.Save();
-        }
+            FillRow(corrected, 4, "Add", 3, "ABCPS1234K", "Suresh Patel", From, To, 1200000, 120000);
+            FillRow(corrected, 5, "Add", 4, "CDEPR5678T", "Rahul Verma", From, To, 700000, 30000);
+        });
         string[] filed = FiledFiles("24Q");
         var lines = CreateCorrection("24Q", "Q4", workbook, filed[0], filed[1]);
 
@@ -228,5 +239,20 @@ public class CorrectionTests
         Assert.All(salary, l => Assert.Equal(batch[2], l[2]));
         Assert.Equal(new[] { "1^D^ABCPS1234K", "2^D^BCDPM4321R", "3^A^ABCPS1234K", "4^A^CDEPR5678T" }, salary.Select(l => string.Join("^", l[5], l[4], l[6])));
         Assert.Equal(new[] { "1147500.00", "847600.00", "1200000.00", "700000.00" }, salary.Select(l => l[32]));
+    }
+
+    // An added employee with a short PAN is marked on its row of Salary_Corrected; no file is written.
+    [Fact]
+    public void InvalidAddedSalaryPanIsMarkedOnItsRow()
+    {
+        string workbook = Workbook24QSalary(corrected => FillRow(corrected, 2, "Add", 3, "EFGPD234", "Anita Desai", From, To, 650000, 25000));
+        string file = Path.Combine(CreateEtdsTests.AppPath, "CorrectionFiles", "202122", "24Q", "Q4", "Corr24Q4.txt");
+        File.Delete(file);
+        string error;
+        Assert.False(new Correction().CreateCorrectionFile("2021-22", "24Q", "Q4", workbook, out error));
+        Assert.Equal("Errors are marked in the excel file.", error);
+        Assert.False(File.Exists(file));
+        using (var wb = new XLWorkbook(workbook))
+            Assert.Contains("Invalid PAN", wb.Worksheet("Salary_Corrected").Cell(2, 9).GetString());
     }
 }
