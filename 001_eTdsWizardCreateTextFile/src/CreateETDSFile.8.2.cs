@@ -39,13 +39,12 @@ namespace eTdsWizard.CreateTextFile
                 for (int rowNo = 0; rowNo < dtWithTableData.Rows.Count; rowNo++)
                 {
                     int colNumber = 0;
-                    // colNumber is never reset between config rows, so the column search only
-                    // moves forward. The config rows must list columns in the same order as
-                    // dtWithTableData's columns, or later names are never matched.
+                    // colNumber is reset for every config row, so each config name is searched
+                    // over all of dtWithTableData's columns, whatever their order.
                     foreach (DataRow dr in dtFromScqConfig.Rows)
                     {
                         string dbColumnName = dr["Column"].ToString();
-                        for (; colNumber < dtWithTableData.Columns.Count; colNumber++)
+                        for (colNumber = 0; colNumber < dtWithTableData.Columns.Count; colNumber++)
                         {
                             dbColumnName = dbColumnName.Replace(" ", "");
                             string xmlDataColumnName = dtWithTableData.Columns[colNumber].ColumnName;
@@ -64,9 +63,6 @@ namespace eTdsWizard.CreateTextFile
                                 break;
                             }
                         }
-                        // This skips the column after a match, and after a miss it steps one past
-                        // Columns.Count. A config row followed by a column that also matches the
-                        // next config name will therefore not be paired.
                         colNumber++;
                     }
                 }
@@ -431,10 +427,11 @@ namespace eTdsWizard.CreateTextFile
                 // snapshot. The incoming dsFinalData's own changes are discarded, and the caller's
                 // set is left untouched.
                 dsFinalData = dsTempWithoutModifydsFinalData.Copy();
-                // Sorting by challan number is a string comparison, so for example "10" sorts
-                // before "9".
+                // Challan numbers that are numeric text are sorted by value; any others follow,
+                // in string order.
                 dtTempDataTable = dsFinalData.Tables[tableNameChallanDetails].AsEnumerable()
-                        .OrderBy(s => s.Field<string>(challanNoColumnName)).CopyToDataTable();
+                        .OrderBy(s => { long n; return long.TryParse(s.Field<string>(challanNoColumnName), out n) ? n : long.MaxValue; })
+                        .ThenBy(s => s.Field<string>(challanNoColumnName)).CopyToDataTable();
                 dsFinalData.Tables[tableNameChallanDetails].Clear();
                 List<DataRow> lstDataRow = dtTempDataTable.AsEnumerable().ToList<DataRow>();
                 lstDataRow.ForEach(r => dsFinalData.Tables[tableNameChallanDetails].Rows.Add(r.ItemArray));
