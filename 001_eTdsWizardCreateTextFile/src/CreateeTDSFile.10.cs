@@ -119,10 +119,16 @@ namespace eTdsWizard.CreateTextFile
             // order array.
             lstDistinctTrType = distinctTranTypesInOrder.Values.ToList();
 
-            // Overwrites the first N rows with the ordered types, one per row. The table must
-            // already hold at least as many rows as distinct types.
+            // Overwrites the first N rows with the ordered types, one per row. When the table
+            // holds fewer rows than distinct types, a copy of the previous row is appended.
             for (int i = 0; i < lstDistinctTrType.Count; i++)
             {
+                if (i >= dsFinalData.Tables[strTableNameBatchHeader].Rows.Count)
+                {
+                    DataRow drNew = dsFinalData.Tables[strTableNameBatchHeader].NewRow();
+                    drNew.ItemArray = dsFinalData.Tables[strTableNameBatchHeader].Rows[i - 1].ItemArray.Clone() as object[];
+                    dsFinalData.Tables[strTableNameBatchHeader].Rows.Add(drNew);
+                }
                 dsFinalData.Tables[strTableNameBatchHeader].Rows[i][columnNameTransactionType] = lstDistinctTrType[i].ToString();
                 dsFinalData.Tables[strTableNameBatchHeader].Rows[i]["eTdsCorrMode"] = lstDistinctTrType[i].ToString();
                 // Keys are matched by substring, so a key such as "C2" would also match "C2X".
@@ -169,9 +175,9 @@ namespace eTdsWizard.CreateTextFile
                     dsFinalData.Tables[strTableNameBatchHeader].Rows[i + 1][columnNameTransactionType] = "";
                     for (int j = i; j < dsFinalData.Tables[strTableNameBatchHeader].Rows.Count; j++)
                     {
-                        if (dsFinalData.Tables[strTableNameBatchHeader].Rows[i][columnNameTransactionType].ToString() == "")
+                        if (dsFinalData.Tables[strTableNameBatchHeader].Rows[j][columnNameTransactionType].ToString() == "")
                         {
-                            dsFinalData.Tables[strTableNameBatchHeader].Rows[i][columnNameTransactionType] = tranType.ToString();
+                            dsFinalData.Tables[strTableNameBatchHeader].Rows[j][columnNameTransactionType] = tranType.ToString();
                             break;
                         }
                     }
