@@ -348,6 +348,7 @@ namespace eTdsWizard.CreateTextFile
                                                 }
                                             }
                                         }
+                                        i1 = dsittInt;
                                     }
 
                                 }
