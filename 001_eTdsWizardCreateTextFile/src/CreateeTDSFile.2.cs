@@ -39,7 +39,7 @@ namespace eTdsWizard.CreateTextFile
                 string strProgPathx86 = Environment.GetFolderPath(Environment.SpecialFolder.ProgramFilesX86) + "\\Java";
                 // The search is recursive, so any installed Java version can match; ordering by
                 // creation time, newest first, puts the most recently installed copy at index 0.
-                string[] filePaths = (from f in Directory.GetFiles(strProgPathx86, fileToLookFor, SearchOption.AllDirectories) orderby File.GetCreationTime(f) descending select f).ToArray();
+                string[] filePaths = Directory.Exists(strProgPathx86) ? (from f in Directory.GetFiles(strProgPathx86, fileToLookFor, SearchOption.AllDirectories) orderby File.GetCreationTime(f) descending select f).ToArray() : new string[0];
 
                 if (filePaths.Count() > 0)
                 {
@@ -379,13 +379,12 @@ namespace eTdsWizard.CreateTextFile
                                         // Only C3 rows in the live table are changed; the C2 rows
                                         // and the copy in dtInc stay as they are.
                                         if (dr[eTdsCorrMode].ToString() == "C3" && dr[deducteeRecordNo].ToString() == dtInc.Rows[i][deducteeRecordNo].ToString() && dr[challanDetailRecordNumber].ToString() == dtInc.Rows[i][challanDetailRecordNumber].ToString() &&
-                                            dtInc.AsEnumerable().Where(s => s.Field<string>("DeducteePAN") != string.Empty).Count() > 0
+                                            new[] { dtInc.Rows[i], dtInc.Rows[j] }.Where(s => !string.IsNullOrEmpty(s.Field<string>("DeducteePAN"))).Count() > 0
                                             )
                                         {
                                             // The new DeducteePAN is the first non-empty
-                                            // DeducteePAN found in the whole C2/C3 copy, which
-                                            // need not belong to the matching pair.
-                                            dr["DeducteePAN"] = (from s in dtInc.AsEnumerable() where s.Field<string>("DeducteePAN") != string.Empty select s.Field<string>("DeducteePAN")).FirstOrDefault().ToString();
+                                            // DeducteePAN found in the matching pair.
+                                            dr["DeducteePAN"] = (from s in new[] { dtInc.Rows[i], dtInc.Rows[j] } where !string.IsNullOrEmpty(s.Field<string>("DeducteePAN")) select s.Field<string>("DeducteePAN")).FirstOrDefault().ToString();
                                             // LastDeducteePAN is filled from the DeducteePAN of
                                             // the first copied row whose LastDeducteePAN is
                                             // non-empty, not from that row's LastDeducteePAN.
