@@ -187,10 +187,10 @@ namespace eTdsWizard.CreateTextFile
 
             if (dsFinalData.Tables[strDeducteeDetails] != null && dsFinalData.Tables[strDeducteeDetails].Rows.Count > 0)
             {
-                // Field<string> returns null for DBNull, so calling ToString on it throws if
-                // eTdsCorrMode holds no value.
-                var corrRows = dsFinalData.Tables[strDeducteeDetails].AsEnumerable().Where(s => s.Field<string>(strCorrMode).ToString() == "C3" ||
-                s.Field<string>(strCorrMode).ToString() == "C5");
+                // Field<string> returns null for DBNull, so a row whose eTdsCorrMode holds no
+                // value is not picked.
+                var corrRows = dsFinalData.Tables[strDeducteeDetails].AsEnumerable().Where(s => s.Field<string>(strCorrMode) == "C3" ||
+                s.Field<string>(strCorrMode) == "C5");
                 // CopyToDataTable throws on an empty sequence, so an empty clone stands in when no
                 // C3 or C5 rows exist.
                 DataTable objdt = corrRows.Any() ? corrRows.CopyToDataTable() : dsFinalData.Tables[strDeducteeDetails].Clone();
@@ -213,11 +213,14 @@ namespace eTdsWizard.CreateTextFile
                                     foreach (DataRow dr4 in dsFinalData.Tables[strDeducteeDetails].Rows)
                                     {
                                         // Only C3 rows in the source table are changed, and only
-                                        // when the copied set holds at least one C5 row. A pair
-                                        // made of two C3 rows still reaches here.
+                                        // when the copied set holds a C5 row with the same challan
+                                        // and deductee record numbers. A pair made of two C3 rows
+                                        // still reaches here.
                                         if (dr4[strCorrMode].ToString() == "C3" && dr4[strDeducteeRecordNum].ToString() == objdt.Rows[i][strDeducteeRecordNum].ToString() &&
                                         dr4[strChallanDetailRecordNum].ToString() == objdt.Rows[i][strChallanDetailRecordNum].ToString() &&
-                                        objdt.AsEnumerable().Where(s => s.Field<string>(strCorrMode) == "C5").Count() > 0)
+                                        objdt.AsEnumerable().Where(s => s.Field<string>(strCorrMode) == "C5" &&
+                                        s.Field<string>(strChallanDetailRecordNum) == objdt.Rows[i][strChallanDetailRecordNum].ToString()
+                                        && s.Field<string>(strDeducteeRecordNum) == objdt.Rows[i][strDeducteeRecordNum].ToString()).Count() > 0)
                                         {
                                             // The PAN comes from the first C5 row with the same
                                             // challan and deductee record numbers. The same value
