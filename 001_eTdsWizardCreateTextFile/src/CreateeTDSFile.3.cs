@@ -199,12 +199,10 @@ namespace eTdsWizard.CreateTextFile
                                     if (mode == dsFinalData.Tables[batchheadertable].Rows[i][tranTypeFromBatchHeader].ToString())
                                     {                                      
 
-                                        // For C4, every salary row is visited and each one
-                                        // overwrites the gross total, so the last salary row
-                                        // decides the value: Mode "D" picks the TRF_Mode-D group
-                                        // and any other value the Mode-D group. One "D" row
-                                        // anywhere blanks the challan count, and the other branch
-                                        // never restores it.
+                                        // For C4, salary rows are scanned until one has Mode "D".
+                                        // If any does, the gross total comes from the TRF_Mode-D
+                                        // group and the challan count is blanked; otherwise the
+                                        // Mode-D group gives the gross total.
                                         if (mode == "C4")
                                         {
                                             dsFinalData.Tables[batchheadertable].Rows[i]["BatchNumber"] = iStartBatchNo.ToString();
@@ -217,6 +215,7 @@ namespace eTdsWizard.CreateTextFile
                                                 {
                                                     dsFinalData.Tables[batchheadertable].Rows[i]["Challan_TfrVoucher_Count"] = "";
                                                     dsFinalData.Tables[batchheadertable].Rows[i]["BatchTotal_GrossTotIncAsPerSalDetail"] = eachModeData.AsEnumerable().Where(s => s.Mode == "TRF_Mode-D").Select(s => s.Total_OLTAS).FirstOrDefault().ToString("F");
+                                                    break;
                                                 }
 
                                                 else
@@ -233,12 +232,11 @@ namespace eTdsWizard.CreateTextFile
                                             if (dsFinalData.Tables[batchheadertable].Rows[i]["Challan_TfrVoucher_Count"].ToString() == "")
                                                 dsFinalData.Tables[batchheadertable].Rows[i]["Challan_TfrVoucher_Count"] = "0";
                                             else
-                                                dsFinalData.Tables[batchheadertable].Rows[i]["Challan_TfrVoucher_Count"] = dsFinalData.Tables[tableNameChallanDetails].AsEnumerable().Where(p => p.Field<string>("ErrorType") == "E").Count();
+                                                dsFinalData.Tables[batchheadertable].Rows[i]["Challan_TfrVoucher_Count"] = dsFinalData.Tables[tableNameChallanDetails].AsEnumerable().Where(p => p.Field<string>("ErrorType") == "E" && p.Field<string>(eTDSCorrectionModeColumnName) == mode).Count();
 
                                             // Before this line, a non-C4 row's empty challan count
                                             // became "0", and any other value was replaced by the
-                                            // number of ErrorType "E" rows in the whole challan
-                                            // table, of every mode.
+                                            // number of ErrorType "E" challan rows of this mode.
                                             dsFinalData.Tables[batchheadertable].Rows[i]["BatchNumber"] = iStartBatchNo.ToString();
                                             dsFinalData.Tables[batchheadertable].Rows[i]["CountofSalaryDetailsRecords"] = dsFinalData.Tables[BatchHeaderTable].AsEnumerable().Where(p => p.Field<string>("ErrorType") == "E").Count();
                                             // For a non-C4 mode, the gross total is the
@@ -313,10 +311,11 @@ namespace eTdsWizard.CreateTextFile
                                                  p.Field<string>(challanNoFrommDeducteeDetails) == eachChallan.ChallanNo).Distinct().Count();
                         }
                         // Takes the BatchNumber of the first batch header row whose eTdsCorrMode
-                        // equals the challan's mode. If no row matches, FirstOrDefault returns
-                        // null, ToString throws and the catch stops the update, leaving later
-                        // challans unnumbered.
-                        string Batchvalue = dsFinalData.Tables[batchheadertable].AsEnumerable().Where(p => p.Field<string>(eTDSCorrectionModeColumnName) == eachChallan.Mode).Select(s => s.Field<string>("BatchNumber")).FirstOrDefault().ToString();
+                        // equals the challan's mode. If no row matches or its batch number is
+                        // null, this challan is left unnumbered and later challans still go on.
+                        string Batchvalue = dsFinalData.Tables[batchheadertable].AsEnumerable().Where(p => p.Field<string>(eTDSCorrectionModeColumnName) == eachChallan.Mode).Select(s => s.Field<string>("BatchNumber")).FirstOrDefault();
+                        if (Batchvalue == null)
+                            break;
 
                         for (int j = 0; j < dsFinalData.Tables[tableNameChallanDetails].Rows.Count; j++)
                         {
