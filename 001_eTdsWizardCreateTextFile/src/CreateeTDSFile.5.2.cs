@@ -82,9 +82,8 @@ namespace eTdsWizard.CreateTextFile
                         else
                         {
                             // Each table is processed once per distinct correction mode it
-                            // contains. A null mode is also a distinct value and is looped like
-                            // any other.
-                            lstChallanMode = dsFinalData.Tables[i].AsEnumerable().Select(s => s.Field<string>(eTDSCorrectionModeColumnName)).Distinct().ToList();
+                            // contains. Rows with a null mode are not looped.
+                            lstChallanMode = dsFinalData.Tables[i].AsEnumerable().Select(s => s.Field<string>(eTDSCorrectionModeColumnName)).Where(m => m != null).Distinct().ToList();
                         }
 
 
@@ -488,7 +487,7 @@ namespace eTdsWizard.CreateTextFile
                                                                     // A numeric challan number is compared as text. For
                                                                     // example 12.0 becomes "12", so it matches a challan
                                                                     // number stored as "12" but not "012".
-                                                                    modeOfCorrectionIn_Correction_Sheet = dsAllSheetData.Tables["Challan_Corrected"].AsEnumerable().Where(s => Convert.ToString(s.Field<double>(columnNameChallanNo)) == challanNumber.ToString()).Select(s => s.Field<string>(columnNameModeOfCorrection)).Distinct().ToList();
+                                                                    modeOfCorrectionIn_Correction_Sheet = dsAllSheetData.Tables["Challan_Corrected"].AsEnumerable().Where(s => Convert.ToString(s.Field<double?>(columnNameChallanNo)) == challanNumber.ToString()).Select(s => s.Field<string>(columnNameModeOfCorrection)).Distinct().ToList();
                                                                     break;
 
                                                             }
@@ -497,9 +496,9 @@ namespace eTdsWizard.CreateTextFile
                                                                 // The C3 delete columns are used only when the sheet
                                                                 // marks this challan as Delete and nothing else. Any
                                                                 // Add or Modify for it selects the add columns.
-                                                                // These comparisons are case-sensitive, unlike the
+                                                                // These comparisons ignore case, like the
                                                                 // ToUpper checks elsewhere.
-                                                                if (modeOfCorrectionIn_Correction_Sheet.Contains("Delete") && !modeOfCorrectionIn_Correction_Sheet.Contains("Modify") && !modeOfCorrectionIn_Correction_Sheet.Contains("Add"))
+                                                                if (modeOfCorrectionIn_Correction_Sheet.Contains("Delete", StringComparer.OrdinalIgnoreCase) && !modeOfCorrectionIn_Correction_Sheet.Contains("Modify", StringComparer.OrdinalIgnoreCase) && !modeOfCorrectionIn_Correction_Sheet.Contains("Add", StringComparer.OrdinalIgnoreCase))
                                                                     dt = dtColumnScqConfig.AsEnumerable().Where(s => s.Field<string>("TableName") == dsFinalData.Tables[i].TableName && s.Field<string>("C3_D") == "Y" && s.Field<string>("FormNo") == strFormNo).CopyToDataTable(); //Delete for C3
                                                                 else
                                                                     dt = dtColumnScqConfig.AsEnumerable().Where(s => s.Field<string>("TableName") == dsFinalData.Tables[i].TableName && s.Field<string>("C3_A") == "Y" && s.Field<string>("FormNo") == strFormNo).CopyToDataTable(); //Add for C3
@@ -584,10 +583,10 @@ namespace eTdsWizard.CreateTextFile
             }
             catch (Exception ex)
             {               
-                // On any failure the error is logged and the partly built dataset is returned.
-                // Tables processed up to that point are kept, and later tables stay empty or
-                // missing.
+                // On any failure the error is logged and passed on to the caller, so a partly
+                // built dataset is never returned.
                 Logger.WriteLog(ex.Message);
+                throw;
             }
             return newdsFinalData;
         }
