@@ -143,12 +143,10 @@ namespace eTdsWizard.CreateTextFile
                             #region Deductee previous data for challan no
                             List<string> lstDeducteeRecordNo = detailDeducteeListWithSum.Select(s => s.M_DeducteeRecordNo).ToList();
 
-                            // Keeps submitted rows whose column 0 appears in lstDeducteeRecordNo.
-                            // That list holds only empty strings, so only rows with an
-                            // empty-string record number pass. They are grouped by their own
-                            // column 1 without being matched to this voucher, and FirstOrDefault
-                            // below reads only the first group.
-                            var detaileQuerySheetData = from row in dsAllSheetData.Tables[deducteeColoneName].AsEnumerable().Where(row => lstDeducteeRecordNo.Contains(row.Field<string>(deducteeRecordNoFromSheet)))
+                            // Keeps submitted rows whose column 1 matches this voucher's number.
+                            // They are grouped by that column, so FirstOrDefault below reads the
+                            // single group for this voucher.
+                            var detaileQuerySheetData = from row in dsAllSheetData.Tables[deducteeColoneName].AsEnumerable().Where(row => row.Field<string>(columnChallanNo) == rowOfChallan[challanDetailsChallanNo].ToString())
                                                         group row by new { challanNo = row.Field<string>(columnChallanNo) } into g
                                                         select new { TotalTDS_TCS_SheetData = g.Sum(s => Convert.ToDouble(s.Field<string>(columnTDS))), TotalSurcharge_SheetData = g.Sum(s => Convert.ToDouble(s.Field<string>(columnSurcharge))), TotalEduCess_SheetData = g.Sum(s => Convert.ToDouble(s.Field<string>(columnEducationCess))), TotalTDSDeducted_SheetData = g.Sum(s => Convert.ToDouble(s.Field<string>(columnTotalTDSDeducted))), TotalTaxDeposited_SheetData = g.Sum(s => Convert.ToDouble(s.Field<string>(columnTotalTaxDeposited))), ChallanDetailRecordno_SheetData = g.Key.challanNo };
                             #endregion
@@ -215,14 +213,13 @@ namespace eTdsWizard.CreateTextFile
                         #region PAN update
                         else if (rowOfChallan[eTDSCorrectionModeColumnName].ToString().ToUpper() == "PAN_UPDATE")
                         {
-                            // Copies only the first date and rate group of this voucher, not the
-                            // voucher's full total. With no group, FirstOrDefault gives 0 and
-                            // "0.00" is written.
-                            rowOfChallan[TotalTDS_TCS] = detaileQuery.Where(s => s.challanDetailRecordNumber == rowOfChallan[challanDetailsChallanNo].ToString()).Select(s => s.TotalTDS_TCS).FirstOrDefault().ToString("F");
-                            rowOfChallan[TotalSurcharge] = detaileQuery.Where(s => s.challanDetailRecordNumber == rowOfChallan[challanDetailsChallanNo].ToString()).Select(s => s.TotalSurcharge).FirstOrDefault().ToString("F");
-                            rowOfChallan[TotalEduCess] = detaileQuery.Where(s => s.challanDetailRecordNumber == rowOfChallan[challanDetailsChallanNo].ToString()).Select(s => s.TotalEduCess).FirstOrDefault().ToString("F");
-                            rowOfChallan[TotalTDSDeducted] = detaileQuery.Where(s => s.challanDetailRecordNumber == rowOfChallan[challanDetailsChallanNo].ToString()).Select(s => s.TotalTDSDeducted).FirstOrDefault().ToString("F");
-                            rowOfChallan[TotalTaxDeposited] = detaileQuery.Where(s => s.challanDetailRecordNumber == rowOfChallan[challanDetailsChallanNo].ToString()).Select(s => s.TotalTaxDeposited).FirstOrDefault().ToString("F");
+                            // Copies the sum of all date and rate groups of this voucher. With no
+                            // group, the sum is 0 and "0.00" is written.
+                            rowOfChallan[TotalTDS_TCS] = detaileQuery.Where(s => s.challanDetailRecordNumber == rowOfChallan[challanDetailsChallanNo].ToString()).Select(s => s.TotalTDS_TCS).Sum().ToString("F");
+                            rowOfChallan[TotalSurcharge] = detaileQuery.Where(s => s.challanDetailRecordNumber == rowOfChallan[challanDetailsChallanNo].ToString()).Select(s => s.TotalSurcharge).Sum().ToString("F");
+                            rowOfChallan[TotalEduCess] = detaileQuery.Where(s => s.challanDetailRecordNumber == rowOfChallan[challanDetailsChallanNo].ToString()).Select(s => s.TotalEduCess).Sum().ToString("F");
+                            rowOfChallan[TotalTDSDeducted] = detaileQuery.Where(s => s.challanDetailRecordNumber == rowOfChallan[challanDetailsChallanNo].ToString()).Select(s => s.TotalTDSDeducted).Sum().ToString("F");
+                            rowOfChallan[TotalTaxDeposited] = detaileQuery.Where(s => s.challanDetailRecordNumber == rowOfChallan[challanDetailsChallanNo].ToString()).Select(s => s.TotalTaxDeposited).Sum().ToString("F");
                         }
                         #endregion
                         #region IF Deductee correction mode is delete, then set deductee amount as 0 
