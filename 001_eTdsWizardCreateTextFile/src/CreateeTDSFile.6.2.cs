@@ -75,6 +75,7 @@ namespace eTdsWizard.CreateTextFile
                 string strFormNumber = dsFinalDataWithCurrentChanges.Tables["BatchHeader"].Rows[0]["FormNumber"].ToString();
 
                 List<string> lstChallanRecordNo = new List<string>();
+                List<string> lstPanUpdatedChallanNo = new List<string>();
                 string challanRecordNoFromSheet = dsFinalData.Tables[tableNameDtlChallan].Columns["ChallanDetailRecordNumber"].ColumnName;
                 bool flag = false;
                 //update pan data, if any change found
@@ -130,6 +131,7 @@ namespace eTdsWizard.CreateTextFile
 
                             // Records that at least one challan had a PAN update. Without one,
                             // nothing is recalculated.
+                            lstPanUpdatedChallanNo.Add(rowOfChallanDetails[challanDetailsChallanNo].ToString());
                             flag = true;
                         }
                     }
@@ -202,7 +204,7 @@ namespace eTdsWizard.CreateTextFile
                 {
                     // Only the DELETE challan row is recalculated. The deductee-clearing loop
                     // further down runs for every challan row left in the copy.
-                    if (rowOfChallan[eTDSCorrectionModeColumnName].ToString().ToUpper() == "DELETE")
+                    if (rowOfChallan[eTDSCorrectionModeColumnName].ToString().ToUpper() == "DELETE" && lstPanUpdatedChallanNo.Contains(rowOfChallan[challanDetailsChallanNo].ToString()))
                     {
                         // Total of the deductee lines deleted under this challan. It is subtracted
                         // from the challan totals.
@@ -376,6 +378,8 @@ namespace eTdsWizard.CreateTextFile
                     .Where(s => s.Field<String>(challanDetailsChallanNo) == row[challanDetailsChallanNo].ToString()
                     && s.Field<String>(eTDSCorrectionModeColumnName).ToUpper() == "DELETE").FirstOrDefault();
 
+                    if (targetRow == null)
+                        continue;
                     int indexOfRowToBeUpdate = dsFinalData.Tables[tableNameDtlChallan].Rows.IndexOf(targetRow);
                    
                     dsFinalData.Tables[tableNameDtlChallan].Rows[indexOfRowToBeUpdate][challanTDS] = row[challanTDS];
@@ -390,11 +394,12 @@ namespace eTdsWizard.CreateTextFile
                 foreach (DataRow row in dsFinalDataWithCurrentChanges.Tables[tableNameDtlDeductee].Rows)
                 {
                     // Each deductee line in the copy is matched in dsFinalData by deductee record
-                    // number and challan number. The first match receives the amounts, date, rate
+                    // number, challan number and mode. The first match receives the amounts, date, rate
                     // and amount paid.
                     DataRow targetRowInDetails = dsFinalData.Tables[tableNameDtlDeductee].AsEnumerable()
                     .Where(s => s.Field<String>(deducteeDetailsDeducteeRecordNo) == row[deducteeDetailsDeducteeRecordNo].ToString()
                     && s.Field<String>(challanDetailsChallanNo) == row[challanDetailsChallanNo].ToString()
+                    && s[eTDSCorrectionModeColumnName].ToString() == row[eTDSCorrectionModeColumnName].ToString()
                     ).FirstOrDefault();
 
                     int indexOfRow = dsFinalData.Tables[tableNameDtlDeductee].Rows.IndexOf(targetRowInDetails);
