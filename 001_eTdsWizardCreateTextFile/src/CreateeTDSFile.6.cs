@@ -1,7 +1,7 @@
 /*
  * Copies one source row's configured columns into row i of correction table j. Config column names
  * are matched to source column names once spaces are removed, and each value is written as a
- * string. It scans the source columns in a single forward pass, and any exception ends the copy
+ * string. It scans all source columns for each config name, and any exception ends the copy
  * and is logged.
  */
 using System;
@@ -31,7 +31,7 @@ namespace eTdsWizard.CreateTextFile
                     {
                         string p = f["Column"].ToString();
 
-                        for (; l < dtWithTableData.Columns.Count; l++)
+                        for (l = 0; l < dtWithTableData.Columns.Count; l++)
                         {
                             // For example, a config entry of "Line Number" matches the source
                             // column "LineNumber".
@@ -52,9 +52,8 @@ namespace eTdsWizard.CreateTextFile
 
                             }
                         }
-                        // The next config name is searched from past this point. Config rows must
-                        // therefore follow the source column order, and an unmatched name ends
-                        // matching for the rest of that row.
+                        // The next config name is searched again from the first source column, so
+                        // config order and unmatched names do not affect later columns.
                         l++;
 
                     }
