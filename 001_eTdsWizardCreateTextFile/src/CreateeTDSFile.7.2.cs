@@ -174,14 +174,14 @@ namespace eTdsWizard.CreateTextFile
                         }
                         else if (rowOfChallan[eTDSCorrectionModeColumnName].ToString().ToUpper() == "PAN_UPDATE")
                         {
-                            // For PAN_UPDATE challans, the totals are copied from the first
-                            // deductee group found for this challan, not summed across groups. If
+                            // For PAN_UPDATE challans, the totals are summed across all
+                            // deductee groups found for this challan. If
                             // there is no deductee row, each value becomes 0.00.
-                            rowOfChallan[challanDetailsColumnNameTDS] = qDeducteeDetails.Where(s => s.challanDetailRecordNumber == rowOfChallan[challanDetailsChallanNo].ToString()).Select(s => s.TotalTDS_TCS).FirstOrDefault().ToString("F");
-                            rowOfChallan[challanDetailsColumnNameSC] = qDeducteeDetails.Where(s => s.challanDetailRecordNumber == rowOfChallan[challanDetailsChallanNo].ToString()).Select(s => s.TotalSurcharge).FirstOrDefault().ToString("F");
-                            rowOfChallan[challanDetailsColumnNameCess] = qDeducteeDetails.Where(s => s.challanDetailRecordNumber == rowOfChallan[challanDetailsChallanNo].ToString()).Select(s => s.TotalEduCess).FirstOrDefault().ToString("F");
-                            rowOfChallan[challanDetailsColumnNameTotal] = qDeducteeDetails.Where(s => s.challanDetailRecordNumber == rowOfChallan[challanDetailsChallanNo].ToString()).Select(s => s.TotalTDSDeducted).FirstOrDefault().ToString("F");
-                            rowOfChallan[challanDetailsColumnNameTotalTax] = qDeducteeDetails.Where(s => s.challanDetailRecordNumber == rowOfChallan[challanDetailsChallanNo].ToString()).Select(s => s.TotalTaxDeposited).FirstOrDefault().ToString("F");
+                            rowOfChallan[challanDetailsColumnNameTDS] = qDeducteeDetails.Where(s => s.challanDetailRecordNumber == rowOfChallan[challanDetailsChallanNo].ToString()).Select(s => s.TotalTDS_TCS).Sum().ToString("F");
+                            rowOfChallan[challanDetailsColumnNameSC] = qDeducteeDetails.Where(s => s.challanDetailRecordNumber == rowOfChallan[challanDetailsChallanNo].ToString()).Select(s => s.TotalSurcharge).Sum().ToString("F");
+                            rowOfChallan[challanDetailsColumnNameCess] = qDeducteeDetails.Where(s => s.challanDetailRecordNumber == rowOfChallan[challanDetailsChallanNo].ToString()).Select(s => s.TotalEduCess).Sum().ToString("F");
+                            rowOfChallan[challanDetailsColumnNameTotal] = qDeducteeDetails.Where(s => s.challanDetailRecordNumber == rowOfChallan[challanDetailsChallanNo].ToString()).Select(s => s.TotalTDSDeducted).Sum().ToString("F");
+                            rowOfChallan[challanDetailsColumnNameTotalTax] = qDeducteeDetails.Where(s => s.challanDetailRecordNumber == rowOfChallan[challanDetailsChallanNo].ToString()).Select(s => s.TotalTaxDeposited).Sum().ToString("F");
                         }
 
                         // Update deductee details for DELETE mode
@@ -228,7 +228,7 @@ namespace eTdsWizard.CreateTextFile
             }
             catch (Exception)
             {
-
+                throw;
             }
             // The same DataSet instance passed in is returned, changed in place.
             return dsFinalData;
