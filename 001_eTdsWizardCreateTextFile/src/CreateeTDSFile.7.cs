@@ -371,11 +371,11 @@ namespace eTdsWizard.CreateTextFile
                                                     case "ADD":
                                                         if (string.IsNullOrEmpty(rowOfChallan[sModeOfCorrection].ToString())) rowOfChallan[sModeOfCorrection] = rowOfChallan[eTDSCorrectionModeColumnName].ToString();
                                                         if (string.IsNullOrEmpty(rowOfDeductee[sModeOfCorrection].ToString())) rowOfDeductee[sModeOfCorrection] = rowOfDeductee[eTDSCorrectionModeColumnName].ToString();
-                                                        // Lists the modes of deductees with this challan
-                                                        // number. A header entry with DD_A = Y and CD_M = N
-                                                        // is added only when that list is empty.
+                                                        // Lists the modes of the other deductees with this
+                                                        // challan number. A header entry with DD_A = Y and
+                                                        // CD_M = N is added only when that list is empty.
                                                         List<string> cdaAdd = (from row in dsFinalData.Tables[deducteeFile].AsEnumerable()
-                                                                               where row.Field<string>(challanNoColumnName) == rowOfChallan[challanNoColumnName].ToString()
+                                                                               where row.Field<string>(challanNoColumnName) == rowOfChallan[challanNoColumnName].ToString() && row != rowOfDeductee
                                                                                select row.Field<string>(eTDSCorrectionModeColumnName)).ToList();
                                                         if (cdaAdd.Count() == 0)
                                                         {
@@ -418,7 +418,7 @@ namespace eTdsWizard.CreateTextFile
                                                         // Otherwise the challan becomes C3. In both cases
                                                         // the deductee becomes C5 and its Mode is emptied.
                                                         List<string> cdaPan = (from row in dsFinalData.Tables[deducteeFile].AsEnumerable()
-                                                                               where row.Field<string>(challanNoColumnName) == rowOfChallan[challanNoColumnName].ToString()
+                                                                               where row.Field<string>(challanNoColumnName) == rowOfChallan[challanNoColumnName].ToString() && row != rowOfDeductee
                                                                                select row.Field<string>(eTDSCorrectionModeColumnName)).ToList();
                                                         if (cdaPan.Count() == 0)
                                                         {
@@ -518,12 +518,12 @@ namespace eTdsWizard.CreateTextFile
 
                                                         // Copies the number into a local so the query
                                                         // compares against a fixed string. CDA then holds
-                                                        // the correction modes of every challan row carrying
-                                                        // that number.
+                                                        // the correction modes of every other challan row
+                                                        // carrying that number.
                                                         string challanNo = rowOfChallan[challanNoColumnName].ToString();
                                                         CDA =
                                                             (from row in dsFinalData.Tables[challanFile].AsEnumerable()
-                                                             where row.Field<string>(challanNoColumnName) == challanNo
+                                                             where row.Field<string>(challanNoColumnName) == challanNo && row != rowOfChallan
                                                              select row.Field<string>(eTDSCorrectionModeColumnName)).ToList();
                                                         if (CDA.Count() == 0)
                                                         {
@@ -723,7 +723,7 @@ namespace eTdsWizard.CreateTextFile
                                                         string challanNo = rowOfChallan[challanNoColumnName].ToString();
                                                         CDA =
                                                             (from row in dsFinalData.Tables[challanFile].AsEnumerable()
-                                                             where row.Field<string>(challanNoColumnName) == challanNo
+                                                             where row.Field<string>(challanNoColumnName) == challanNo && row != rowOfChallan
                                                              select row.Field<string>(eTDSCorrectionModeColumnName)).ToList();
                                                         if (CDA.Count() == 0)
                                                         {
@@ -756,7 +756,7 @@ namespace eTdsWizard.CreateTextFile
                                                         string challanNo1 = rowOfChallan[challanNoColumnName].ToString();
                                                         CDA =
                                                             (from row in dsFinalData.Tables[challanFile].AsEnumerable()
-                                                             where row.Field<string>(challanNoColumnName) == challanNo1
+                                                             where row.Field<string>(challanNoColumnName) == challanNo1 && row != rowOfChallan
                                                              select row.Field<string>(eTDSCorrectionModeColumnName)).ToList();
                                                         if (CDA.Count() == 0)
                                                         {
@@ -773,7 +773,7 @@ namespace eTdsWizard.CreateTextFile
 
                                                         if (deducteeFile == dsFinalData.Tables["DeducteeDetails"].TableName)
                                                         {
-                                                            if (eTDSCorrectionModeColumnName[0].ToString().ToUpper() == "ADD")
+                                                            if (rowOfDeductee[sModeOfCorrection].ToString().ToUpper() == "ADD")
                                                             {
                                                                 rowOfDeductee["Mode"] = "A";
                                                             }
