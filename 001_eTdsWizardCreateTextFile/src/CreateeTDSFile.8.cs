@@ -130,13 +130,15 @@ namespace eTdsWizard.CreateTextFile
                 }
             }
             toBeOrderedList.OrderBy(s => s.Key);
-            // Each type is assigned to a row in the next loop, so the table must already hold at
-            // least this many rows, or indexing throws.
+            // Each type is assigned to a row in the next loop; missing rows are added there as
+            // copies of the previous row.
             lstDistinctTrType = toBeOrderedList.Values.ToList();
 
             //adding required no. of rows into Batch Header Table.
             for (int num = 0; num < lstDistinctTrType.Count; num++)
             {
+                if (num >= dsFinalData.Tables[tableName].Rows.Count)
+                    dsFinalData.Tables[tableName].Rows.Add(dsFinalData.Tables[tableName].Rows[num - 1].ItemArray.Clone() as object[]);
                 // The type is written to both TransactionType and eTdsCorrMode of the row at the
                 // same position.
                 dsFinalData.Tables[tableName].Rows[num][columnNameTransactionType] = lstDistinctTrType[num].ToString();
@@ -192,13 +194,13 @@ namespace eTdsWizard.CreateTextFile
                     // Row i+1 must exist here, whether just cloned or already present; it is
                     // blanked so it can take the next type.
                     dsFinalData.Tables[tableName].Rows[i + 1][columnNameTransactionType] = "";
-                    // The body tests row i, not row num, so at most one assignment happens: row i
-                    // gets the sub-table type only if it is still blank.
+                    // The first blank row from row i onward gets the sub-table type, so at most
+                    // one assignment happens.
                     for (int num = i; num < dsFinalData.Tables[tableName].Rows.Count; num++)
                     {
-                        if (dsFinalData.Tables[tableName].Rows[i][columnNameTransactionType].ToString() == "")
+                        if (dsFinalData.Tables[tableName].Rows[num][columnNameTransactionType].ToString() == "")
                         {
-                            dsFinalData.Tables[tableName].Rows[i][columnNameTransactionType] = subHeaderTranType.ToString();
+                            dsFinalData.Tables[tableName].Rows[num][columnNameTransactionType] = subHeaderTranType.ToString();
                             break;
                         }
                     }
