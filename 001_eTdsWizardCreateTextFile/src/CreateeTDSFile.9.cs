@@ -169,8 +169,8 @@ namespace eTdsWizard.CreateTextFile
                                     // raised when some deductee with this deductee's record number
                                     // carries that mode and no challan row with the same number
                                     // carries it. A raised flag lets the row through the test at
-                                    // the combined condition even when its record number differs
-                                    // from the current challan's.
+                                    // the combined condition only when its record number also
+                                    // matches the current challan's.
                                     if (lstdetailsRecNo.Count > 1)
                                     {
 
@@ -223,19 +223,20 @@ namespace eTdsWizard.CreateTextFile
 
                                     // With a single challan number, a deductee is handled only
                                     // when both its record number and its mode word equal the
-                                    // challan's. Rows already converted to a code therefore stop
-                                    // matching a challan still holding a word.
+                                    // challan's, or the word kept in the challan's ModeOfCorrection.
+                                    // Rows already converted to a code therefore stop matching a
+                                    // challan still holding a word.
                                     if (lstCountChallanNMode.Count == 1)
                                     {
-                                        if (rowOfChallan[challanNoColumnName].ToString() != rowOfDeductee[challanNoColumnName].ToString() || rowOfChallan[eTDSCorrectionModeColumnName].ToString() != rowOfDeductee[eTDSCorrectionModeColumnName].ToString())
+                                        if (rowOfChallan[challanNoColumnName].ToString() != rowOfDeductee[challanNoColumnName].ToString() || (rowOfChallan[eTDSCorrectionModeColumnName].ToString() != rowOfDeductee[eTDSCorrectionModeColumnName].ToString() && rowOfChallan[modeOfModification].ToString() != rowOfDeductee[eTDSCorrectionModeColumnName].ToString()))
                                         {
                                             continue;
                                         }
 
                                     }
-                                    // Either the record numbers match or one of the mode flags
-                                    // above let the row through.
-                                    if (rowOfChallan[challanNoColumnName].ToString() == rowOfDeductee[challanNoColumnName].ToString() || isDeleted || isADD || ispanUpdate || isModified)
+                                    // The record numbers must match; the mode flags above do not
+                                    // let a row of another challan through.
+                                    if (rowOfChallan[challanNoColumnName].ToString() == rowOfDeductee[challanNoColumnName].ToString())
                                     {
 
                                         // The challan's mode decides the branch. It may already be
@@ -621,12 +622,12 @@ namespace eTdsWizard.CreateTextFile
                                                         rowOfChallan[eTDSCorrectionModeColumnName] = "C3";
                                                         rowOfDeductee[eTDSCorrectionModeColumnName] = "C3";
                                                         var challanNo = rowOfChallan[challanNoColumnName].ToString();
-                                                        // Counted after this row was set to "C3", so the
-                                                        // current row itself counts as non-delete. The OLTAS
+                                                        // The current row, already set to "C3", is left out
+                                                        // of the count. The OLTAS
                                                         // fields are cleared only when no other challan row
                                                         // with this number carries anything but "Delete".
                                                         List<string> lstCorrectionModeCount = dsFinalData.Tables[ChallanTableName].AsEnumerable()
-                                                   .Where(s => s.Field<string>(challanNoColumnName) == challanNo && s.Field<string>(eTDSCorrectionModeColumnName).ToString().ToUpper() != "DELETE")
+                                                   .Where(s => s != rowOfChallan && s.Field<string>(challanNoColumnName) == challanNo && s.Field<string>(eTDSCorrectionModeColumnName).ToString().ToUpper() != "DELETE")
                                                    .Select(s => s.Field<string>(eTDSCorrectionModeColumnName)).ToList<string>();
                                                         if (lstCorrectionModeCount.Count() == 0)
                                                         {
@@ -855,11 +856,10 @@ namespace eTdsWizard.CreateTextFile
                                                         rowOfChallan[eTDSCorrectionModeColumnName] = "C3";
                                                         rowOfDeductee[eTDSCorrectionModeColumnName] = "C3";
                                                         var challanNo = rowOfChallan[challanNoColumnName].ToString();
-                                                        // Counted after this row was set to "C3", so the
-                                                        // current row itself counts as non-delete when its
-                                                        // number is tested.
+                                                        // The current row, just set to "C3", is left out
+                                                        // of the count when its number is tested.
                                                         List<string> lstCorrectionModeCount = dsFinalData.Tables[ChallanTableName].AsEnumerable()
-                                                     .Where(s => s.Field<string>(challanNoColumnName) == challanNo && s.Field<string>(eTDSCorrectionModeColumnName).ToString().ToUpper() != "DELETE")
+                                                     .Where(s => s != rowOfChallan && s.Field<string>(challanNoColumnName) == challanNo && s.Field<string>(eTDSCorrectionModeColumnName).ToString().ToUpper() != "DELETE")
                                                      .Select(s => s.Field<string>(eTDSCorrectionModeColumnName)).ToList<string>();
                                                         if (lstCorrectionModeCount.Count() == 0)
                                                         {
@@ -883,10 +883,10 @@ namespace eTdsWizard.CreateTextFile
                                                         rowOfChallan[eTDSCorrectionModeColumnName] = "C3";
                                                         rowOfDeductee[eTDSCorrectionModeColumnName] = "C3";
                                                         var challanNo1 = rowOfChallan[challanNoColumnName].ToString();
-                                                        // Same rule as for "Delete": the count includes the
-                                                        // row just set to "C3".
+                                                        // Same rule as for "Delete": the row just set to
+                                                        // "C3" is left out of the count.
                                                         List<string> lstCorrectionModeCount1 = dsFinalData.Tables[ChallanTableName].AsEnumerable()
-                                                      .Where(s => s.Field<string>(challanNoColumnName) == challanNo1 && s.Field<string>(eTDSCorrectionModeColumnName).ToString().ToUpper() != "DELETE")
+                                                      .Where(s => s != rowOfChallan && s.Field<string>(challanNoColumnName) == challanNo1 && s.Field<string>(eTDSCorrectionModeColumnName).ToString().ToUpper() != "DELETE")
                                                       .Select(s => s.Field<string>(eTDSCorrectionModeColumnName)).ToList<string>();
                                                         if (lstCorrectionModeCount1.Count() == 0)
                                                         {
@@ -908,8 +908,7 @@ namespace eTdsWizard.CreateTextFile
                                                         // is left unchanged unless that branch sets it.
                                                         if (DeducteeTableName == dsFinalData.Tables["DeducteeDetails"].TableName)
                                                         {
-                                                            char chCheck = eTDSCorrectionModeColumnName[0];
-                                                            if (chCheck.ToString().ToUpper() == "ADD") rowOfDeductee["Mode"] = "A";
+                                                            if (rowOfDeductee[modeOfModification].ToString().ToUpper() == "ADD") rowOfDeductee["Mode"] = "A";
                                                         }
                                                         else
                                                             rowOfDeductee["Mode"] = "U";
