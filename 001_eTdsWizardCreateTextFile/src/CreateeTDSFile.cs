@@ -208,15 +208,16 @@ namespace eTdsWizard.CreateTextFile
                     // 25,000,000 characters are written as slices starting at 0, 10,000,000 and
                     // 20,000,000, with the last slice shortened to 5,000,000.
                     int partSize = 10000000;
+                    File.Delete(Path.Combine(strFilePath, strFileName));
                     for (int i = 0; i < sbFinalText.Length; i += partSize)
                     {
                         if (sbFinalText.Length < (i + partSize))
                         {
                             partSize = sbFinalText.Length - i;
                         }
-                        // AppendAllText adds to an existing file of the same name rather than
-                        // replacing it. Empty text writes nothing at all, yet the method still
-                        // reports success.
+                        // Any earlier file of the same name was deleted above, so AppendAllText
+                        // builds a fresh file. Empty text writes nothing at all, yet the method
+                        // still reports success.
                         System.IO.File.AppendAllText(Path.Combine(strFilePath, strFileName), sbFinalText.ToString(i, partSize));
                     }
 
