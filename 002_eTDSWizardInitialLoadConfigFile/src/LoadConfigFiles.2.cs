@@ -15,11 +15,16 @@ namespace eTDSWizard.InitialLoadConfigFile
         {
             using (DataSet ds = new DataSet())
             {
-                StreamReader sr = new StreamReader(this.GetType().Assembly.GetManifestResourceStream("eTDSWizard.InitialLoadConfigFile.eTdsWizardConfigFile." + filename));
-                // This reader is a separate stream; ReadXml below opens its own stream, so this
-                // text is not what gets loaded.
-                string xmlSchema = sr.ReadToEnd();
-                ds.ReadXml(this.GetType().Assembly.GetManifestResourceStream("eTDSWizard.InitialLoadConfigFile.eTdsWizardConfigFile." + filename));
+                using (StreamReader sr = new StreamReader(this.GetType().Assembly.GetManifestResourceStream("eTDSWizard.InitialLoadConfigFile.eTdsWizardConfigFile." + filename)))
+                {
+                    // This reader is a separate stream; ReadXml below opens its own stream, so this
+                    // text is not what gets loaded.
+                    string xmlSchema = sr.ReadToEnd();
+                }
+                using (Stream xmlStream = this.GetType().Assembly.GetManifestResourceStream("eTDSWizard.InitialLoadConfigFile.eTdsWizardConfigFile." + filename))
+                {
+                    ds.ReadXml(xmlStream);
+                }
                 // Copied so the result does not depend on the DataSet disposed at the end of the
                 // using block.
                 System.Data.DataTable dt = ds.Tables[0].Copy();
