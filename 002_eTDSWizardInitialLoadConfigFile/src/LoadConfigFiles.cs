@@ -25,7 +25,8 @@ namespace eTDSWizard.InitialLoadConfigFile
                 // The file name is appended to a fixed resource prefix, so it must match the
                 // embedded resource name exactly, including case and extension; only the first
                 // table of the XML is kept.
-                dsTemp.ReadXml(GetType().Assembly.GetManifestResourceStream("eTDSWizard.InitialLoadConfigFile.eTdsWizardConfigFile." + filename));
+                using (Stream resourceStream = GetType().Assembly.GetManifestResourceStream("eTDSWizard.InitialLoadConfigFile.eTdsWizardConfigFile." + filename))
+                    dsTemp.ReadXml(resourceStream);
                 // Copy detaches the table from dsTemp, which is disposed on return. The copy can
                 // then be added to the caller's DataSet, which would be refused for a table that
                 // still belonged to another DataSet.
@@ -195,7 +196,7 @@ namespace eTDSWizard.InitialLoadConfigFile
                     {
                         // Messages for missing files are joined with newlines in configuration
                         // order; an empty result means every listed file exists.
-                        if (i == 0)
+                        if (strErrorMsg.Length == 0)
                             strErrorMsg = dtConfigTemp.Rows[i]["ErrorMessage"].ToString();
                         else
                             strErrorMsg = strErrorMsg + System.Environment.NewLine + dtConfigTemp.Rows[i]["ErrorMessage"].ToString();
