@@ -17,6 +17,9 @@ namespace eTDSWizard.GetExcelData
         [DllImport("KERNEL32.dll", CallingConvention = CallingConvention.StdCall, SetLastError = true, EntryPoint = "SetProcessWorkingSetSize")]
         public static extern bool SetProcessWorkingSetSize64Bit(IntPtr pProcess, Int32 dwMinimumWorkingSetSize, long dwMaximumWorkingSetSize);
 
+        [DllImport("KERNEL32.dll", CallingConvention = CallingConvention.StdCall, SetLastError = true, EntryPoint = "SetProcessWorkingSetSize")]
+        private static extern bool SetProcessWorkingSetSizePtr(IntPtr pProcess, IntPtr dwMinimumWorkingSetSize, IntPtr dwMaximumWorkingSetSize);
+
         public void flush_memory()
         {
             System.GC.Collect();
@@ -25,7 +28,7 @@ namespace eTDSWizard.GetExcelData
             {
                 // Passing -1 for both sizes asks Windows to remove as many pages as possible from
                 // the working set.
-                SetProcessWorkingSetSize32Bit(System.Diagnostics.Process.GetCurrentProcess().Handle, -1, -1);
+                SetProcessWorkingSetSizePtr(System.Diagnostics.Process.GetCurrentProcess().Handle, new IntPtr(-1), new IntPtr(-1));
             }
             else
             {
@@ -51,7 +54,7 @@ namespace eTDSWizard.GetExcelData
                 // The second collection reclaims objects whose finalizers ran during the wait.
                 System.GC.Collect();
                 if (Environment.OSVersion.Platform == PlatformID.Win32NT)
-                    SetProcessWorkingSetSize32Bit(System.Diagnostics.Process.GetCurrentProcess().Handle, -1, -1);
+                    SetProcessWorkingSetSizePtr(System.Diagnostics.Process.GetCurrentProcess().Handle, new IntPtr(-1), new IntPtr(-1));
                 else
                     SetProcessWorkingSetSize64Bit(System.Diagnostics.Process.GetCurrentProcess().Handle, -1, -1);
             }
