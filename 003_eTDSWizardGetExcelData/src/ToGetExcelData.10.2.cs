@@ -73,13 +73,12 @@ namespace eTDSWizard.GetExcelData
                 //You have to do this process becuse you dont know about error state of the submitted data. So there is no other sure way bellow or above, you can apply this error state in the try catch error
                 List<string> challanList = dsCorrectionData.Tables[tableChallanSubmitted].AsEnumerable().Select(a => a.Field<string>(colChallanNoChallanSubmitted)).Distinct().ToList();
 
-                // Last() depends on the order of the rows in the filed challan sheet, not on the
-                // highest value. It throws on an empty sheet, and Convert.ToInt32 returns 0 for a
+                // The highest value is taken, whatever the order of the rows in the filed challan
+                // sheet. It throws on an empty sheet, and Convert.ToInt32 returns 0 for a
                 // null number.
-                int MaxChallanRunningNumber = System.Convert.ToInt32(challanList.Last());
-                // A trailing 0 (a blank or zero challan number in the last row) is skipped by
-                // taking the entry before it. With only one distinct value, index ctchallanList -
-                // 2 is -1 and throws.
+                int MaxChallanRunningNumber = challanList.Max(c => System.Convert.ToInt32(c));
+                // When no number is above 0, the entry before the last is taken. With only one
+                // distinct value, index ctchallanList - 2 is -1 and throws.
                 if (MaxChallanRunningNumber == 0)
                 {
                     int ctchallanList = challanList.Count;
@@ -88,9 +87,9 @@ namespace eTDSWizard.GetExcelData
 
                 // Corrected challans numbered above the filed maximum must be marked ADD. For
                 // example, with a filed maximum of 5, challan 6 with mode "UPDATE" is reported. A
-                // null mode value throws on Trim.
+                // null mode value is treated as blank.
                 var challanNoCorrected = dsCorrectionData.Tables[tableChallanCorrected].AsEnumerable().Where(s => ((System.Convert.ToInt32(s.Field<dynamic>(colChallanNoChallanCorrected)) > MaxChallanRunningNumber) &&
-                    s.Field<dynamic>(correctionModeChallan).Trim().ToUpper() != "ADD")).Select(s => new { ChallanNo = s.Field<object>(colChallanNoChallanCorrected) }).ToList();
+                    System.Convert.ToString(s.Field<object>(correctionModeChallan)).Trim().ToUpper() != "ADD")).Select(s => new { ChallanNo = s.Field<object>(colChallanNoChallanCorrected) }).ToList();
                 if (challanNoCorrected.Count() > 0)
                 {
                     strErrReport.Append("  SheetName=" + tableChallanCorrected);
@@ -107,10 +106,9 @@ namespace eTDSWizard.GetExcelData
 
                 #region Process of checking for Correction => Validating count of Deductee for Challan and submitted - Challan
 
-                // Unlike the challan check above, this uses the real maximum over the column. It
-                // compares values through dynamic, so all cells in the column must be of a
-                // comparable type.
-                int MaximumChallanNo = System.Convert.ToInt32(dsCorrectionData.Tables[tableChallanSubmitted].AsEnumerable().Max(s => s.Field<dynamic>(colChallanNoChallanSubmitted)));
+                // Like the challan check above, this takes the highest number in the column, so
+                // challan 10 counts above challan 9.
+                int MaximumChallanNo = dsCorrectionData.Tables[tableChallanSubmitted].AsEnumerable().Max(s => System.Convert.ToInt32(s.Field<object>(colChallanNoChallanSubmitted)));
                 // Assumes challan numbers run from 1 to the maximum with no gaps. A missing number
                 // simply yields empty lists.
                 for (int challanNo = 1; challanNo <= MaximumChallanNo; challanNo++)
@@ -125,9 +123,9 @@ namespace eTDSWizard.GetExcelData
                         .Select(s => (System.Convert.ToInt32(s.Field<dynamic>(colDeducteeSubmitted))))
                         .ToList();
 
-                    // A challan with no filed deductees is skipped entirely, so its corrected
-                    // deductees are never checked here.
-                    if (deducteeListInCorrectedChallan.Count > 0 && deducteeListInSubmitedChallan.Count > 0)
+                    // A challan with no filed deductees is still checked, so all of its corrected
+                    // deductees not marked ADD are reported.
+                    if (deducteeListInCorrectedChallan.Count > 0)
                     {
                         // A corrected deductee that is not marked ADD must already exist under the
                         // same challan number in the filed data. Comparison is by integer value,
@@ -162,7 +160,7 @@ namespace eTDSWizard.GetExcelData
                     // Salary rows use the same rule as challans: a serial number above the filed
                     // maximum needs mode ADD. For example, with a filed maximum of 120, serial 121
                     // with mode "UPDATE" is flagged.
-                    int maxSalaryRecordSubmitted = System.Convert.ToInt32(dsCorrectionData.Tables[tableSalarySubmitted].AsEnumerable().Max(s => s.Field<dynamic>(nameOfColumnSerialNoOfEmpSubmitted)));
+                    int maxSalaryRecordSubmitted = dsCorrectionData.Tables[tableSalarySubmitted].AsEnumerable().Max(s => System.Convert.ToInt32(s.Field<object>(nameOfColumnSerialNoOfEmpSubmitted)));
                     var salaryListInCorrected = dsCorrectionData.Tables[tableSalaryCorrected].AsEnumerable()
                         .Where(s => ((  System.Convert.ToInt32(s.Field<dynamic>(nameOfColumnSerialNoOfEmpCorrected)) > maxSalaryRecordSubmitted) &&
                                 s.Field<dynamic>(nameOfColumnModeOfCorrectionFromCorrected).Trim().ToUpper() != "ADD"))
