@@ -100,8 +100,10 @@ namespace eTDSWizard.GetExcelData
                     case "@DedSrNoChallanBased":
                         break;
                     case "@LineNo":
-                        // Writes the current value of sNo, which begins at 1 when the method is
-                        // entered.
+                        // Writes the row's position in its table, counting from 1, so successive
+                        // rows are numbered in sequence.
+                        int lineRowIndex = schemaTableRow.Table.Rows.IndexOf(schemaTableRow);
+                        sNo = lineRowIndex >= 0 ? lineRowIndex + 1 : schemaTableRow.Table.Rows.Count + 1;
                         schemaTableRow[colName] = sNo;
                         sNo++;
                         break;
