@@ -58,10 +58,12 @@ namespace eTDSWizard.GetExcelData
                 if (!string.IsNullOrEmpty(FullPathOfTextFile))
                 {
                     //To Open TextFile Automamtically
-                    Process prc = new Process();
-                    // Opening by file name starts whatever program is registered for .txt files.
-                    prc.StartInfo.FileName = FullPathOfTextFile;
-                    prc.Start();
+                    using (Process prc = new Process())
+                    {
+                        // Opening by file name starts whatever program is registered for .txt files.
+                        prc.StartInfo.FileName = FullPathOfTextFile;
+                        prc.Start();
+                    }
                 }
             }
         }
