@@ -62,10 +62,10 @@ namespace eTDSWizard.GetExcelData
                     // Fillter 24 Q Q4 during Q4  there is no need to consider Table payableTax to insert
                     if (selectedFormNo == "24Q" && selectedQuarter == "Q4" && short.Parse(selectedYear.Substring(0, 4)) >= 2013)
                     {
-                        // Break leaves the whole table loop, not just this table, so every table
-                        // listed after a missing one is skipped too.
+                        // A table missing from the dataset is skipped, and the loop goes on with
+                        // the next table.
                         if (!dsSchemaTable.Tables.Contains(table))
-                            break;
+                            continue;
                     }
                     // checking the that perticular Table has content for compute  or not 
                     if (dtSourceViewTable.Rows.Count < 1)
@@ -174,7 +174,7 @@ namespace eTDSWizard.GetExcelData
                                 break;
                             case "@LineNo":
                                 foreach (DataRow items in dsSchemaTable.Tables[table].Rows)
-                                    items[strColumn] = int.Parse(items.Table.Rows.IndexOf(items).ToString()) + intSummarySalarySrno++;
+                                    items[strColumn] = int.Parse(items.Table.Rows.IndexOf(items).ToString()) + intSummarySalarySrno;
                                     
                                     break;
                             case "@Formula":
@@ -239,8 +239,8 @@ namespace eTDSWizard.GetExcelData
                                     else if (strFormula.Contains("@Sub") && !strFormula.Contains("@Row"))
                                     {
                                         // A failed int.Parse on ChallanDetailRecordNumber is
-                                        // swallowed here. Rows already replaced keep their values,
-                                        // and the rest keep what the Formula column held before.
+                                        // passed on to the outer catch, which reports it through
+                                        // strErrorMessage.
                                         try
                                         {
                                             String sampleStr = strFormula.Replace("@Sub", "1");
@@ -250,14 +250,15 @@ namespace eTDSWizard.GetExcelData
 
                                             NewFormula = sampleStr;
                                         }
-                                        catch { }
+                                        catch { throw; }
                                     }
                                     else
                                     {
                                         foreach (DataRow items in dsSchemaTable.Tables[table].Rows)
                                             items["Formula"] = strFormula;
                                     }
-                                    NewFormula = strFormula;
+                                    if (String.IsNullOrEmpty(NewFormula))
+                                        NewFormula = strFormula;
                                     // From here on, each token is replaced both in the per-row
                                     // formulas and in NewFormula, so the probe below sees the same
                                     // text the rows will get.
@@ -309,15 +310,13 @@ namespace eTDSWizard.GetExcelData
                                     if (NewFormula.Contains("@TodaysDate"))
                                     {
 
-                                    // The short date string follows the machine culture. If it
-                                    // matches none of these patterns, ParseExact throws
-                                    // FormatException, which the outer catch reports through
-                                    // strErrorMessage.
+                                    // Today's date is used directly, so the machine's short date
+                                    // format does not affect day and month.
                                     string[] dateFormats = { "d/M/yyyy", "d/M/yyyy hh:mm:ss tt",
                                 "M/d/yyyy", "M/d/yyyy hh:mm:ss tt",
                                 "d-M-yyyy", "d-M-yyyy hh:mm:ss tt",
                                 "M-d-yyyy", "M-d-yyyy hh:mm:ss tt" };
-                                    var result = DateTime.ParseExact(System.DateTime.Today.Date.ToShortDateString(), dateFormats, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None);
+                                    var result = System.DateTime.Today.Date;
                                         // The date goes into the formula as yyyy/MM/dd, e.g.
                                         // 2024/03/15.
                                         String sampleStr = result.ToString("yyyy/MM/dd");
@@ -426,7 +425,7 @@ namespace eTDSWizard.GetExcelData
                                                     if (table.ToString() == "SalaryDetails" && strColumn == "CountOfSalaryDetails")
                                                     {
                                                         foreach (DataRow items in dsSchemaTable.Tables[table].Rows)
-                                                            if (items["Taxation115BAC"].ToString() == "Y" && (selectedYear != "2023-24" && selectedFormNo != "24Q" && selectedQuarter != "Q4"))
+                                                            if (items["Taxation115BAC"].ToString() == "Y" && !(selectedYear == "2023-24" && selectedFormNo == "24Q" && selectedQuarter == "Q4"))
                                                             {
                                                                 items[strColumn] = "0";
                                                             }
