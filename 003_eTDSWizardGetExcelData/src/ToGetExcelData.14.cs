@@ -166,7 +166,7 @@ namespace eTDSWizard.GetExcelData
                             case "@LineNo":
                                 //Assign Line NO.
                                 foreach (DataRow currentRow in dsSchemaTable.Tables[table].Rows)
-                                    currentRow[currentColumn] = Int32.Parse(currentRow.Table.Rows.IndexOf(currentRow).ToString()) + LineNo++;
+                                    currentRow[currentColumn] = Int32.Parse(currentRow.Table.Rows.IndexOf(currentRow).ToString()) + LineNo;
 
                                 break;
 
@@ -237,11 +237,10 @@ namespace eTDSWizard.GetExcelData
                                 if (strCellCordinate.Contains("@TodaysDate"))
                                 {
                                     string[] formats = { "d/M/yyyy", "d/M/yyyy hh:mm:ss tt", "M/d/yyyy", "M/d/yyyy hh:mm:ss tt", "d-M-yyyy", "d-M-yyyy hh:mm:ss tt", "M-d-yyyy", "M-d-yyyy hh:mm:ss tt" };
-                                    // ToShortDateString follows the current culture. A short date
-                                    // pattern outside this list makes ParseExact throw, which ends
-                                    // processing through the outer catch. The date is inserted
+                                    // Today's date is used directly, so the machine's short date
+                                    // format does not affect day and month. The date is inserted
                                     // into the formula as yyyy/MM/dd.
-                                    DateTime formattedDateTime = DateTime.ParseExact(DateTime.Today.Date.ToShortDateString(), formats, CultureInfo.InvariantCulture, DateTimeStyles.None);
+                                    DateTime formattedDateTime = DateTime.Today.Date;
                                     var value = formattedDateTime.ToString("yyyy/MM/dd");
                                     strCellCordinate = strCellCordinate.Replace("@TodaysDate", value);
                                     foreach (DataRow currentRow in dsSchemaTable.Tables[table].Rows)
