@@ -139,7 +139,7 @@ namespace eTDSWizard.GetExcelData
                             // parsable dates pass through as they are.
                             if (value.Length >= 10)
                             {
-                                value = Convert.ToDateTime(value).ToShortDateString();
+                                value = Convert.ToDateTime(value).ToString("d/M/yyyy", CultureInfo.InvariantCulture);
                                 string[] formats = { "d/M/yyyy", "d/M/yyyy hh:mm:ss tt", "d/M/yyyy hh:mm:ss", "M/d/yyyy", "M/d/yyyy hh:mm:ss tt", "M/d/yyyy hh:mm:ss", "d-M-yyyy", "d-M-yyyy hh:mm:ss tt", "d-M-yyyy hh:mm:ss", "M-d-yyyy", "M-d-yyyy hh:mm:ss tt", "M-d-yyyy hh:mm:ss" };
                                 // The short date string must match one of these day/month patterns
                                 // under the invariant culture, or ParseExact throws. The output
@@ -227,7 +227,7 @@ namespace eTDSWizard.GetExcelData
             switch (row["DefaultValue"].ToString())
             {
                 case "@TodaysDate":
-                    if (strFormat == "ddmmyyyy") row["Format"] = "ddMMyyyy";
+                    if (strFormat == "ddmmyyyy") { strFormat = "ddMMyyyy"; row["Format"] = "ddMMyyyy"; }
                     schemaTableRow[colname] = DateTime.Now.Date.ToString(strFormat);
                     break;
                 case "@FormNo":
