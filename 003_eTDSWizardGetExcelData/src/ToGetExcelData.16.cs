@@ -64,8 +64,8 @@ namespace eTDSWizard.GetExcelData
                     // The loop retries the open only when the Jet/ACE driver reports "Unexpected
                     // error from external database driver". After that error IsACEDriver is set
                     // and the next pass rebuilds the connection string for the ACE provider. Any
-                    // other error leaves the loop with the connection unopened, and the schema
-                    // call below then throws into the outer catch.
+                    // other error, or that error again once IsACEDriver is set, is rethrown to the
+                    // outer catch.
                     while (true)
                     {
                         try
@@ -92,7 +92,7 @@ namespace eTDSWizard.GetExcelData
                         }
                         catch (Exception ex)
                         {
-                            if (ex.Message.Contains("Unexpected error from external database driver"))
+                            if (!IsACEDriver && ex.Message.Contains("Unexpected error from external database driver"))
                             {
                                 Logger.WriteLog(ex.Message + " Reading Excel sheet()");
                                 IsACEDriver = true;
@@ -100,7 +100,7 @@ namespace eTDSWizard.GetExcelData
                             }
                             else
                             {
-                                break;
+                                throw;
                             }
                         }
                     }
@@ -139,24 +139,30 @@ namespace eTDSWizard.GetExcelData
                             if (!isConfigSheetRead)
                             {
                                 string strSQl = string.Format("SELECT * FROM [{0}${1}:{2}]", "Welcome", "A1", "Z");
-                                OleDbDataAdapter adapter = new OleDbDataAdapter(strSQl, connectstr);
-                                oCls_Memory.Chk_flush_memory();
-                                adapter.Fill(dtMasterConfig);
+                                using (OleDbDataAdapter adapter = new OleDbDataAdapter(strSQl, connectstr))
+                                {
+                                    oCls_Memory.Chk_flush_memory();
+                                    adapter.Fill(dtMasterConfig);
+                                }
                             }
                             else if (listSheetNames[i] == "Deductee_Submitted")
                             {
                                 string strSQl = string.Format("SELECT * FROM [{0}${1}:{2}]", "NewSheet", "A1", "CZ");
-                                OleDbDataAdapter adapter = new OleDbDataAdapter(strSQl, connectstr);
-                                oCls_Memory.Chk_flush_memory();
-                                dtMasterConfig.TableName = "Deductee_Submitted";
-                                adapter.Fill(dtMasterConfig);
+                                using (OleDbDataAdapter adapter = new OleDbDataAdapter(strSQl, connectstr))
+                                {
+                                    oCls_Memory.Chk_flush_memory();
+                                    dtMasterConfig.TableName = "Deductee_Submitted";
+                                    adapter.Fill(dtMasterConfig);
+                                }
                             }
                             else
                             {
                                 string strSQl = string.Format("SELECT * FROM [{0}${1}:{2}]", listSheetNames[i], "A1", "CZ");
-                                OleDbDataAdapter adapter = new OleDbDataAdapter(strSQl, connectstr);
-                                oCls_Memory.Chk_flush_memory();
-                                adapter.Fill(dtMasterConfig);
+                                using (OleDbDataAdapter adapter = new OleDbDataAdapter(strSQl, connectstr))
+                                {
+                                    oCls_Memory.Chk_flush_memory();
+                                    adapter.Fill(dtMasterConfig);
+                                }
                             }
                             if (isConfigSheetRead)
                             {
@@ -219,12 +225,12 @@ namespace eTDSWizard.GetExcelData
             catch (Exception ex)
             {
                 // The line number is taken from the text after the last ":line" in the stack trace
-                // and appended to the message. A trace without line information makes Convert
-                // throw inside this catch.
+                // and appended to the message. A trace without line information leaves the
+                // message without a number.
                 int line = (new StackTrace(ex, true)).GetFrame(0).GetFileLineNumber();
                 var lStackText = ex.StackTrace.Substring(ex.StackTrace.LastIndexOf(":line") + 5);
-                int iLine = Convert.ToInt32(lStackText);
-                strErrorMessage = ex.Message + iLine;
+                int iLine;
+                strErrorMessage = int.TryParse(lStackText, out iLine) ? ex.Message + iLine : ex.Message;
                 isValidExcelSheet = false;
                 Logger.WriteLog(ex.Message + " " + System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.FullName.ToString() + " " + System.Reflection.MethodBase.GetCurrentMethod().Name.ToString() + "()");
             }
@@ -267,6 +273,8 @@ namespace eTDSWizard.GetExcelData
                     Excel.Range colCutto = worksheet.get_Range("B:B");
                     Excel.Range colTargetto = worksheet.get_Range("AA:AA");
                     colTargetto.Insert(colCutto.Copy());
+                    Marshal.ReleaseComObject(colTargetto);
+                    Marshal.ReleaseComObject(colCutto);
                     int usedRowCountto = worksheet.UsedRange.Rows.Count;
                     // Each corrected row gets a key of column B and column C joined by "_", for
                     // example "12_3" from B2=12 and C2=3.
@@ -276,6 +284,8 @@ namespace eTDSWizard.GetExcelData
                     Excel.Range colCut = hiddenWorksheet.get_Range("Z:Z");
                     Excel.Range colTarget = hiddenWorksheet.get_Range("AB:AB");
                     colTarget.Insert(colCut.Copy());
+                    Marshal.ReleaseComObject(colTarget);
+                    Marshal.ReleaseComObject(colCut);
                     int usedRowCount = hiddenWorksheet.UsedRange.Rows.Count;
                     // A submitted row is flagged 1 when its A_B key appears in the corrected key
                     // column, and 0 otherwise. The same rule is used for 27Q with columns AI/AJ.
@@ -291,6 +301,7 @@ namespace eTDSWizard.GetExcelData
                     // the template's width.
                     Excel.Range colTarget = (Excel.Range)worksheet.Columns[intColIndex];
                     colTarget.Insert(Excel.XlInsertShiftDirection.xlShiftToRight);
+                    Marshal.ReleaseComObject(colTarget);
                     int intUsedRowsCount = worksheet.UsedRange.Rows.Count;
                     worksheet.get_Range("AI2:AI" + intUsedRowsCount.ToString()).Formula = "=CONCAT(B2,\"_\",C2)";
 
@@ -299,6 +310,7 @@ namespace eTDSWizard.GetExcelData
                     intColIndex = hiddenWorksheet.UsedRange.Columns.Count;
                     colTarget = (Excel.Range)hiddenWorksheet.Columns[intColIndex];
                     colTarget.Insert(Excel.XlInsertShiftDirection.xlShiftToRight);
+                    Marshal.ReleaseComObject(colTarget);
                     intUsedRowsCount = hiddenWorksheet.UsedRange.Rows.Count;
                     hiddenWorksheet.get_Range("AJ2:AJ" + intUsedRowsCount.ToString()).Formula = "=IF(ISERROR(VLOOKUP(CONCAT(A2,\"_\",B2), Deductee_Corrected!AI:AI,1,FALSE)),0,1)";
                 }
@@ -309,6 +321,7 @@ namespace eTDSWizard.GetExcelData
                     int intColIndex = worksheet.UsedRange.Columns.Count;
                     Excel.Range colTarget = (Excel.Range)worksheet.Columns[intColIndex];
                     colTarget.Insert(Excel.XlInsertShiftDirection.xlShiftToRight);
+                    Marshal.ReleaseComObject(colTarget);
                     int intUsedRowsCount = worksheet.UsedRange.Rows.Count;
                     worksheet.get_Range("AA2:AA" + intUsedRowsCount.ToString()).Formula = "=CONCAT(B2,\"_\",C2)";
 
@@ -320,6 +333,7 @@ namespace eTDSWizard.GetExcelData
                     intColIndex = hiddenWorksheet.UsedRange.Columns.Count;
                     colTarget = (Excel.Range)hiddenWorksheet.Columns[intColIndex];
                     colTarget.Insert(Excel.XlInsertShiftDirection.xlShiftToRight);
+                    Marshal.ReleaseComObject(colTarget);
                     intUsedRowsCount = hiddenWorksheet.UsedRange.Rows.Count;
                     hiddenWorksheet.get_Range("AB2:AB" + intUsedRowsCount.ToString()).Formula = "=IF(ISERROR(VLOOKUP(CONCAT(A2,\"_\",B2), Deductee_Corrected!AA:AA,1,FALSE)),0,1)";
                 }
@@ -339,6 +353,7 @@ namespace eTDSWizard.GetExcelData
                     hiddenRange.AutoFilter(Field: 36, Criteria1: 1, Operator: Excel.XlAutoFilterOperator.xlAnd, Criteria2: Type.Missing, VisibleDropDown: Type.Missing);
                 else
                     hiddenRange.AutoFilter(Field: 28, Criteria1: 1, Operator: Excel.XlAutoFilterOperator.xlAnd, Criteria2: Type.Missing, VisibleDropDown: Type.Missing);
+                Marshal.ReleaseComObject(hiddenRange);
                 // Copying an autofiltered range copies the header and the visible rows only. That
                 // is how unmatched submitted rows are dropped.
                 hiddenWorksheet.AutoFilter.Range.Copy();
@@ -369,6 +384,8 @@ namespace eTDSWizard.GetExcelData
                     Marshal.ReleaseComObject(worksheet);
                 if (configWorksheet != null)
                     Marshal.ReleaseComObject(configWorksheet);
+                if (hiddenWorksheet != null)
+                    Marshal.ReleaseComObject(hiddenWorksheet);
                 if (workbook != null)
                 {
                     // The workbook was saved already, so closing without saving only discards
