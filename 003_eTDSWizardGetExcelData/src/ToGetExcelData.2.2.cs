@@ -220,7 +220,7 @@ namespace eTDSWizard.GetExcelData
                         }
                         // Scanning stops once no row is both empty in this column and still
                         // unmarked.
-                        if (dt.Select(revColname + " is Null AND NotNullRow <> 'Y'").Length == 0)
+                        if (dt.Select(revColname + " is Null AND ISNULL(NotNullRow, '') <> 'Y'").Length == 0)
                         {
                             dt.Columns[i].ColumnName = colname;
                             break;
