@@ -155,12 +155,12 @@ namespace eTDSWizard.GetExcelData
 
 
                             // Runs only on the first pass, while the count is still 1, and skips
-                            // StaticCompute rows. If the mapped sheet has any row flagged "Y" in
+                            // StaticCompute rows. If the mapped sheet has no row flagged "Y" in
                             // NotNullRow, the mapping loop stops, this row is discarded and no
                             // more rows are built for the table.
                             if (sheetName != "" && countOfRowsInPreSchemaTable == 1 && rowNo.ToUpper() != "STATICCOMPUTE")
                             {
-                                if (dsAllSheet.Tables[sheetName].AsEnumerable().Where(s => s.Field<string>("NotNullRow") == "Y").Count() > 0)
+                                if (dsAllSheet.Tables[sheetName].AsEnumerable().Where(s => s.Field<string>("NotNullRow") == "Y").Count() == 0)
                                 {
                                     isTooTerminateReading = true;
                                     break;
