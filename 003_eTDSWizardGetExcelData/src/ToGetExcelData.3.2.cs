@@ -276,6 +276,7 @@ namespace eTDSWizard.GetExcelData
                                 if (dsAllSheet.Tables[sheetName].AsEnumerable().Where(s => s.Field<string>("NotNullRow") == "Y").Count()<= 0)
                                 {
                                     blnwithoutData = true;
+                                    dsSchemaTable.Tables[table].Rows.Clear();
                                     break;
                                 }
                             }
@@ -348,9 +349,8 @@ namespace eTDSWizard.GetExcelData
                             }
                             else if (intRowNo & intColNo)
                             {
-                                // Same absolute-to-relative row step as in the header branch, but
-                                // the copy below still takes every sheet row by index, not only
-                                // intRow.
+                                // Same absolute-to-relative row step as in the header branch; the
+                                // copy below writes the cell at intRow into every output row.
                                 intRow = intRow - intCount;
 
                                 intCol = intCol - 1;
@@ -369,7 +369,7 @@ namespace eTDSWizard.GetExcelData
                                     dsAllSheet.Tables[tbl].Columns.Add("Value");
 
                                     foreach (DataRow dr3 in dsAllSheet.Tables[tbl].Rows)
-                                        dr3["Value"] = FormattingData(dr3[intCol].ToString(), strFormatetype, strFormat, strSplit);
+                                        dr3["Value"] = FormattingData(dsAllSheet.Tables[tbl].Rows[intRow][intCol].ToString(), strFormatetype, strFormat, strSplit);
 
                                     DataTable dt = dsSchemaTable.Tables[table];
                                     var puttableValues = from a in dsAllSheet.Tables[tbl].AsEnumerable()
@@ -477,10 +477,10 @@ namespace eTDSWizard.GetExcelData
                 rslt = false;
 
                 string sstrErrMessage = exApp.Message;
-                // The line number is cut from the stack trace text after the last ":line", so it
-                // is only present when line information is available.
+                // The line number is taken from the first stack frame and is 0 when line
+                // information is not available.
                 int errLine = new System.Diagnostics.StackTrace(exApp, true).GetFrame(0).GetFileLineNumber();
-                int lineNumber = Convert.ToInt32(exApp.StackTrace.Substring(exApp.StackTrace.LastIndexOf(":line") + 5));
+                int lineNumber = errLine;
                 strErrorMessage = exApp.Message + lineNumber.ToString();
             }
             catch (Exception ex)
@@ -488,7 +488,7 @@ namespace eTDSWizard.GetExcelData
 
                 MessageBox.Show(ex.StackTrace);
                 int errLine = new System.Diagnostics.StackTrace(ex, true).GetFrame(0).GetFileLineNumber();
-                int lineNumber = Convert.ToInt32(ex.StackTrace.Substring(ex.StackTrace.LastIndexOf(":line") + 5));
+                int lineNumber = errLine;
                 strErrorMessage = ex.Message + lineNumber.ToString();
 
                 Logger.WriteLog(ex.Message + " " + MethodBase.GetCurrentMethod().DeclaringType.FullName.ToString() + " " + MethodBase.GetCurrentMethod().Name.ToString() + "()");
