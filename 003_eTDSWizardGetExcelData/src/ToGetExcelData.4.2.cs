@@ -365,7 +365,7 @@ namespace eTDSWizard.GetExcelData
             try
             {
                 string connStr = null;
-                string fileExtension = System.IO.Path.GetExtension(excelPath);
+                string fileExtension = System.IO.Path.GetExtension(excelPath).ToLowerInvariant();
                 if (fileExtension == ".xls")
                 {
                     connStr = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + excelPath + ";Extended Properties='Excel 8.0;HDR=NO;IMEX=1'";
@@ -385,9 +385,10 @@ namespace eTDSWizard.GetExcelData
                 using (OleDbConnection conn = new OleDbConnection(connStr))
                 {
                     // A driver error containing "Unexpected error from external database driver"
-                    // sets IsACEDriver and retries the open with a rebuilt connection string. Any
+                    // sets IsACEDriver and retries the open once with a rebuilt connection string. Any
                     // other error leaves the loop without an open connection, and the schema call
                     // below then throws into the outer catch.
+                    bool blnDriverRetried = false;
                     while (true)
                     {
                         try
@@ -409,10 +410,11 @@ namespace eTDSWizard.GetExcelData
                         }
                         catch (Exception ex)
                         {
-                            if (ex.Message.Contains("Unexpected error from external database driver"))
+                            if (!blnDriverRetried && ex.Message.Contains("Unexpected error from external database driver"))
                             {
                                 Logger.WriteLog(ex.Message + " Reading Excel sheet()");
                                 IsACEDriver = true;
+                                blnDriverRetried = true;
                             }
                             else
                             {
@@ -458,16 +460,20 @@ namespace eTDSWizard.GetExcelData
                             // Welcome is read only through column Z. Data sheets are read through
                             // CZ.
                             string query = string.Format("SELECT * FROM [{0}${1}:{2}]", "Welcome", "A1", "Z");
-                            OleDbDataAdapter daexcel = new OleDbDataAdapter(query, connStr);
-                            oCls_Memory.Chk_flush_memory();
-                            daexcel.Fill(dtMasterConfig);
+                            using (OleDbDataAdapter daexcel = new OleDbDataAdapter(query, connStr))
+                            {
+                                oCls_Memory.Chk_flush_memory();
+                                daexcel.Fill(dtMasterConfig);
+                            }
                         }
                         else
                         {
                             string query = string.Format("SELECT * FROM [{0}${1}:{2}]", lstSheetName[pageCounter], "A1", "CZ");
-                            OleDbDataAdapter daexcel = new OleDbDataAdapter(query, connStr);
-                            oCls_Memory.Chk_flush_memory();
-                            daexcel.Fill(dtMasterConfig);
+                            using (OleDbDataAdapter daexcel = new OleDbDataAdapter(query, connStr))
+                            {
+                                oCls_Memory.Chk_flush_memory();
+                                daexcel.Fill(dtMasterConfig);
+                            }
                         }
 
 
