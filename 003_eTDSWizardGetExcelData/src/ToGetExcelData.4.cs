@@ -90,7 +90,7 @@ namespace eTDSWizard.GetExcelData
                         // FirstOrDefault leaves drChallan null when no submitted row has the same
                         // trimmed challan number. Every fallback below checks for that null before
                         // it reads the submitted row.
-                        drChallan = dsAllSheet.Tables["Challan_Submitted"].AsEnumerable().Where(s => s.Field<string>(colChallanNoSubmitted).Trim() == dsAllSheet.Tables["Challan_Corrected"].Rows[intSheetRow]["ChallanNoOld"].ToString().Trim()).FirstOrDefault();
+                        drChallan = dsAllSheet.Tables["Challan_Submitted"].AsEnumerable().Where(s => (s.Field<string>(colChallanNoSubmitted) ?? string.Empty).Trim() == dsAllSheet.Tables["Challan_Corrected"].Rows[intSheetRow]["ChallanNoOld"].ToString().Trim()).FirstOrDefault();
                         // drCorrected is set only while count is positive; when count is zero it
                         // stays null.
                         drCorrected = dsAllSheet.Tables["Challan_Corrected"].Rows[intSheetRow];
@@ -392,12 +392,12 @@ namespace eTDSWizard.GetExcelData
                 {
                     if (count > 0)
                     {
-                        // Any exception in the lookup, such as a null key cell whose Trim throws,
-                        // leaves drChallan null. The guarded fallbacks then skip the submitted row
+                        // Any exception in the lookup leaves drChallan null; a null key cell is
+                        // read as empty. The guarded fallbacks then skip the submitted row
                         // instead of the whole method stopping.
                         try
                         {
-                            drChallan = dsAllSheet.Tables["Deductee_Submitted"].AsEnumerable().Where(s => s.Field<string>(columnChallanNo).Trim() == dsAllSheet.Tables["Deductee_Corrected"].Rows[intSheetRow]["ChallanNoOld"].ToString().Trim() && s.Field<string>(columnDeducteeNo).Trim() == dsAllSheet.Tables["Deductee_Corrected"].Rows[intSheetRow]["DeducteeNoOld"].ToString().Trim()).FirstOrDefault();
+                            drChallan = dsAllSheet.Tables["Deductee_Submitted"].AsEnumerable().Where(s => (s.Field<string>(columnChallanNo) ?? string.Empty).Trim() == dsAllSheet.Tables["Deductee_Corrected"].Rows[intSheetRow]["ChallanNoOld"].ToString().Trim() && (s.Field<string>(columnDeducteeNo) ?? string.Empty).Trim() == dsAllSheet.Tables["Deductee_Corrected"].Rows[intSheetRow]["DeducteeNoOld"].ToString().Trim()).FirstOrDefault();
                         }
                         catch (Exception ex)
                         {
@@ -548,7 +548,8 @@ namespace eTDSWizard.GetExcelData
                                                 // needs a matched submitted row.
                                                 if (colName == "EmployeeSerialNo")
                                                 {
-                                                    value = FormattingData(drChallan[2].ToString(), FormateType, Format, Split);
+                                                    if (drChallan != null)
+                                                        value = FormattingData(drChallan[2].ToString(), FormateType, Format, Split);
                                                 }
                                                 else
                                                 {
