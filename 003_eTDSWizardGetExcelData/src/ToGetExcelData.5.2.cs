@@ -519,7 +519,7 @@ namespace eTDSWizard.GetExcelData
         {
             try
             {
-                for (int i = 0; i < dsSchemaTable.Tables.Count; i++)
+                for (int i = 0, intTableCount = dsSchemaTable.Tables.Count; i < intTableCount; i++)
                 {
                     if (dsSchemaTable.Tables[i].TableName.ToUpper() == "DEDUCTEE_CORRECTED" ||
                         dsSchemaTable.Tables[i].TableName.ToUpper() == "SALARY_CORRECTED")
@@ -537,10 +537,14 @@ namespace eTDSWizard.GetExcelData
                         // case, so Delete rows are not moved to the end.
                         if (dsSchemaTable.Tables[i].Columns[1].DataType.Name.ToUpper() == "STRING")
                         {
-                            dsSchemaTable.Tables[i].Columns[1].DataType = Type.GetType("System.Int32");
-                            dsSchemaTable.Tables[i].AcceptChanges();
+                            DataTable dtTyped = dsSchemaTable.Tables[i].Clone();
+                            dtTyped.Columns[1].DataType = Type.GetType("System.Int32");
+                            foreach (DataRow drRow in dsSchemaTable.Tables[i].Rows)
+                                dtTyped.Rows.Add(drRow.ItemArray);
+                            dtTyped.AcceptChanges();
 
-                            dtFirst = (from s in dsSchemaTable.Tables[i].AsEnumerable()
+                            if (dtTyped.Rows.Count > 0)
+                                dtFirst = (from s in dtTyped.AsEnumerable()
                                        orderby s.Field<int?>(strColumnName)
                                        select s).CopyToDataTable();
                         }
@@ -554,7 +558,8 @@ namespace eTDSWizard.GetExcelData
                                        .Where(r => r.Field<string>(strColumNameMode) != "Delete" && r.Field<string>(strColumNameMode) != "PAN_Update")
                                        .OrderBy(s => s.Field<int?>(strColumnName))
                                        .OrderBy(row => row[strColumNameChallan]);
-                            dtFirst = orderdata.AsDataView().ToTable();
+                            if (orderdata.Any())
+                                dtFirst = orderdata.CopyToDataTable();
 
 
                             var data = dsSchemaTable.Tables[i].AsEnumerable()
@@ -582,6 +587,8 @@ namespace eTDSWizard.GetExcelData
                                 dsSchemaTable.Tables.Remove(dsSchemaTable.Tables[i].TableName);
                             dsSchemaTable.Tables.Add(dtFirst);
                             dsSchemaTable.AcceptChanges();
+                            i--;
+                            intTableCount--;
                             
                         }
                     }
@@ -590,6 +597,7 @@ namespace eTDSWizard.GetExcelData
             catch (Exception ex)
             {
                 ErrorTracing.Logger.WriteLog(ex.Message);
+                throw;
             }
         }
     }
