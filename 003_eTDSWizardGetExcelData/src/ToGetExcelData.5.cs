@@ -24,8 +24,8 @@ namespace eTDSWizard.GetExcelData
         /// Builds one schema row per non-blank Salary_Corrected row. Each pass takes the corrected
         /// row at index i and the Salary_Submitted row whose first column matches it, then walks
         /// every mapping row to fill the new row's columns. dsAllSheet must hold both salary
-        /// tables, and the corrected one needs a string NotNullRow column. Any exception is caught
-        /// and only its message is logged, so rows added before the failure stay in the table.
+        /// tables, and the corrected one needs a string NotNullRow column. Any exception is caught,
+        /// its message is logged, and it is rethrown to the caller.
         /// </summary>
         private void GetDataFromExcelToDataTableSalary(DataTable dtExcelMapConfig, string table, string selectedFormNo, string strproductName, DataSet dsSchemaTable, DataTable dtSheetListConfig, Hashtable htSheetStartRow, DataSet dsAllSheet, bool blnBlankTable)
         {
@@ -313,9 +313,9 @@ namespace eTDSWizard.GetExcelData
             }
             catch (Exception ex)
             {
-                // Only the message is logged and the method returns normally, keeping any rows
-                // already added.
+                // The message is logged and the exception is passed on to the caller.
                 Logger.WriteLog(ex.Message);
+                throw;
             }
         }
 
