@@ -111,6 +111,7 @@ namespace eTDSWizard.GetExcelData
                     DestColNo = drExcelMap["ColNo"].ToString();
                     AltsheetName = drExcelMap["AltSheetName"].ToString();//sheet used to refer colnormap sheet
                     dt = "";
+                    colname = string.Empty;
 
 
 
@@ -414,7 +415,7 @@ namespace eTDSWizard.GetExcelData
                     {
                         // dr2 is null when no submitted row has the same key, and every fallback
                         // below is then skipped.
-                        dr2 = dsAllSheet.Tables["Challan_Submitted"].AsEnumerable().Where(s => (s.Field<object>(colChallanNoSubmitted).ToString() == dsAllSheet.Tables["Challan_Corrected"].Rows[loopnoindex][1].ToString())).FirstOrDefault();
+                        dr2 = dsAllSheet.Tables["Challan_Submitted"].AsEnumerable().Where(s => (s.Field<object>(colChallanNoSubmitted) != null && s.Field<object>(colChallanNoSubmitted).ToString() == dsAllSheet.Tables["Challan_Corrected"].Rows[loopnoindex][1].ToString())).FirstOrDefault();
                         dr1 = dsAllSheet.Tables["Challan_Corrected"].Rows[loopnoindex];
                     }
                     dr = dsSchemaTable.Tables[table].NewRow();
