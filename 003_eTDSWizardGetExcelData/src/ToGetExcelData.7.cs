@@ -75,7 +75,7 @@ namespace eTDSWizard.GetExcelData
                 //for each challan
                 int challanNo = 0;
                 int maxChallan =Convert.ToInt32( dsCorrectionData.Tables[tableChallanSubmitted].AsEnumerable().
-                    Max(x => x.Field<dynamic>(colChallanNoChallanSubmitted)));
+                    Max(x => Convert.ToInt32(x.Field<object>(colChallanNoChallanSubmitted))));
 
                 //Get One by One challan
                 for (challanNo = 1; challanNo <= maxChallan; challanNo++)
@@ -104,7 +104,7 @@ namespace eTDSWizard.GetExcelData
                     {
                         if (lstCorrectedDeducteesInSubmittedSheet.Count > 0)
                         {
-                            if (!lstCorrectedDeducteesInSubmittedSheet.Contains(lstCorrectedDeductees))
+                            if (lstCorrectedDeductees.Except(lstCorrectedDeducteesInSubmittedSheet).Any())
                             {                        
                                 // This append sits inside the per-challan loop, so the deductee
                                 // sheet name can appear once for each challan that qualifies.
@@ -129,11 +129,11 @@ namespace eTDSWizard.GetExcelData
                 if (dsCorrectionData.Tables.Count > 5)
                 {
                     int maxSalaryRecordSubmitted = Convert.ToInt32(dsCorrectionData.Tables[tableSalarySubmitted].AsEnumerable().
-                        Max(x => x.Field<dynamic>(nameOfColumnSerialNoOfEmpSubmitted)));
+                        Max(x => Convert.ToInt32(x.Field<object>(nameOfColumnSerialNoOfEmpSubmitted))));
                     List<object> lstCorrectedSalaries = dsCorrectionData.Tables[tableSalaryCorrected]
                         .AsEnumerable().Where(challanNoSalaryCorrectedSheet =>
-                            challanNoSalaryCorrectedSheet.Field<object>(colChallanNoDeducteeCorrected).ToString()
-                                .Equals(maxSalaryRecordSubmitted.ToString(), StringComparison.OrdinalIgnoreCase))
+                            challanNoSalaryCorrectedSheet.Field<object>(nameOfColumnSerialNoOfEmpCorrected) != null &&
+                            Convert.ToInt32(challanNoSalaryCorrectedSheet.Field<object>(nameOfColumnSerialNoOfEmpCorrected)) > maxSalaryRecordSubmitted)
                                 .Select<DataRow, object>(Row => new { SalaryRecordNo = Row.Field<object>(nameOfColumnSerialNoOfEmpCorrected) }).ToList();
 
                     if (lstCorrectedSalaries.Count() > 0)
