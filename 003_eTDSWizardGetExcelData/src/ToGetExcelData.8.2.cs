@@ -55,7 +55,7 @@ namespace eTDSWizard.GetExcelData
             // The loop starts with one pass. The first DETAILS mapping with a numeric column
             // resets both rowCount and outLooprun, so later passes walk that sheet's data rows.
             // For example, with StartRow 5 and 10 rows flagged NotNullRow = "Y", the index is set
-            // to 3, the loop increments it, and passes run while it stays below 10.
+            // to 3, the loop increments it, and passes run while it stays below 13.
             for (int rowCount = 0; rowCount < outLooprun; rowCount++)
             {
                 rows = dsSchemaTable.Tables[table].NewRow();
@@ -106,6 +106,7 @@ namespace eTDSWizard.GetExcelData
                     altSheetName = row["AltSheetName"].ToString();
 
                     value = "";
+                    columnName = string.Empty;
 
                     switch (colNo.ToUpper())
                     { 
@@ -126,10 +127,11 @@ namespace eTDSWizard.GetExcelData
                                         if (string.IsNullOrEmpty(value) && !string.IsNullOrEmpty(altSheetName))
                                         {
                                             concatenateChar = correctionFlag;
-                                            // The alternate sheet's first column is the key passed
-                                            // as challanNo. ddNo keeps whatever an earlier mapping
-                                            // row set.
-                                            ConcatenateColumn = dsAllSheet.Tables[altSheetName].Columns[0].ColumnName;
+                                            // As in the detail path without flag "Y", the alternate
+                                            // sheet's second column is passed as challanNo and its
+                                            // first column as ddNo.
+                                            ConcatenateColumn = dsAllSheet.Tables[altSheetName].Columns[1].ColumnName;
+                                            ddNo = dsAllSheet.Tables[altSheetName].Columns[0].ColumnName;
                                             columnName = dsAllSheet.Tables[altSheetName].Columns[Convert.ToInt32(altColNo)-1].ColumnName;
                                             columnDataType = dsAllSheet.Tables[altSheetName].Columns[Convert.ToInt32(altColNo)-1].DataType.Name;
                                             GetDataUsingCorrectionFlag(concatenateChar, altSheetName, sheetName, dsAllSheet, row, ConcatenateColumn, columnName, columnDataType, rowCount, out value, ddNo);
@@ -150,7 +152,8 @@ namespace eTDSWizard.GetExcelData
                                         if (string.IsNullOrEmpty(value) && !string.IsNullOrEmpty(altSheetName))
                                         {
                                             concatenateChar = correctionFlag;
-                                            ConcatenateColumn = dsAllSheet.Tables[altSheetName].Columns[0].ColumnName;
+                                            ConcatenateColumn = dsAllSheet.Tables[altSheetName].Columns[1].ColumnName;
+                                            ddNo = dsAllSheet.Tables[altSheetName].Columns[0].ColumnName;
                                             columnName = dsAllSheet.Tables[altSheetName].Columns[Convert.ToInt32(altColNo)-1].ColumnName;
                                             columnDataType = dsAllSheet.Tables[altSheetName].Columns[Convert.ToInt32(altColNo)-1].DataType.Name;
                                             GetDataUsingCorrectionFlag(concatenateChar, altSheetName, sheetName, dsAllSheet, row, ConcatenateColumn, columnName, columnDataType, rowCount, out value, ddNo);
@@ -193,7 +196,7 @@ namespace eTDSWizard.GetExcelData
                                             // moves to the next row. Because outLooprun is no
                                             // longer 1, this reset happens only once.
                                             rowCount = int.Parse(htSheetStartRow[sheetName].ToString()) - 2;
-                                            outLooprun = (from s in dsAllSheet.Tables[sheetName].AsEnumerable()
+                                            outLooprun = rowCount + (from s in dsAllSheet.Tables[sheetName].AsEnumerable()
                                                           where s.Field<string>("NotNullRow") == "Y"
                                                           select s).Count();
                                         }
@@ -294,10 +297,10 @@ namespace eTDSWizard.GetExcelData
                                             rwNo = rwNo - extrarow; // Excel sheet header row reduced to till Details row only 
                                             clNo--; // Excel column count starts from first index 0 hence substracted by 1
                                             string cellValue = dsAllSheet.Tables[sheetName].Rows[rwNo][clNo].ToString();
-                                            // An empty cell on a row flagged "Y" takes the value
-                                            // one column to its left, which is index 2 in the
-                                            // example above.
-                                            if(string.IsNullOrEmpty(cellValue) && dsAllSheet.Tables[sheetName].Rows[rwNo]["NotNullRow"].ToString()=="Y" )
+                                            // An empty cell after the first column on a row flagged
+                                            // "Y" takes the value one column to its left, which is
+                                            // index 2 in the example above.
+                                            if(clNo > 0 && string.IsNullOrEmpty(cellValue) && dsAllSheet.Tables[sheetName].Rows[rwNo]["NotNullRow"].ToString()=="Y" )
                                                 value = FormattingData(dsAllSheet.Tables[sheetName].Rows[rwNo][clNo - 1].ToString(), formatTpe, format, split);
                                             else
                                                value = FormattingData(cellValue, formatTpe, format, split);
@@ -333,9 +336,9 @@ namespace eTDSWizard.GetExcelData
 
         /// <summary>
         /// Looks up one value in the alternate correction sheet for row i of sheetName. Keys are
-        /// compared as the string form of a double. Rows on either side that hold DBNull in a key
-        /// column make Field&lt;double&gt; throw InvalidCastException. That exception is not caught
-        /// here, and neither is anything else except ApplicationException.
+        /// compared as the string form of a double. A DBNull key in the alternate sheet compares
+        /// as an empty string. A cell that does not fit the typed read is reported as an
+        /// ApplicationException naming the sheet and column.
         /// </summary>
         private void GetDataUsingCorrectionFlag(string correctionFlag, string alterNativeSheetName, string sheetName, DataSet dsAllSheet, DataRow row, string challanNo, string columnName, string columnDataType, int i, out string value, string DDSerialNo=null)
         {
@@ -364,22 +367,22 @@ namespace eTDSWizard.GetExcelData
                                 // whose ToString returns an empty string. The first match wins
                                 // when keys repeat.
                                 value = (from s in dsAllSheet.Tables[alterNativeSheetName].AsEnumerable()
-                                        where s.Field<double>(DDSerialNo).ToString() == dsAllSheet.Tables[sheetName].Rows[i][2].ToString()
-                                        && s.Field<double>(challanNo).ToString() == dsAllSheet.Tables[sheetName].Rows[i][1].ToString()
+                                        where s.Field<double?>(DDSerialNo).ToString() == dsAllSheet.Tables[sheetName].Rows[i][2].ToString()
+                                        && s.Field<double?>(challanNo).ToString() == dsAllSheet.Tables[sheetName].Rows[i][1].ToString()
                                         select s.Field<DateTime?>(columnName)).FirstOrDefault().ToString();
                                break;
                             case "DOUBLE":
                                 value = (from s in dsAllSheet.Tables[alterNativeSheetName].AsEnumerable()
-                                        where s.Field<double>(DDSerialNo).ToString() == dsAllSheet.Tables[sheetName].Rows[i][2].ToString()
-                                        && s.Field<double>(challanNo).ToString() == dsAllSheet.Tables[sheetName].Rows[i][1].ToString()
+                                        where s.Field<double?>(DDSerialNo).ToString() == dsAllSheet.Tables[sheetName].Rows[i][2].ToString()
+                                        && s.Field<double?>(challanNo).ToString() == dsAllSheet.Tables[sheetName].Rows[i][1].ToString()
                                         select s.Field<double?>(columnName)).FirstOrDefault().ToString();
                                break;
                             default:
                                 // Unlike the date and number cases, a missing match here leaves
                                 // value null rather than empty.
                                 value = (from s in dsAllSheet.Tables[alterNativeSheetName].AsEnumerable()
-                                        where s.Field<double>(DDSerialNo).ToString() == dsAllSheet.Tables[sheetName].Rows[i][2].ToString()
-                                        && s.Field<double>(challanNo).ToString() == dsAllSheet.Tables[sheetName].Rows[i][1].ToString()
+                                        where s.Field<double?>(DDSerialNo).ToString() == dsAllSheet.Tables[sheetName].Rows[i][2].ToString()
+                                        && s.Field<double?>(challanNo).ToString() == dsAllSheet.Tables[sheetName].Rows[i][1].ToString()
                                         select s.Field<string>(columnName)).FirstOrDefault();
                                 break;
                         }
@@ -390,20 +393,20 @@ namespace eTDSWizard.GetExcelData
                         {
                             case "DATETIME":
                                 value = (from s in dsAllSheet.Tables[alterNativeSheetName].AsEnumerable()
-                                         where s.Field<double>(challanNo).ToString() == dsAllSheet.Tables[sheetName].Rows[i][2].ToString()
-                                         && s.Field<double>(DDSerialNo).ToString() == dsAllSheet.Tables[sheetName].Rows[i][1].ToString()
+                                         where s.Field<double?>(challanNo).ToString() == dsAllSheet.Tables[sheetName].Rows[i][2].ToString()
+                                         && s.Field<double?>(DDSerialNo).ToString() == dsAllSheet.Tables[sheetName].Rows[i][1].ToString()
                                          select s.Field<DateTime?>(columnName)).FirstOrDefault().ToString();
                                 break;
                             case "DOUBLE":
                                 value = (from s in dsAllSheet.Tables[alterNativeSheetName].AsEnumerable()
-                                         where s.Field<double>(challanNo).ToString() == dsAllSheet.Tables[sheetName].Rows[i][2].ToString()
-                                         && s.Field<double>(DDSerialNo).ToString() == dsAllSheet.Tables[sheetName].Rows[i][1].ToString()
+                                         where s.Field<double?>(challanNo).ToString() == dsAllSheet.Tables[sheetName].Rows[i][2].ToString()
+                                         && s.Field<double?>(DDSerialNo).ToString() == dsAllSheet.Tables[sheetName].Rows[i][1].ToString()
                                          select s.Field<double?>(columnName)).FirstOrDefault().ToString();
                                 break;
                             default:
                                 value = (from s in dsAllSheet.Tables[alterNativeSheetName].AsEnumerable()
-                                         where s.Field<double>(challanNo).ToString() == dsAllSheet.Tables[sheetName].Rows[i][2].ToString()
-                                         && s.Field<double>(DDSerialNo).ToString() == dsAllSheet.Tables[sheetName].Rows[i][1].ToString()
+                                         where s.Field<double?>(challanNo).ToString() == dsAllSheet.Tables[sheetName].Rows[i][2].ToString()
+                                         && s.Field<double?>(DDSerialNo).ToString() == dsAllSheet.Tables[sheetName].Rows[i][1].ToString()
                                          select s.Field<string>(columnName)).FirstOrDefault();
                                 break;
                         }
@@ -420,17 +423,17 @@ namespace eTDSWizard.GetExcelData
                         {
                             case "DATETIME":
                                 value = (from s in dsAllSheet.Tables[alterNativeSheetName].AsEnumerable()
-                                        where s.Field<double>(challanNo).ToString() == dsAllSheet.Tables[sheetName].Rows[i][1].ToString()
+                                        where s.Field<double?>(challanNo).ToString() == dsAllSheet.Tables[sheetName].Rows[i][1].ToString()
                                         select s.Field<DateTime?>(columnName)).FirstOrDefault().ToString();
                                break;
                             case "DOUBLE":
                                 value = (from s in dsAllSheet.Tables[alterNativeSheetName].AsEnumerable()
-                                        where s.Field<double>(challanNo).ToString() == dsAllSheet.Tables[sheetName].Rows[i][1].ToString()
+                                        where s.Field<double?>(challanNo).ToString() == dsAllSheet.Tables[sheetName].Rows[i][1].ToString()
                                         select s.Field<double?>(columnName)).FirstOrDefault().ToString();
                                break;
                             default:
                                 value = (from s in dsAllSheet.Tables[alterNativeSheetName].AsEnumerable()
-                                        where s.Field<double>(challanNo).ToString() == dsAllSheet.Tables[sheetName].Rows[i][1].ToString()
+                                        where s.Field<double?>(challanNo).ToString() == dsAllSheet.Tables[sheetName].Rows[i][1].ToString()
                                         select s.Field<string>(columnName)).FirstOrDefault();
                                 break;
                         }
@@ -441,17 +444,17 @@ namespace eTDSWizard.GetExcelData
                         {
                             case "DATETIME":
                                 value = (from s in dsAllSheet.Tables[alterNativeSheetName].AsEnumerable()
-                                         where s.Field<double>(DDSerialNo).ToString() == dsAllSheet.Tables[sheetName].Rows[i][1].ToString()
+                                         where s.Field<double?>(DDSerialNo).ToString() == dsAllSheet.Tables[sheetName].Rows[i][1].ToString()
                                          select s.Field<DateTime?>(columnName)).FirstOrDefault().ToString();
                                 break;
                             case "DOUBLE":
                                 value = (from s in dsAllSheet.Tables[alterNativeSheetName].AsEnumerable()
-                                         where s.Field<double>(DDSerialNo).ToString() == dsAllSheet.Tables[sheetName].Rows[i][1].ToString()
+                                         where s.Field<double?>(DDSerialNo).ToString() == dsAllSheet.Tables[sheetName].Rows[i][1].ToString()
                                          select s.Field<double?>(columnName)).FirstOrDefault().ToString();
                                 break;
                             default:
                                 value = (from s in dsAllSheet.Tables[alterNativeSheetName].AsEnumerable()
-                                         where s.Field<double>(DDSerialNo).ToString() == dsAllSheet.Tables[sheetName].Rows[i][1].ToString()
+                                         where s.Field<double?>(DDSerialNo).ToString() == dsAllSheet.Tables[sheetName].Rows[i][1].ToString()
                                          select s.Field<string>(columnName)).FirstOrDefault();
                                 break;
                         }
@@ -459,7 +462,7 @@ namespace eTDSWizard.GetExcelData
 
                 }
             }
-            catch (ApplicationException)
+            catch (InvalidCastException)
             {
                 // Rethrows with the sheet, column and key column names so the message points at
                 // the spreadsheet location.
