@@ -81,6 +81,7 @@ namespace eTDSWizard.GetExcelData
                     {
                         // Returning from inside the try still runs the finally block, so a
                         // workbook opened for an earlier table is closed.
+                        strErrorMessage = ioe.Message;
                         return dsSchemaTable;
                     }
 
@@ -238,10 +239,9 @@ namespace eTDSWizard.GetExcelData
                                         if (formulaValue.Contains("@TodaysDate"))
                                         {
                                             var dateFormats = new[] { "d/M/yyyy", "d/M/yyyy hh:mm:ss tt", "M/d/yyyy", "M/d/yyyy hh:mm:ss tt", "d-M-yyyy", "d-M-yyyy hh:mm:ss tt", "M-d-yyyy", "M-d-yyyy hh:mm:ss tt" };
-                                            // The machine's short date string must match one of
-                                            // the listed patterns. If it does not, ParseExact
-                                            // throws and the outer catch ends the whole run.
-                                            DateTime dateResult = DateTime.ParseExact(DateTime.Today.Date.ToShortDateString(), dateFormats, CultureInfo.InvariantCulture, DateTimeStyles.None);
+                                            // Today's date is used directly, so the machine's
+                                            // short date format does not affect day and month.
+                                            DateTime dateResult = DateTime.Today.Date;
                                             // The date is rewritten as yyyy/MM/dd before it goes
                                             // into the formula text.
                                             string strTodaysDate = dateResult.ToString("yyyy/MM/dd");
