@@ -189,11 +189,14 @@ namespace eTDSWizard.GetExcelData
                                 mode = dsCorrectionData.Tables[deducteeSheetname].Rows[i][nameOfColumnModeOfCorrectionFromDeducteeCorrected].ToString();
                                 if (!string.IsNullOrEmpty(challanNo))
                                 {
-                                    SerialNoModeCombo.Add(challanNo);
-                                    ModeCombo.Add(mode);
-                                    // One entry per deductee: break stops the search once a match
-                                    // is queued. Several deductees on one challan can queue the
-                                    // same challan more than once.
+                                    if (!SerialNoModeCombo.Where((queued, k) => queued == challanNo && ModeCombo[k] == mode).Any())
+                                    {
+                                        SerialNoModeCombo.Add(challanNo);
+                                        ModeCombo.Add(mode);
+                                    }
+                                    // One entry per challan and mode: break stops the search once
+                                    // a match is found. A challan already queued with the same
+                                    // mode is not queued again.
                                     break;
                                 }
                             }
@@ -241,7 +244,7 @@ namespace eTDSWizard.GetExcelData
                     List<string> SerialNoModeComboForSalary = new List<string>();
                     try
                     {
-                        SerialNoModeComboForSalary = (dsCorrectionData.Tables[correctedSalarySheetname].AsEnumerable().Select(s => s.Field<string>(nameOfColumnSerialNoOfEmpCorrected).ToString()).ToList());
+                        SerialNoModeComboForSalary = (dsCorrectionData.Tables[correctedSalarySheetname].AsEnumerable().Select(s => s.Field<dynamic>(nameOfColumnSerialNoOfEmpCorrected).ToString()).ToList());
                     }
                     catch(Microsoft.CSharp.RuntimeBinder.RuntimeBinderException e)
                     {
@@ -263,13 +266,11 @@ namespace eTDSWizard.GetExcelData
                             this.CreateTextFileWithInvalidRecord(duplicateDetails);
                             throw new InvalidDataException("Duplicate record found in : " + correctedSalarySheetname);
                         }
-                        // The join keys on the first character of each serial (a[0]) and keeps
-                        // only rows whose serial is null. This yields nothing unless such rows
-                        // both exist and join.
-                        var isPan = (from a in (SerialNoModeComboForSalary.AsEnumerable())
-                                     join b in (dsCorrectionData.Tables[correctedSalarySheetname].AsEnumerable()) on a[0].ToString() equals b[nameOfColumnSerialNoOfEmpCorrected].ToString()
-                                     where b.Field<string>(nameOfColumnSerialNoOfEmpCorrected) == null
-                                     select new { MySubmittedSerialNo = a[0].ToString(), MyCorrectedSerialNo = b[nameOfColumnModeOfCorrectionFromCorrected].ToString() }).ToList();
+                        // One entry per corrected salary row, in row order, pairing the employee
+                        // serial with the mode of correction.
+                        var isPan = (from b in (dsCorrectionData.Tables[correctedSalarySheetname].AsEnumerable())
+                                     where !string.IsNullOrEmpty(b[nameOfColumnSerialNoOfEmpCorrected].ToString())
+                                     select new { MySubmittedSerialNo = b[nameOfColumnSerialNoOfEmpCorrected].ToString(), MyCorrectedSerialNo = b[nameOfColumnModeOfCorrectionFromCorrected].ToString() }).ToList();
                         List<string> MySubsSerialNo = (isPan.Select(a => a.MySubmittedSerialNo).ToList());
                         List<string> MySubsModeOfCorrection = (isPan.Select(a => a.MyCorrectedSerialNo).ToList());
                         SalarySerialNoCombo.AddRange(MySubsSerialNo);
