@@ -28,21 +28,21 @@ namespace eTDSWizard.GetExcelData
                             case "DATETIME":
 
                                 value = dsAllSheet.Tables[alterNativeSheetName].AsEnumerable()
-                                                .Where(s => (object)s.Field<object>("Challan_No") == (object)challanNo &&
-                                                    (object)s.Field<object>("DD_Serial_No") == (object)DDSerialNo)
+                                                .Where(s => Convert.ToString(s.Field<object>("Challan_No")) == challanNo &&
+                                                    Convert.ToString(s.Field<object>("DD_Serial_No")) == DDSerialNo)
                                                 .Select(s => s.Field<DateTime?>(columnName)).FirstOrDefault().ToString();
                                 break;
                             case "DOUBLE":
                                 value = dsAllSheet.Tables[alterNativeSheetName].AsEnumerable()
-                                                .Where(s => (object)s.Field<object>("Challan_No") == (object)challanNo &&
-                                                    (object)s.Field<object>("DD_Serial_No") == (object)DDSerialNo)
+                                                .Where(s => Convert.ToString(s.Field<object>("Challan_No")) == challanNo &&
+                                                    Convert.ToString(s.Field<object>("DD_Serial_No")) == DDSerialNo)
                                                 .Select(s => s.Field<Double?>(columnName)).FirstOrDefault().ToString();
                                 break;
                             default:
 
                                 value = dsAllSheet.Tables[alterNativeSheetName].AsEnumerable()
-                                                .Where(s => (object)s.Field<object>("Challan_No") == (object)challanNo &&
-                                                    (object)s.Field<object>("DD_Serial_No") == (object)DDSerialNo)
+                                                .Where(s => Convert.ToString(s.Field<object>("Challan_No")) == challanNo &&
+                                                    Convert.ToString(s.Field<object>("DD_Serial_No")) == DDSerialNo)
                                                 .Select(s => s.Field<String>(columnName)).FirstOrDefault();
                                 break;
                         }
@@ -127,7 +127,7 @@ namespace eTDSWizard.GetExcelData
                     }
                 }
             }
-            catch (ApplicationException exceptionMessage)
+            catch (InvalidCastException exceptionMessage)
             {
                 throw new ApplicationException("Invalid data in sheet " + sheetName +
                     "Column name " + columnName + "Challan No " + challanNo);
