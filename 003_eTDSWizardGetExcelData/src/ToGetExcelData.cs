@@ -123,8 +123,10 @@ namespace eTDSWizard.GetExcelData
                         else
                             query = string.Format("SELECT * FROM [{0}${1}:{2}]", existingSheetlist[i], "A1", "CZ");
 
-                        OleDbDataAdapter oleDA = new OleDbDataAdapter(query, eXcelConnectionString);
-                        oleDA.Fill(dtMasterConfig);
+                        using (OleDbConnection oleConn = new OleDbConnection(eXcelConnectionString))
+                        using (OleDbCommand oleCmd = new OleDbCommand(query, oleConn))
+                        using (OleDbDataAdapter oleDA = new OleDbDataAdapter(oleCmd))
+                            oleDA.Fill(dtMasterConfig);
 
                         if (isFirstSheet)
                         {
