@@ -90,7 +90,7 @@ namespace eTdsWizard.DataValidation
 
                     strSheetListConfigName = (from s in dtConfigMaster.AsEnumerable()
                                               where s.Field<string>("FormNo") == strFormNo && s.Field<string>("ProductName") == strProductName && s.Field<string>("FinYear") == strFinYear && s.Field<string>("Active") == "true"
-                                              select s.Field<string>("SheetListConfigName")).SingleOrDefault();
+                                              select s.Field<string>("SheetListConfigName")).Distinct().SingleOrDefault();
 
                     strControlSheetConfigName = (from s in dtConfigMaster.AsEnumerable()
                                                  where s.Field<string>("ProductName") == strProductName && s.Field<string>("FormNo") == strFormNo && s.Field<string>("FinYear") == strFinYear && s.Field<string>("Active") == "true"
@@ -195,7 +195,8 @@ namespace eTdsWizard.DataValidation
                 else
                 {
                     int intLineNumber = new System.Diagnostics.StackTrace(appExFromBusinessValidation, true).GetFrame(0).GetFileLineNumber();
-                    int tmpLineNumberFromExceptionStack = Convert.ToInt32(appExFromBusinessValidation.StackTrace.Substring(appExFromBusinessValidation.StackTrace.LastIndexOf(":line") + 5));
+                    int tmpLineNumberFromExceptionStack;
+                    int.TryParse(appExFromBusinessValidation.StackTrace.Substring(appExFromBusinessValidation.StackTrace.LastIndexOf(":line") + 5), out tmpLineNumberFromExceptionStack);
 
                     Logger.WriteLog(appExFromBusinessValidation.Message + " " + System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.FullName.ToString() + " " + System.Reflection.MethodBase.GetCurrentMethod().Name.ToString() + "() Line : " + intLineNumber.ToString() + " - " + tmpLineNumberFromExceptionStack.ToString());
                     strErrorMessage = appExFromBusinessValidation.Message;
@@ -353,9 +354,10 @@ namespace eTdsWizard.DataValidation
                 // Only cell-addressable errors are kept here: the sheet name is set, and the
                 // column is neither STATIC nor STATICCOMPUTE. Those other rows are handled further
                 // down.
-                DataTable dtFullError = (from s in dtError.AsEnumerable()
+                DataRow[] drFullErrorRows = (from s in dtError.AsEnumerable()
                                          where ((s.Field<string>("ExcelSheetName")) != null && (s.Field<string>("ExcelColumn")) != null && s.Field<string>("ExcelColumn").ToUpper() != "STATIC" && ((s.Field<string>("ExcelColumn")) != null && s.Field<string>("ExcelColumn").ToUpper() != "STATICCOMPUTE"))
-                                         select s).CopyToDataTable();
+                                         select s).ToArray();
+                DataTable dtFullError = drFullErrorRows.Length > 0 ? drFullErrorRows.CopyToDataTable() : dtError.Clone();
 
                 DataTable dtSheetListConfigWithData = loadConfigFiles.LoadingConfigFiles(strSheetListConfigName);
 
@@ -987,7 +989,8 @@ namespace eTdsWizard.DataValidation
             catch (Exception ex)
             {
                 int intLineNumber = new System.Diagnostics.StackTrace(ex, true).GetFrame(0).GetFileLineNumber();
-                int tmpLineNumberFromExceptionStack = Convert.ToInt32(ex.StackTrace.Substring(ex.StackTrace.LastIndexOf(":line") + 5));
+                int tmpLineNumberFromExceptionStack;
+                int.TryParse(ex.StackTrace.Substring(ex.StackTrace.LastIndexOf(":line") + 5), out tmpLineNumberFromExceptionStack);
 
                 Logger.WriteLog(ex.Message + " " + System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.FullName.ToString() + " " + System.Reflection.MethodBase.GetCurrentMethod().Name.ToString() + "() Line : " + intLineNumber.ToString() + " - " + tmpLineNumberFromExceptionStack.ToString());
 
@@ -1489,9 +1492,12 @@ namespace eTdsWizard.DataValidation
                         case "QUOTES":                  //Do not allow single quote
                             pattern = @"'(.*?)'";
                             break;
+                        default:
+                            pattern = null;
+                            break;
                     }
 
-                    if (Regex.IsMatch(strValue, pattern))
+                    if (pattern != null && Regex.IsMatch(strValue, pattern))
                     {
                         System.Text.RegularExpressions.Match match = System.Text.RegularExpressions.Regex.Match(strValue, pattern);
                         isValid = false;
