@@ -441,8 +441,9 @@ namespace eTdsWizard.DataValidation
             {
                 // Rows tied to a sheet cell are split from static ones (no sheet name, or column
                 // STATIC or STATICCOMPUTE), which are copied one by one further down.
-                DataTable dtTableDataError = dtError.AsEnumerable().
-                Where(s => s.Field<string>("ExcelSheetName") != null && s.Field<string>("ExcelColumn").ToUpper() != "STATIC" && s.Field<string>("ExcelColumn").ToUpper() != "STATICCOMPUTE").CopyToDataTable();
+                DataTable dtTableDataError = dtError.Clone();
+                dtError.AsEnumerable().
+                Where(s => s.Field<string>("ExcelSheetName") != null && s.Field<string>("ExcelColumn").ToUpper() != "STATIC" && s.Field<string>("ExcelColumn").ToUpper() != "STATICCOMPUTE").CopyToDataTable(dtTableDataError, LoadOption.OverwriteChanges);
                 // The sheet list supplies each sheet's StartRow, used to turn table row indexes
                 // into real sheet rows.
                 DataTable dtSheetListConfig = loadConfigFiles.LoadingConfigFiles(strSheetListConfigName);
@@ -1230,8 +1231,11 @@ namespace eTdsWizard.DataValidation
                         case "QUOTES":
                             strRegExpression = "'(.*?)'";
                             break;
+                        default:
+                            strRegExpression = null;
+                            break;
                     }
-                    if (Regex.IsMatch(strValue, strRegExpression))
+                    if (strRegExpression != null && Regex.IsMatch(strValue, strRegExpression))
                     {
                         Match match = Regex.Match(strValue, strRegExpression);
                         isValid = false;
