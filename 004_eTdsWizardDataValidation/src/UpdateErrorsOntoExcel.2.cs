@@ -63,12 +63,12 @@ namespace eTdsWizard.DataValidation
                 // Anything not flagged "Y" counts as an error, so a blank flag or a lower-case " y
                 // " is handled by the trim and upper-casing.
                 intErrorCount = (from s in dtErrorLogTable.AsEnumerable()
-                                 where s.Field<string>("ExcelSheetName") == sheetname && s.Field<string>("Warning").ToString().Trim().ToUpper() != "Y"
+                                 where s.Field<string>("ExcelSheetName") == sheetname && (s.Field<string>("Warning") ?? string.Empty).Trim().ToUpper() != "Y"
                                  select s.Field<string>("ExcelSheetName")).Count();
                 // Together with the error count this covers every row of the sheet, since the two
                 // conditions are exact opposites.
                 intWarningCount = (from s in dtErrorLogTable.AsEnumerable()
-                                   where s.Field<string>("ExcelSheetName") == sheetname && s.Field<string>("Warning").ToString().Trim().ToUpper() == "Y"
+                                   where s.Field<string>("ExcelSheetName") == sheetname && (s.Field<string>("Warning") ?? string.Empty).Trim().ToUpper() == "Y"
                                    select s.Field<string>("ExcelSheetName")).Count();
                 DataRow dr = dtErrorSum.NewRow();
                 dr["ExcelSheetName"] = sheetname;
