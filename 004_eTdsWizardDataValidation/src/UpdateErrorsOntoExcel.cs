@@ -66,8 +66,8 @@ namespace eTdsWizard.DataValidation
                 // A row counts as a warning only when its Warning value, trimmed and upper-cased,
                 // equals "Y"; every other value, including blank, counts as an error. For example,
                 // the values "y ", "N" and "" give one warning and two errors.
-                CountofErrors = dtErrorLogTable.AsEnumerable().Where(s => s.Field<string>("ExcelSheetName") == sheetname && s.Field<string>("Warning").ToString().Trim().ToUpper() != "Y").Select(s => s.Field<string>("ExcelSheetName")).Count();
-                CountofWarning = dtErrorLogTable.AsEnumerable().Where(s => s.Field<string>("ExcelSheetName") == sheetname && s.Field<string>("Warning").ToString().Trim().ToUpper() == "Y").Select(s => s.Field<string>("ExcelSheetName")).Count();
+                CountofErrors = dtErrorLogTable.AsEnumerable().Where(s => s.Field<string>("ExcelSheetName") == sheetname && (s.Field<string>("Warning") ?? "").Trim().ToUpper() != "Y").Select(s => s.Field<string>("ExcelSheetName")).Count();
+                CountofWarning = dtErrorLogTable.AsEnumerable().Where(s => s.Field<string>("ExcelSheetName") == sheetname && (s.Field<string>("Warning") ?? "").Trim().ToUpper() == "Y").Select(s => s.Field<string>("ExcelSheetName")).Count();
                 DataRow row = table.NewRow();
                 row["ExcelSheetName"] = sheetname;
                 row["CountOfWarning"] = CountofWarning;
