@@ -484,8 +484,8 @@ namespace eTDSWizard.WinForm
             dlgPackages.Filter = SelectExcelSheet();
 
 
-            dlgPackages.ShowDialog();
-            txtExcelFilePath.Text = dlgPackages.FileName;
+            if (dlgPackages.ShowDialog() == DialogResult.OK)
+                txtExcelFilePath.Text = dlgPackages.FileName;
         }
 
         private eTDSWizard2122.Common.ReturnStatus valid_Regkey()
