@@ -679,12 +679,13 @@ namespace eTDSWizard.WinForm
             // The flag is added to the process-wide protocol setting, and the protocols already
             // enabled stay on.
             ServicePointManager.SecurityProtocol |= SecurityProtocolType.Tls12;
-            WebClient webClient = new WebClient();
-
-            ur = url;
-            // A relative path writes into the current working directory. That folder may differ
-            // from the one checked through strjre8path.
-            webClient.DownloadFile(ur, outpath);
+            using (WebClient webClient = new WebClient())
+            {
+                ur = url;
+                // A relative path writes into the current working directory. That folder may differ
+                // from the one checked through strjre8path.
+                webClient.DownloadFile(ur, outpath);
+            }
         }
         /// <summary>
         /// Any failure to open the probe address counts as no connection, including proxy or DNS
