@@ -557,7 +557,7 @@ namespace eTDSWizard.WinForm
                     // SectionCodes holds a comma-separated list, e.g. "A,B" gives two entries, "A"
                     // and "B". Entries are not trimmed, so "A, B" keeps the leading space on the
                     // second code.
-                    string[] str = codes.Split(',');
+                    string[] str = codes == null ? new string[0] : codes.Split(',');
                     cmbTDSCode.DataSource = str;
                     cmbTDSCode.SelectedIndex = -1;                   
                 }
