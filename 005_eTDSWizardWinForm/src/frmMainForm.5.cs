@@ -321,15 +321,16 @@ namespace eTDSWizard.WinForm
 			System.IO.Stream Stream, fStream;  //Here "fStream" is used for Writing into file. 
 			byte[] Buffer = new byte[1024];
 			webRequest = WebRequest.Create(strUpgradeURL);
-            webResponse = webRequest.GetResponse();
-			Stream = webResponse.GetResponseStream();
+            using (webResponse = webRequest.GetResponse())
+			using (Stream = webResponse.GetResponseStream())
+			{
 			//Length of the file.
-            pb.Maximum = (int)webResponse.ContentLength; 
+            pb.Maximum = (int)Math.Max(webResponse.ContentLength, 0); 
 			pb.Value = 0; 
 			int bytesSize; 
 			int Readcount = 0; 
 			bytesSize = 0; 
-			fStream = System.IO.File.Create(DestinationPath); 
+			using (fStream = System.IO.File.Create(DestinationPath))
 			do 
 			{
 				bytesSize = Stream.Read(Buffer, 0, 1024); 
@@ -343,6 +344,7 @@ namespace eTDSWizard.WinForm
 			fStream.Dispose(); 
 			Stream.Dispose(); 
 			webResponse.Close(); 
+			}
 			GC.Collect();
 		}
 
@@ -590,6 +592,7 @@ namespace eTDSWizard.WinForm
 		{
 			try
 			{
+				wb.DocumentCompleted -= new WebBrowserDocumentCompletedEventHandler(wb_DocumentCompleted);
 				wb.DocumentCompleted += new WebBrowserDocumentCompletedEventHandler(wb_DocumentCompleted);
 
 
