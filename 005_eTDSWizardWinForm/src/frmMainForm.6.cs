@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Linq.Expressions;
@@ -75,11 +76,11 @@ namespace eTDSWizard.WinForm
                 // added, e.g. "2019-20" gives 31/03/2021 and "2020-21" gives 31/12/2021.
                 if (SplitFinYear.Substring(0, 4) == "2020")
                 {
-                    dtmMaxDate = (DateTime.Parse("31/12/2019")).AddMonths(24);
+                    dtmMaxDate = (DateTime.ParseExact("31/12/2019", "dd/MM/yyyy", CultureInfo.InvariantCulture)).AddMonths(24);
                 }
                 else
                 {
-                    dtmMaxDate = (DateTime.Parse("31/03/" + (SplitFinYear.Substring(0, 4)))).AddMonths(24);
+                    dtmMaxDate = (DateTime.ParseExact("31/03/" + (SplitFinYear.Substring(0, 4)), "dd/MM/yyyy", CultureInfo.InvariantCulture)).AddMonths(24);
                 }
                 // The to-date is today while the cap is still ahead, and the cap itself after it,
                 // always as dd/MM/yyyy so the fixed substrings below line up.
@@ -140,13 +141,11 @@ namespace eTDSWizard.WinForm
                     MessageBox.Show("Captcha file is not found in this machine.", strMessageboxHeading, MessageBoxButtons.OK, MessageBoxIcon.Information);
                 }
 
-                // On success this returns before the lines that re-enable the buttons and reset
-                // the cursor. Those lines run only when no file was produced or an exception was
-                // caught.
+                // On success the file is shown; the lines after the catch re-enable the buttons
+                // and reset the cursor in every case.
                 if (File.Exists(sFileName))
                 {
                     this.txtCSIFile.Text = sFileName;
-                    return;
                 }
 
 
@@ -761,13 +760,11 @@ namespace eTDSWizard.WinForm
                     strTempFileName = Path.GetTempFileName();
                     FileName = text_file;
 
-                    // A read-only file stops the whole run at once. Files already signed stay in
-                    // the destination, and no summary is shown.
+                    // A read-only file is reported and counted as failed, and the run goes on to
+                    // the next file.
                     if (FileName.IsReadOnly)
                     {
-                        MessageBox.Show("Please Close the " + FileName.Name + " Pdf and then try again.", "eTdsWizard", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                        pgSignDoc.Visible = false;
-                        return;
+                        throw new ApplicationException("Please Close the " + FileName.Name + " Pdf and then try again.");
                     }
 
                     File.Copy(text_file.FullName, strTempFileName, true);
@@ -781,7 +778,7 @@ namespace eTDSWizard.WinForm
 
                     try
                     {
-                        if (Document.Encrypted) { MessageBox.Show("The document is encrypted and cannot be signed", "eTdsWizard", MessageBoxButtons.OK, MessageBoxIcon.Error); pgSignDoc.Visible = false; return; }  //make sure we are not trying to sign on a encrypted file
+                        if (Document.Encrypted) { throw new ApplicationException("The document is encrypted and cannot be signed"); }  //make sure we are not trying to sign on a encrypted file
 
                         int PageCount = Document.PageInfoCount;
 
@@ -879,6 +876,14 @@ namespace eTDSWizard.WinForm
                     finally { Document.Close(result); }
 
                 }
+                catch (ApplicationException Ex)
+                {
+                    // A read-only or encrypted file is counted as failed and reported with its
+                    // own message.
+                    iFailure++;
+                    MessageBox.Show(Ex.Message, "eTdsWizard", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    result = false;
+                }
                 catch (Exception Ex)
                 {
                     // A failed file is counted and reported. The loop then goes on to the next
@@ -894,7 +899,11 @@ namespace eTDSWizard.WinForm
                         stream.Close();
                         stream.Dispose();
                     }
-                    Document.Dispose();
+                    if (Document != null)
+                    {
+                        Document.Dispose();
+                        Document = null;
+                    }
                 }
                 if (result == true)
                 {
@@ -915,9 +924,9 @@ namespace eTDSWizard.WinForm
 
 
 
-            // result holds only the last file's outcome. The summary and the offer to open the
-            // folder appear only when that file signed.
-            if (result == true)
+            // The summary and the offer to open the folder appear when at least one file
+            // signed.
+            if (iSucces > 0)
             {
                 pgSignDoc.Visible = false;
                 MessageBox.Show("Signing process completed successfully" + Environment.NewLine + " Signed Files: " + iSucces + Environment.NewLine + " Failed to sign: " + iFailure, "Success", MessageBoxButtons.OK, MessageBoxIcon.Information);
