@@ -41,12 +41,15 @@ namespace eTDSWizard.WinForm
         {
             try
             {
-                OpenFileDialog objOpenFileDialog = new OpenFileDialog();
-                objOpenFileDialog.Filter = SelectExcelSheetForXML();
-                objOpenFileDialog.ShowDialog();
-                // This runs even when the dialog is cancelled, so the path box is overwritten with
-                // whatever FileName holds.
-                txtExcelFilePath.Text = objOpenFileDialog.FileName;
+                using (OpenFileDialog objOpenFileDialog = new OpenFileDialog())
+                {
+                    objOpenFileDialog.Filter = SelectExcelSheetForXML();
+                    // This runs only when a file is confirmed, so cancelling keeps the current path.
+                    if (objOpenFileDialog.ShowDialog() == DialogResult.OK)
+                    {
+                        txtExcelFilePath.Text = objOpenFileDialog.FileName;
+                    }
+                }
             }
             catch (Exception exError)
             {
