@@ -41,8 +41,8 @@ namespace eTDSWizard.ReadFiles
                     foreach (string str in lstSalarySubmitted)
                     {
                         // The comparison ignores case, but lstExcelSheetColumns keeps the
-                        // mapping's own spelling. The removal check further down compares against
-                        // that spelling exactly.
+                        // mapping's own spelling. The removal check further down also ignores
+                        // case when comparing against that spelling.
                         if (lstExcelColumns.Contains(str.ToUpper()))
                         {
                             lstExcelSheetColumns.Add(str);
@@ -64,7 +64,7 @@ namespace eTDSWizard.ReadFiles
                     switch (dtSalaryReportTemp.TableName.ToUpper())
                     {
                         case "DEDUCTEEDETAILS":
-                            if (!lstExcelSheetColumns.Contains(dtSalaryReportTemp.Columns[ColumnsInner].ToString()))
+                            if (!lstExcelSheetColumns.Contains(dtSalaryReportTemp.Columns[ColumnsInner].ToString(), StringComparer.OrdinalIgnoreCase))
                             {
                                 dtSalaryReportTemp.Columns.RemoveAt(ColumnsInner);
                                 dtSalaryReportTemp.AcceptChanges();
@@ -76,7 +76,7 @@ namespace eTDSWizard.ReadFiles
                             }
                             break;
                         case "SALARYDETAILS":
-                            if (!lstExcelSheetColumns.Contains(dtSalaryReportTemp.Columns[ColumnsInner].ToString()))
+                            if (!lstExcelSheetColumns.Contains(dtSalaryReportTemp.Columns[ColumnsInner].ToString(), StringComparer.OrdinalIgnoreCase))
                             {
                                 dtSalaryReportTemp.Columns.RemoveAt(ColumnsInner);
                                 dtSalaryReportTemp.AcceptChanges();
