@@ -606,8 +606,8 @@ namespace eTDSWizard.ReadFiles
 
         /// <summary>
         /// Variant used by the non-eTdsWizard products. A salary line absorbs its following S16 and
-        /// VI-A lines into one wide row. Any exception is logged and swallowed, so dsReadTXT keeps
-        /// whatever rows were loaded before the failure.
+        /// VI-A lines into one wide row. Any exception is logged and passed on to the caller, and
+        /// dsReadTXT keeps whatever rows were loaded before the failure.
         /// </summary>
         private void CopyFileDataToDataSet(string strFileName, string strRecordTypeFieldName, string strProductName, string strFinYear)
         {
@@ -630,6 +630,8 @@ namespace eTDSWizard.ReadFiles
                     List<string> result = null;
                     for (int k = 0; k < strLineArray.Count; k++)
                     {
+                        if (strLineArray[k].Length < 2)
+                            continue;
                         // For 24Q under ReadConso, record types map through the salary mapping
                         // sheet, not the general one.
                         if (strProductName == "ReadConso" && strFormNo == "24Q")
@@ -899,9 +901,9 @@ namespace eTDSWizard.ReadFiles
             }
             catch (Exception ex)
             {
-                // The error is only logged. Callers get no failure signal and continue with
-                // partial data.
+                // The error is logged and passed on to the caller.
                 eTdsWizard.ErrorTracing.Logger.WriteLog(ex.Message + " " + System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.FullName.ToString() + " " + System.Reflection.MethodBase.GetCurrentMethod().Name.ToString() + "()");
+                throw;
             }
         }
 
