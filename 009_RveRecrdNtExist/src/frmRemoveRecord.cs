@@ -27,6 +27,7 @@ namespace RveRecrdNtExist
         string tdsFileName = string.Empty;
         string strExcelFile = string.Empty;
         string strCorrectionFilePath = string.Empty;
+        int intSubmittedRowOffset = 0;
         
 
         string strMessageboxHeading = "RemoveRecordsNotExist";
@@ -69,6 +70,12 @@ namespace RveRecrdNtExist
             }
 
            
+            if (!string.IsNullOrEmpty(strErrMsg))
+            {
+                Cursor.Current = Cursors.Default;
+                MessageBox.Show(strErrMsg, "eTdsCorrection", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
+            }
             MessageBox.Show("Imported Successfully", "eTdsCorrection", MessageBoxButtons.OK, MessageBoxIcon.Information);
             Cursor.Current = Cursors.Default;
 
@@ -107,6 +114,7 @@ namespace RveRecrdNtExist
         {
 
             strErrorMessage = "";
+            intSubmittedRowOffset = 0;
             DataSet excelDataSet = new DataSet();
             try
             {
@@ -153,7 +161,7 @@ namespace RveRecrdNtExist
                         }
                         catch (Exception ex)
                         {
-                            if (ex.Message.Contains("Unexpected error from external database driver"))
+                            if (!IsACEDriver && ex.Message.Contains("Unexpected error from external database driver"))
                             {
                                 IsACEDriver = true;
                                 continue;
@@ -348,6 +356,7 @@ namespace RveRecrdNtExist
                                 {
                                     dtMasterConfig.Rows[0].Delete();
                                     dtMasterConfig.AcceptChanges();
+                                    intSubmittedRowOffset = 1;
                                 }
                             }
                         }
@@ -411,6 +420,8 @@ namespace RveRecrdNtExist
         /// </summary>
         public void deleteRowExcel(string strexcelpath, DataTable dtResultMatch, DataTable dtDeleteRowCount)
         {
+            Microsoft.Office.Interop.Excel.Application excel = null;
+            Microsoft.Office.Interop.Excel.Workbook workbook = null;
             try
             {
                 string excelConnection = "";
@@ -426,13 +437,15 @@ namespace RveRecrdNtExist
                     excelConnection = string.Format("Provider=Microsoft.Jet.OLEDB.4.0;Data Source={0};Extended Properties=\"Excel 8.0;HDR=Yes;IMEX=1\";", strexcelpath);
                 }
 
-                OleDbConnection excelConn = new OleDbConnection(excelConnection);
-                excelConn.Open();
+                using (OleDbConnection excelConn = new OleDbConnection(excelConnection))
+                {
+                    excelConn.Open();
+                }
 
                 OleDbDataAdapter oda = new OleDbDataAdapter();
                 //Get the workbooks on the corresponding paths
-                Microsoft.Office.Interop.Excel.Application excel = new Microsoft.Office.Interop.Excel.Application();
-                Microsoft.Office.Interop.Excel.Workbook workbook = excel.Workbooks.Open(strexcelpath);
+                excel = new Microsoft.Office.Interop.Excel.Application();
+                workbook = excel.Workbooks.Open(strexcelpath);
                 Microsoft.Office.Interop.Excel.Worksheet worksheet;
                 Microsoft.Office.Interop.Excel.Range excelRange;
                 string[] sheets = new string[workbook.Worksheets.Count];
@@ -505,12 +518,28 @@ namespace RveRecrdNtExist
                 //Release resources
                 releaseObject(worksheet);
                 releaseObject(workbook);
+                workbook = null;
                 excel.Quit();
                 releaseObject(excel);
+                excel = null;
             }
             catch (Exception ex)
             {
                 Console.WriteLine(ex.ToString());
+                throw;
+            }
+            finally
+            {
+                if (workbook != null)
+                {
+                    workbook.Close(false);
+                    releaseObject(workbook);
+                }
+                if (excel != null)
+                {
+                    excel.Quit();
+                    releaseObject(excel);
+                }
             }
         }
 
@@ -631,11 +660,11 @@ namespace RveRecrdNtExist
         }
 
         /// <summary>
-        /// Rows are deleted through Excel in list order.
+        /// Rows are deleted through Excel from the bottom up.
         /// </summary>
         private static void DeleteRows(List<int> rowsToDelete, Microsoft.Office.Interop.Excel.Worksheet worksheet)
         {
-            foreach (int rowIndex in rowsToDelete)
+            foreach (int rowIndex in rowsToDelete.OrderByDescending(r => r))
             {
                 worksheet.Rows[rowIndex].Delete();
             }
@@ -686,9 +715,10 @@ namespace RveRecrdNtExist
                         dtTableOne.Columns.Add("1");
                     }
                     // Column "1" holds the worksheet row number, on the basis that data starts on
-                    // sheet row 2 under the header. For example, table index 0 maps to row 2 and
+                    // sheet row 2 under the header, or one row later when a blank row under the
+                    // header was removed. For example, table index 0 maps to row 2 and
                     // index 3 maps to row 5.
-                    dtTableOne.Rows[temp]["1"] = temp + 2;
+                    dtTableOne.Rows[temp]["1"] = temp + 2 + intSubmittedRowOffset;
                     temp++;
                 }
                 temp = 0;
@@ -744,8 +774,8 @@ namespace RveRecrdNtExist
                     //Get result match value.
                     var query = from dt1 in dtTableOne.AsEnumerable()
                                 join dt2 in dtTableTwo.AsEnumerable()
-                                on dt1[strColOneName].ToString() + dt1[strColTwoName].ToString()
-                                equals dt2[strColOneName].ToString() + dt2[strColTwoName].ToString() into g
+                                on new { A = dt1[strColOneName].ToString(), B = dt1[strColTwoName].ToString() }
+                                equals new { A = dt2[strColOneName].ToString(), B = dt2[strColTwoName].ToString() } into g
                                 where g.Count() > 0
                                 select dt1;
                     // CopyToDataTable throws when the query yields no rows. The catch below
@@ -896,6 +926,11 @@ namespace RveRecrdNtExist
             objListString = new List<string>();
             objListString = GetExcelSheetNames(txtTdsFileName.Text.ToString());
             ReadExcelToTable("Correction", txtTdsFileName.Text.ToString(), dtMasterConfig, objListString, out strErrMsg);
+            if (!string.IsNullOrEmpty(strErrMsg))
+            {
+                MessageBox.Show(strErrMsg, strMessageboxHeading, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                button3.Enabled = true;
+            }
         }
 
         private void button2_Click(object sender, EventArgs e)
