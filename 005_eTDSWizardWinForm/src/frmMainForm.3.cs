@@ -771,10 +771,9 @@ namespace eTDSWizard.WinForm
         {
             OpenFileDialog oFile = new OpenFileDialog();
             oFile.Filter = "CSI File (*.csi)|*.csi";
-            // If the dialog is cancelled, FileName is empty, which clears any previously chosen
-            // CSI path.
-            oFile.ShowDialog();
-            txtCSIFile.Text = oFile.FileName;
+            // If the dialog is cancelled, any previously chosen CSI path is kept.
+            if (oFile.ShowDialog() == DialogResult.OK)
+                txtCSIFile.Text = oFile.FileName;
         }
 
         private void lnkFindeTds_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
@@ -837,8 +836,8 @@ namespace eTDSWizard.WinForm
                 {
                     oFile.Filter = "Text File (*.txt)|*.txt";
                 }
-                oFile.ShowDialog();
-                txtPath.Text = oFile.FileName;
+                if (oFile.ShowDialog() == DialogResult.OK)
+                    txtPath.Text = oFile.FileName;
             }
         }
     }

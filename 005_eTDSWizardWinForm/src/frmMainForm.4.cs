@@ -254,10 +254,9 @@ namespace eTDSWizard.WinForm
         {
             OpenFileDialog openFileImport = new OpenFileDialog();
             openFileImport.Filter = SelectExcelSheet();
-            // The dialog result is ignored. A cancelled dialog leaves FileName empty, which clears
-            // the box, and the empty-path check in btnPaperReturn_Click then reports it.
-            openFileImport.ShowDialog();
-            this.txtExcelPathPrint.Text = openFileImport.FileName;
+            // A cancelled dialog keeps the path already in the box.
+            if (openFileImport.ShowDialog() == DialogResult.OK)
+                this.txtExcelPathPrint.Text = openFileImport.FileName;
         }
 
         private void btnPaperReturn_Click(object sender, EventArgs e)
@@ -580,16 +579,16 @@ namespace eTDSWizard.WinForm
         {
             OpenFileDialog ofd = new OpenFileDialog();
             ofd.Filter = "ZIP File (*.zip)|*.zip";
-            ofd.ShowDialog();
-            this.txtZIPFile.Text = ofd.FileName;
+            if (ofd.ShowDialog() == DialogResult.OK)
+                this.txtZIPFile.Text = ofd.FileName;
         }
         
         private void btnBrowseTracesExcel_Click(object sender, EventArgs e)
         {
             OpenFileDialog openFileImport = new OpenFileDialog();
             openFileImport.Filter = SelectExcelSheet();
-            openFileImport.ShowDialog();
-            this.txtTracesExcelFile.Text = openFileImport.FileName;
+            if (openFileImport.ShowDialog() == DialogResult.OK)
+                this.txtTracesExcelFile.Text = openFileImport.FileName;
         }
         
         /// <summary>

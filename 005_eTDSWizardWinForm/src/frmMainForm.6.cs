@@ -658,30 +658,30 @@ namespace eTDSWizard.WinForm
         private void btnBrowseDigitalSignature_Click(object sender, EventArgs e)
         {
             FolderBrowserDialog FBD = new FolderBrowserDialog();
-            FBD.ShowDialog();
-            txtUnsignedPDFfolder.Text = FBD.SelectedPath;
+            if (FBD.ShowDialog() == DialogResult.OK)
+                txtUnsignedPDFfolder.Text = FBD.SelectedPath;
         }
 
         private void btnSavedSignedPDFfolder_Click(object sender, EventArgs e)
         {
             FolderBrowserDialog FBD = new FolderBrowserDialog();
-            FBD.ShowDialog();
-            txtSavedSignedPDFfolder.Text = FBD.SelectedPath;
+            if (FBD.ShowDialog() == DialogResult.OK)
+                txtSavedSignedPDFfolder.Text = FBD.SelectedPath;
         }
 
         private void btnSignedPDFFolder_Click(object sender, EventArgs e)
         {
             FolderBrowserDialog FBD = new FolderBrowserDialog();
-            FBD.ShowDialog();
-            txtSignedPDFFolder.Text = FBD.SelectedPath;
+            if (FBD.ShowDialog() == DialogResult.OK)
+                txtSignedPDFFolder.Text = FBD.SelectedPath;
         }
 
         private void btneMailList_Click(object sender, EventArgs e)
         {
             OpenFileDialog FBD = new OpenFileDialog();
             FBD.Filter = SelectExcelSheet();
-            FBD.ShowDialog();
-            txteMailList.Text = FBD.FileName;
+            if (FBD.ShowDialog() == DialogResult.OK)
+                txteMailList.Text = FBD.FileName;
         }
 
         /// <summary>

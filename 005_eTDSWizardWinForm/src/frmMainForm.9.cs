@@ -596,8 +596,8 @@ namespace eTDSWizard.WinForm
         {
             OpenFileDialog ofd = new OpenFileDialog();
             ofd.Filter = "ZIP File (*.zip)|*.zip";
-            ofd.ShowDialog();
-            this.txtZIPFileB.Text = ofd.FileName;
+            if (ofd.ShowDialog() == DialogResult.OK)
+                this.txtZIPFileB.Text = ofd.FileName;
         }
 
         private void btnBrowseExport_Click(object sender, EventArgs e)
