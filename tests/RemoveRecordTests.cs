@@ -8,9 +8,12 @@ using Xunit;
 
 public class RemoveRecordTests
 {
-    // The correction workbook's optimize step keeps only the submitted deductees that are corrected.
-    [Fact]
-    public void OptimizeKeepsOnlyCorrectedSubmittedDeductees()
+    // The correction workbook's optimize step keeps only the submitted deductees that are corrected,
+    // also when a blank row stands under the submitted sheet's header.
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void OptimizeKeepsOnlyCorrectedSubmittedDeductees(bool blankRowUnderHeader)
     {
         string path = Path.Combine(Path.GetTempPath(), "optimize_" + Guid.NewGuid().ToString("N") + ".xlsx");
         using (var wb = new XLWorkbook())
@@ -21,11 +24,12 @@ public class RemoveRecordTests
             submitted.Cell(1, 1).Value = "Deductee Serial No";
             submitted.Cell(1, 2).Value = "Serial Number in Challan";
             submitted.Cell(1, 3).Value = "Name";
+            int first = blankRowUnderHeader ? 3 : 2;
             for (int i = 1; i <= 4; i++)
             {
-                submitted.Cell(i + 1, 1).Value = i.ToString();
-                submitted.Cell(i + 1, 2).Value = "1";
-                submitted.Cell(i + 1, 3).Value = "Deductee " + i;
+                submitted.Cell(i + first - 1, 1).Value = i.ToString();
+                submitted.Cell(i + first - 1, 2).Value = "1";
+                submitted.Cell(i + first - 1, 3).Value = "Deductee " + i;
             }
             var corrected = wb.AddWorksheet("Deductee_Corrected");
             corrected.Cell(1, 1).Value = "Mode";
