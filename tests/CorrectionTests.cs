@@ -255,4 +255,25 @@ public class CorrectionTests
         using (var wb = new XLWorkbook(workbook))
             Assert.Contains("Invalid PAN", wb.Worksheet("Salary_Corrected").Cell(2, 9).GetString());
     }
+
+    // Challan_Submitted lists the filed challans as 2, then 1. Challan 2 was filed, so its
+    // correction (100 of its TDS was interest) needs no Add and the correction file is written.
+    [Fact]
+    public void ChallanCorrectedWhenFiledChallansAreNotInNumberOrder()
+    {
+        string workbook = Workbook26Q(sheet =>
+        {
+            var filed = sheet.Worksheet.Workbook.Worksheet("Challan_Submitted");
+            filed.Row(3).CopyTo(filed.Row(4));
+            filed.Row(2).CopyTo(filed.Row(3));
+            filed.Row(4).CopyTo(filed.Row(2));
+            filed.Row(4).Clear();
+            CorrectChallan(sheet, 2, new double[] { 5900, 0, 0, 100, 0, 0 }, new DateTime(2021, 12, 7), "00456", 6000);
+            FillRow(sheet, 2, "Modify", 1, 2, "4IB", "02", "BCDPM4321R", "", "Meena Iyer", 60000, new DateTime(2021, 11, 1), new DateTime(2021, 11, 1), 5900, 0, 0, 5900, 5900, 10);
+        });
+        var lines = CreateCorrection("26Q", "Q3", workbook);
+
+        var challan = lines.Single(l => l[1] == "CD");
+        Assert.Equal(new[] { "2", "5900.00", "100.00" }, new[] { challan[3], challan[21], challan[24] });
+    }
 }
