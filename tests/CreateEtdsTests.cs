@@ -147,4 +147,22 @@ public class CreateEtdsTests
         challans.Rows.Add("N", "N");
         Assert.True(createFile.CheckCSIMandatory(challans, "BookEntryFlag", "NILChallanIndicator"));
     }
+
+    // A workbook of another template version is refused with the message that names the version to use.
+    [Fact]
+    public void WorkbookOfAnotherVersionIsRefusedWithTheVersionMessage()
+    {
+        string workbook = CopyWorkbook("Form26Q_Sample.xlsx");
+        using (var wb = new XLWorkbook(workbook))
+        {
+            wb.Worksheet("Welcome").Cell("G3").Value = "TDS-2021-V1.0";
+            wb.Save();
+        }
+        bool protectedWorkbook = false;
+        string error;
+        DataSet ds;
+        Hashtable references;
+        Assert.False(new ToGetExcelData().PutExcelDataIntoReqDatasetSchema("eTdsWizard", "2021-22", "26Q", "Q3", workbook, out ds, out references, out error, ref protectedWorkbook));
+        Assert.StartsWith("Excel version mismatch. Select Excel of latest version : TDS-2122-V1.0", error);
+    }
 }
