@@ -265,13 +265,13 @@ namespace eTDSWizard.GetExcelData
                                             }
                                             else
                                             {
-                                                // The serial number always comes from column 2 of
-                                                // the matched submitted row. This needs a match;
-                                                // without one the row fails and the outer catch ends
-                                                // the method.
+                                                // The serial number comes from column 2 of the
+                                                // matched submitted row; without a match it stays
+                                                // blank.
                                                 if (column == "EmployeeSerialNo")
                                                 {
-                                                    result = FormattingData(drExcelSheetSub[2].ToString(), strFormateType, strFormat, strSplit);
+                                                    if (drExcelSheetSub != null)
+                                                        result = FormattingData(drExcelSheetSub[2].ToString(), strFormateType, strFormat, strSplit);
                                                 }
                                                 else
                                                 {
@@ -600,8 +600,9 @@ namespace eTDSWizard.GetExcelData
             }
             catch (Exception ex)
             {
-                // Only the message is logged. Rows added before the failure stay in the table.
+                // The message is logged and the exception is passed on to the caller.
                 eTdsWizard.ErrorTracing.Logger.WriteLog(ex.Message);
+                throw;
             }
             
         }
