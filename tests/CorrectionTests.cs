@@ -276,4 +276,23 @@ public class CorrectionTests
         var challan = lines.Single(l => l[1] == "CD");
         Assert.Equal(new[] { "2", "5900.00", "100.00" }, new[] { challan[3], challan[21], challan[24] });
     }
+
+    // Ten employees were filed; deleting the tenth's salary record needs no Add, as deleting the
+    // second's does: the filed maximum is 10, not "9".
+    [Fact]
+    public void SalaryRecordOfTheTenthFiledEmployeeIsDeleted()
+    {
+        string workbook = CreateEtdsTests.CopyWorkbook("Form24Q_Correction_Sample.xlsx");
+        using (var wb = new XLWorkbook(workbook))
+        {
+            for (int employee = 1; employee <= 10; employee++)
+                FillRow(wb.Worksheet("Salary_Submitted"), employee + 1, employee, "CDEPR5678T", "Rahul Verma", From, To, 700000, 30000, "Y");
+            FillRow(wb.Worksheet("Salary_Corrected"), 2, "Delete", 10);
+            wb.Save();
+        }
+        var lines = CreateCorrection("24Q", "Q4", workbook);
+
+        var salary = lines.Single(l => l[1] == "SD");
+        Assert.Equal(new[] { "10", "D", "700000.00" }, new[] { salary[5], salary[4], salary[32] });
+    }
 }
