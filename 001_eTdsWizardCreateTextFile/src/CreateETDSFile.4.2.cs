@@ -201,11 +201,10 @@ namespace eTdsWizard.CreateTextFile
 
                                     if (mode == dsFinalData.Tables[tableNameBatchHeader].Rows[i][tranTypeFromBatchHeader].ToString())
                                     {
-                                        // In C4 batches the income total is decided by the last
-                                        // salary row scanned. If that row has Mode "D", the D
-                                        // total is written and the challan count is cleared.
-                                        // Otherwise the E total is written. A mode missing from
-                                        // the totals gives 0.00.
+                                        // In C4 batches the salary rows are scanned until one has
+                                        // Mode "D". If any does, the D total is written and the
+                                        // challan count is cleared. Otherwise the E total is
+                                        // written. A mode missing from the totals gives 0.00.
                                         if (mode == "C4")
                                         {
 
@@ -218,6 +217,7 @@ namespace eTdsWizard.CreateTextFile
                                                 {
                                                     dsFinalData.Tables[tableNameBatchHeader].Rows[i]["Challan_TfrVoucher_Count"] = "";
                                                     dsFinalData.Tables[tableNameBatchHeader].Rows[i]["BatchTotal_GrossTotIncAsPerSalDetail"] = OLTASRollUpSal.Where(s => s.eTdsCorrMode == "D").Select(s => s.Total_OLTAS).FirstOrDefault().ToString("F");
+                                                    break;
                                                 }
                                                 else
                                                 {
@@ -316,10 +316,12 @@ namespace eTdsWizard.CreateTextFile
                             }
 
                             // Reads BatchNumber from the batch header row of the challan's mode.
-                            // Because FirstOrDefault gives null when no header row matches, the
-                            // ToString call then throws and the outer catch ends the method.
+                            // When no header row matches or its batch number is null, this challan
+                            // is left unnumbered and later challans still go on.
                             var FileHeaderBatchNumber = dsFinalData.Tables[tableNameBatchHeader].AsEnumerable().Where(s => s.Field<string>(eTDSCorrectionModeColumnName) == eachChallan.Mode)
-                                .Select(s => s.Field<string>("BatchNumber")).FirstOrDefault().ToString();
+                                .Select(s => s.Field<string>("BatchNumber")).FirstOrDefault();
+                            if (FileHeaderBatchNumber == null)
+                                break;
 
 
                             for (int i = 0; i < dsFinalData.Tables[tableNameChallanDetails].Rows.Count; i++)
