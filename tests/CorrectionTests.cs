@@ -295,4 +295,26 @@ public class CorrectionTests
         var salary = lines.Single(l => l[1] == "SD");
         Assert.Equal(new[] { "10", "D", "700000.00" }, new[] { salary[5], salary[4], salary[32] });
     }
+
+    // Deductee 1 of challan 1 deleted and added again with TDS 4000, while deductee 2 of the same
+    // challan has its PAN updated: a C5 batch for the PAN update and a C3 batch for the two lines
+    // of deductee 1.
+    [Fact]
+    public void DeducteeReplacedBesidePanUpdateGivesC5AndC3Batches()
+    {
+        var paid1 = new DateTime(2021, 10, 15);
+        var paid2 = new DateTime(2021, 10, 20);
+        string workbook = Workbook26Q(sheet =>
+        {
+            FillRow(sheet, 2, "Delete", 1, 1, "94C", "02", "ABCPS1234K", "", "Suresh Patel", 500000, paid1, paid1, 5000, 0, 0, 5000, 5000, 1);
+            FillRow(sheet, 3, "Add", 1, 1, "94C", "02", "ABCPS1234K", "", "Suresh Patel", 400000, paid1, paid1, 4000, 0, 0, 4000, 4000, 1);
+            FillRow(sheet, 4, "PAN_Update", 2, 1, "4JB", "01", "AABCT9999Q", "", "TechServe Solutions Private Limited", 100000, paid2, paid2, 10000, 0, 0, 10000, 10000, 10, "", "", "", "", "", "AABCT5678Q");
+        });
+        var lines = CreateCorrection("26Q", "Q3", workbook);
+
+        Assert.Equal(new[] { "FH", "BH", "CD", "DD", "BH", "CD", "DD", "DD" }, lines.Select(l => l[1]));
+        Assert.Equal(new[] { "C5", "C3" }, lines.Where(l => l[1] == "BH").Select(l => l[5]));
+        Assert.Equal(new[] { "2", "AABCT9999Q" }, new[] { lines[3][4], lines[3][9] });     // the updated PAN
+        Assert.Equal(new[] { "1^A^ABCPS1234K^4000.00", "1^U^ABCPS1234K^0.00" }, lines.Skip(6).Select(l => string.Join("^", l[4], l[5], l[9], l[13])));
+    }
 }
