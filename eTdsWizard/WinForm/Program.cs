@@ -111,7 +111,7 @@ namespace eTDSWizard.WinForm
             // .NET's standard error dialog (Mono ends the program where no handler is set).
             Application.ThreadException += (sender, e) => ShowException(e.Exception);
 
-            // Version of this program and its release date, as 008 reads them.
+            // Version of this program and its release date, as eTdsCorrection reads them.
             System.Reflection.Assembly thisAssembly = typeof(Program).Assembly;
             strApplicationVersion = FormatVersion(thisAssembly.GetName().Version);
             if (Attribute.IsDefined(thisAssembly, typeof(System.Reflection.AssemblyFileVersionAttribute)))
@@ -148,7 +148,7 @@ namespace eTDSWizard.WinForm
         }
 
         /// <summary>
-        /// Major.MinorRevision, as 008 shows its version.
+        /// Major.MinorRevision, as eTdsCorrection shows its version.
         /// </summary>
         private static string FormatVersion(Version version)
         {

@@ -1,6 +1,6 @@
 // Designer code of the main window: constructs every control declared in frmMainForm.cs,
-// lays out the ones that InitializeComponentPart2 (frmMainForm.Designer1.cs) and
-// InitializeComponentPart4 (frmMainForm.8.cs) leave out, puts them into their containers and
+// lays out the ones that InitializeComponentPart2 (frmMainForm.Designer.CreatePrintTabs.cs) and
+// InitializeComponentPart4 (frmMainForm.Designer.OtherTabs.cs) leave out, puts them into their containers and
 // wires the form's handlers. Also draws the captions of the owner-drawn tab strips.
 namespace eTDSWizard.WinForm
 {

@@ -1,5 +1,5 @@
 // Stand-in for Captcha.exe, the program that downloads a TAN's CSI (challan status inquiry) file
-// from the OLTAS site. The wizard starts it from "Download CSI" (005 frmMainForm.6.cs
+// from the OLTAS site. The wizard starts it from "Download CSI" (frmMainForm.CsiAndSigning.cs
 // btnDownloadCSI_Click) with one argument of eight fields joined by "~":
 //   TAN ~ AO ~ FromDD ~ financial year (yyyy) ~ ToDD ~ ToMM ~ ToYYYY ~ product
 // and then looks for <its own folder>\<TAN><ddMMyy>.csi (today's date).

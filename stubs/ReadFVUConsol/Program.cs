@@ -1,8 +1,8 @@
 // Stand-in for ReadFVUConsol.exe, the "Read Consolidated Utility" that the Read Files tab starts
-// (005 frmMainForm.9.cs btnReadJustification_Click; the path is frmMainForm.cs strReadFVUConsolPath)
+// (frmMainForm.Parameters.cs btnReadJustification_Click; the path is frmMainForm.cs strReadFVUConsolPath)
 // with no arguments, to turn a consolidated .tds file downloaded from TRACES into the form's Excel
 // template. The file is read with the wizard's own reader under the product "ReadConso"
-// (007 ReadFile.ReadTextFile_optimize, MasterConfig rows of that product) into ReadFVU beside this
+// (ReadFile.ReadTextFile_optimize, MasterConfig rows of that product) into ReadFVU beside this
 // program. The file is the first argument, or is chosen in a file dialog when there is none; the
 // result is printed, and after the dialog also shown in a message box.
 // The wizard starts it as "<program folder>\ReadFVUConsol.exe"; under Mono that name makes the

@@ -1,5 +1,5 @@
 // Stand-in for the report renderer eTdsWizardReport.exe, which the Print module
-// (006 Print.ViewReport) starts as
+// (Print.ViewReport) starts as
 //     eTdsWizardReport.exe "<data.xml>" "<pdf folder>" "<design.xml>" "<preview Y/N>"
 // It reads the data XML that Print wrote (DataTable.WriteXml or an XElement), reads the design
 // XML that Print copied from Reports\XmlFile (its form: stubs/ReportRenderer/README.md) and

@@ -1,6 +1,6 @@
 #!/bin/bash
 # Builds the stand-in for the TRACES PDF converter jars (see src/TracesPdfConverter.java) and
-# writes it under the three names the wizard uses (005 frmMainForm.cs: strTracesJARName,
+# writes it under the three names the wizard uses (frmMainForm.cs: strTracesJARName,
 # strTraces27DJARName, strTraces16PartBJARName) into the folder given (default: ../../bin).
 # Needs a JDK (Debian: default-jdk-headless).
 set -e

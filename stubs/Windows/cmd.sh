@@ -1,6 +1,6 @@
 #!/bin/sh
 # Stand-in for cmd.exe running a batch file, enough for the ValidateFVU.bat that the wizard writes
-# (001 CreateeTDSFile.ValidateWithJAR): "@echo off", "rem", "echo", "set NAME=VALUE" and
+# (CreateeTDSFile.ValidateWithJAR): "@echo off", "rem", "echo", "set NAME=VALUE" and
 # "set "NAME=VALUE"" (with %NAME% and %% expanded; PATH and CLASSPATH lists turn from ";" to ":"),
 # and program lines ("javaw -jar "..." "..." ..."). Backslashes in paths become "/"; a path such
 # as "C:/eTdsWizard/..." is then found through the links the start script makes in the app

@@ -43,7 +43,7 @@ link eTdsDNF2122.exe 'C:\eTdsDNF2122\eTdsDNF2122.exe'
 link Captcha.exe 'Captcha.exe '
 # pdftk, which Print starts as "C:\eTdsWizard\pdftk.exe" to merge the TRACES PDFs: Debian's pdftk.
 [ -z "$(command -v pdftk)" ] || link "$(command -v pdftk)" pdftk.exe
-# Print (006): with winpath.so (see below) "C:\X" paths lead through C:/, so Java is linked there
+# Print: with winpath.so (see below) "C:\X" paths lead through C:/, so Java is linked there
 # too (java.exe for the Check JAVA button), and the report renderer, which Print starts itself,
 # must be executable.
 mkdir -p 'C:/Program Files/Zulu/zulu-17/bin'

@@ -4,7 +4,7 @@
  * Mono on Linux a backslash is an ordinary character, and Mono is not even consistent about it:
  * with MONO_IOMAP a file is opened under "C:/eTdsWizard/Reports/...", but a folder is made, tested,
  * listed and removed under the one literal name "C:\eTdsWizard\Reports\Form26Q". The print module
- * (006 Print.cs) makes a folder, lets the report renderer or the TRACES converter write into it and
+ * (Print.cs) makes a folder, lets the report renderer or the TRACES converter write into it and
  * then lists it, so its jobs fail. With this library preloaded (LD_PRELOAD) every file-system call
  * of the process and of the programs it starts turns "\" into "/" first, as Windows does; a drive
  * path "C:/eTdsWizard/..." then leads where the start script's links point (C:/eTdsWizard -> the

@@ -1,5 +1,5 @@
 // Stand-in for ePayment.exe, the online TDS payment (challan ITNS 281) program that the wizard
-// starts from the Challan print tab (005 frmMainForm.5.cs btnePayment_Click) with one argument
+// starts from the Challan print tab (frmMainForm.LicenceAndUpgrades.cs btnePayment_Click) with one argument
 // string of 15 fields joined by "~": type of payment (0020/0021), TDS code, assessment year, TAN,
 // name, address lines 1-5, state, PIN, cheque drawn on, e-mail, mobile.
 // The stand-in goes to no bank or website: it writes the fields it got, one "name: value" line

@@ -1,5 +1,5 @@
 // Stand-in for eTdsDNF2122.exe, the default notice forecaster that the wizard starts from "Scan
-// eTds File" (005 frmMainForm.5.cs btnDNF_Click -> ScanDNF in frmMainForm.9.cs) with
+// eTds File" (frmMainForm.LicenceAndUpgrades.cs btnDNF_Click -> ScanDNF in frmMainForm.Parameters.cs) with
 //   "<eTDS text file>" "<CSI file>" "<date of submission>"
 // and waits for. It scans the text file (caret-separated NSDL layout) for what a default notice
 // would raise, as far as the file itself shows it:

@@ -1,5 +1,5 @@
 // Stand-in for the NSDL File Validation Utility (FVU) jar that the wizard runs on the eTDS text
-// file (001 CreateeTDSFile.ValidateWithJAR, through ValidateFVU.bat). It takes the same command
+// file (CreateeTDSFile.ValidateWithJAR, through ValidateFVU.bat). It takes the same command
 // line:
 //   java -jar FVU.jar <text file> <error file> <.fvu file> "0" <version> "1" <CSI file> <original TDS file or "">
 // and checks the record structure of the caret-separated eTDS file: line numbers, record types

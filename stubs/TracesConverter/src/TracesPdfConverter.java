@@ -1,6 +1,6 @@
 // Stand-in for the TRACES PDF converter jars (TRACES-PDF-CONVERTERV1.4L.jar,
 // TRACES-PDF-CONVERTER-27D-V1.1.jar, TRACES-PDF-Converter_Form16PartB.jar), which the Print
-// module (006 Print.GenerateTracesForm) starts as
+// module (Print.GenerateTracesForm) starts as
 //     javaw -jar "<app>\<jar>" "<zip>" "<TAN as password>" "<dest>"
 // It opens the zip downloaded from TRACES (Form 16 / 16A / 27D), copies the text files inside
 // (caret-separated FH and SP records) to <dest>\temp\, and writes one PDF per certificate into

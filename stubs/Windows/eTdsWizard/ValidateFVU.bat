@@ -1,6 +1,6 @@
 #!/bin/sh
 # Not a batch file: a shell script that runs the wizard's batch file. The wizard writes
-# C:\eTdsWizard\ValidateFVU.bat and starts it (001 CreateeTDSFile.ValidateWithJAR). File access
+# C:\eTdsWizard\ValidateFVU.bat and starts it (CreateeTDSFile.ValidateWithJAR). File access
 # puts that file in the app folder, but Mono starts "C:\eTdsWizard\ValidateFVU.bat" as
 # "/eTdsWizard/ValidateFVU.bat", and the start script (../etdswizard.sh) points /eTdsWizard at
 # this folder. The wizard has made the app folder the current directory, so the batch it wrote is
