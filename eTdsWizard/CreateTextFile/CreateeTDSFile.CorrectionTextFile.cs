@@ -25,15 +25,15 @@ namespace eTdsWizard.CreateTextFile
             string strTableName = null;
             int w, intRowIndex;
             int rowIndex = 0;
-            string strRepeatOrstrCon;
-            string PK, strPK;
-            string[] arrRepeatOrstrCon1 = null;
-            DataTable dtSarlCH = new DataTable();
+            string strRepeatWithChildTable;
+            string strPK, strFK;
+            string[] strArrRepeatWithChildTable = null;
+            DataTable dtRepeatTableChild = new DataTable();
 
-            DataSet dsittt5 = new DataSet();
+            DataSet dsMatchedChildTables = new DataSet();
 
-            string SalaryDetailsTableName = dsFinalData.Tables["ChallanDetails"].TableName;
-            string CHTableName = dsFinalData.Tables["DeducteeDetails"].TableName;
+            string strChallanDetailsTableName = dsFinalData.Tables["ChallanDetails"].TableName;
+            string strDeducteeDetailsTableName = dsFinalData.Tables["DeducteeDetails"].TableName;
             StringBuilder stb;
             try
             {
@@ -43,12 +43,12 @@ namespace eTdsWizard.CreateTextFile
                 for (int i = 0; i < dtConfigFiltered.Rows.Count; i++)
                 {
                     strTableName = dtConfigFiltered.Rows[i]["TableName"].ToString();
-                    strRepeatOrstrCon = dtConfigFiltered.Rows[i]["RepeatWithChildTable"].ToString();
-                    PK = dtConfigFiltered.Rows[i]["PK"].ToString();
-                    strPK = dtConfigFiltered.Rows[i]["FK"].ToString();
-                    arrRepeatOrstrCon1 = strRepeatOrstrCon.Split(',');
-                    string[] strArrFK = strPK.Split(',');
-                    string[] strPrimeryKey = PK.Split(',');
+                    strRepeatWithChildTable = dtConfigFiltered.Rows[i]["RepeatWithChildTable"].ToString();
+                    strPK = dtConfigFiltered.Rows[i]["PK"].ToString();
+                    strFK = dtConfigFiltered.Rows[i]["FK"].ToString();
+                    strArrRepeatWithChildTable = strRepeatWithChildTable.Split(',');
+                    string[] strArrFK = strFK.Split(',');
+                    string[] strPrimeryKey = strPK.Split(',');
                     string CHPK = string.Empty;
                     string CHFK = string.Empty;
                     for (intRowIndex = 0; intRowIndex <= dsFinalData.Tables[strTableName].Rows.Count - 1; intRowIndex++)
@@ -69,33 +69,33 @@ namespace eTdsWizard.CreateTextFile
                                 secondLevelTableData.Append(strSeparator + dsFinalData.Tables[strTableName].Rows[intRowIndex][j].ToString());
                         }
                         //Code for Child Table Fetched from condition CHILDTABLENAME
-                        if (strRepeatOrstrCon != "")
+                        if (strRepeatWithChildTable != "")
                         {
 
-                            for (w = 0; w <= arrRepeatOrstrCon1.Count() - 1; w++)
+                            for (w = 0; w <= strArrRepeatWithChildTable.Count() - 1; w++)
                             {
                                 // Reset to null so that a child table with no match for this
                                 // parent is not added again from the previous iteration.
-                                dtSarlCH = null;
+                                dtRepeatTableChild = null;
 
                                 try
                                 {
                                     // A child table listed in config may be absent or empty in the
                                     // data. In that case it is skipped rather than raising an
                                     // error.
-                                    if (dsFinalData.Tables.Contains(arrRepeatOrstrCon1[w].ToString()) && dsFinalData.Tables[arrRepeatOrstrCon1[w]].Rows.Count > 0)
+                                    if (dsFinalData.Tables.Contains(strArrRepeatWithChildTable[w].ToString()) && dsFinalData.Tables[strArrRepeatWithChildTable[w]].Rows.Count > 0)
                                     {
                                         // The Count() check comes first because CopyToDataTable
                                         // throws InvalidOperationException when there are no
                                         // source rows.
-                                        if (dsFinalData.Tables[arrRepeatOrstrCon1[w]].AsEnumerable().
+                                        if (dsFinalData.Tables[strArrRepeatWithChildTable[w]].AsEnumerable().
                                              Where(s => s.Field<string>(strArrFK[0]) ==
                                             dsFinalData.Tables[strTableName].Rows[intRowIndex][strPrimeryKey[0]].ToString()).Count() > 0)
                                         {
-                                            dtSarlCH = dsFinalData.Tables[arrRepeatOrstrCon1[w]].AsEnumerable()
+                                            dtRepeatTableChild = dsFinalData.Tables[strArrRepeatWithChildTable[w]].AsEnumerable()
                                            .Where(s => s.Field<string>(strArrFK[0]) ==
                                             dsFinalData.Tables[strTableName].Rows[intRowIndex][strPrimeryKey[0]].ToString()).CopyToDataTable();
-                                            dtSarlCH.TableName = dsFinalData.Tables[arrRepeatOrstrCon1[w]].TableName;
+                                            dtRepeatTableChild.TableName = dsFinalData.Tables[strArrRepeatWithChildTable[w]].TableName;
 
                                             // Child rows are re-sorted by their numeric record
                                             // number so the output order does not depend on
@@ -104,59 +104,59 @@ namespace eTdsWizard.CreateTextFile
                                             // InvalidOperationException. The "#" suffixes are
                                             // repeated copies of the same sheet and use the same
                                             // sort key.
-                                            switch (dtSarlCH.TableName.ToUpper())
+                                            switch (dtRepeatTableChild.TableName.ToUpper())
                                             {
                                                 case "CHALLANDETAILS":
                                                     // Challan rows are sorted on the second FK column
                                                     // from config, not a fixed name, so the FK list must
                                                     // hold at least two entries.
-                                                    dtSarlCH = dtSarlCH.AsEnumerable()
+                                                    dtRepeatTableChild = dtRepeatTableChild.AsEnumerable()
                                                         .OrderBy(r => int.Parse(r.Field<string>(strArrFK[1]))).CopyToDataTable();
-                                                    dtSarlCH.TableName = dsFinalData.Tables[arrRepeatOrstrCon1[w]].TableName;
+                                                    dtRepeatTableChild.TableName = dsFinalData.Tables[strArrRepeatWithChildTable[w]].TableName;
                                                     break;
 
                                                 case "DEDUCTEEDETAILS":
-                                                    dtSarlCH = dtSarlCH.AsEnumerable()
+                                                    dtRepeatTableChild = dtRepeatTableChild.AsEnumerable()
                                                         .OrderBy(r => int.Parse(r.Field<string>("DeducteeRecordNo"))).CopyToDataTable();
-                                                    dtSarlCH.TableName = dsFinalData.Tables[arrRepeatOrstrCon1[w]].TableName;
+                                                    dtRepeatTableChild.TableName = dsFinalData.Tables[strArrRepeatWithChildTable[w]].TableName;
                                                     break;
 
                                                 case "SALARYDETAILS":
-                                                    dtSarlCH = dtSarlCH.AsEnumerable()
+                                                    dtRepeatTableChild = dtRepeatTableChild.AsEnumerable()
                                                         .OrderBy(r => int.Parse(r.Field<string>("SerialNumberofEmployee"))).CopyToDataTable();
-                                                    dtSarlCH.TableName = dsFinalData.Tables[arrRepeatOrstrCon1[w]].TableName;
+                                                    dtRepeatTableChild.TableName = dsFinalData.Tables[strArrRepeatWithChildTable[w]].TableName;
                                                     break;
 
                                                 case "SECTION16DETAILS":
-                                                    dtSarlCH = dtSarlCH.AsEnumerable()
+                                                    dtRepeatTableChild = dtRepeatTableChild.AsEnumerable()
                                                         .OrderBy(r => int.Parse(r.Field<string>("SDRecordNo"))).CopyToDataTable();
-                                                    dtSarlCH.TableName = dsFinalData.Tables[arrRepeatOrstrCon1[w]].TableName;
+                                                    dtRepeatTableChild.TableName = dsFinalData.Tables[strArrRepeatWithChildTable[w]].TableName;
                                                     break;
                                                 case "SECTION16DETAILS#":
-                                                    dtSarlCH = dtSarlCH.AsEnumerable()
+                                                    dtRepeatTableChild = dtRepeatTableChild.AsEnumerable()
                                                         .OrderBy(r => int.Parse(r.Field<string>("SDRecordNo"))).CopyToDataTable();
-                                                    dtSarlCH.TableName = dsFinalData.Tables[arrRepeatOrstrCon1[w]].TableName;
+                                                    dtRepeatTableChild.TableName = dsFinalData.Tables[strArrRepeatWithChildTable[w]].TableName;
                                                     break;
                                                 case "SECTION16DETAILS##":
-                                                    dtSarlCH = dtSarlCH.AsEnumerable()
+                                                    dtRepeatTableChild = dtRepeatTableChild.AsEnumerable()
                                                         .OrderBy(r => int.Parse(r.Field<string>("SDRecordNo"))).CopyToDataTable();
-                                                    dtSarlCH.TableName = dsFinalData.Tables[arrRepeatOrstrCon1[w]].TableName;
+                                                    dtRepeatTableChild.TableName = dsFinalData.Tables[strArrRepeatWithChildTable[w]].TableName;
                                                     break;
 
                                                 case "CHAPVIADETAILS":
-                                                    dtSarlCH = dtSarlCH.AsEnumerable()
+                                                    dtRepeatTableChild = dtRepeatTableChild.AsEnumerable()
                                                         .OrderBy(r => int.Parse(r.Field<string>("SalaryDetailRecordNo"))).CopyToDataTable();
-                                                    dtSarlCH.TableName = dsFinalData.Tables[arrRepeatOrstrCon1[w]].TableName;
+                                                    dtRepeatTableChild.TableName = dsFinalData.Tables[strArrRepeatWithChildTable[w]].TableName;
                                                     break;
                                                 case "CHAPVIADETAILS#":
-                                                    dtSarlCH = dtSarlCH.AsEnumerable()
+                                                    dtRepeatTableChild = dtRepeatTableChild.AsEnumerable()
                                                         .OrderBy(r => int.Parse(r.Field<string>("SalaryDetailRecordNo"))).CopyToDataTable();
-                                                    dtSarlCH.TableName = dsFinalData.Tables[arrRepeatOrstrCon1[w]].TableName;
+                                                    dtRepeatTableChild.TableName = dsFinalData.Tables[strArrRepeatWithChildTable[w]].TableName;
                                                     break;
                                                 case "CHAPVIADETAILS##":
-                                                    dtSarlCH = dtSarlCH.AsEnumerable()
+                                                    dtRepeatTableChild = dtRepeatTableChild.AsEnumerable()
                                                         .OrderBy(r => int.Parse(r.Field<string>("SalaryDetailRecordNo"))).CopyToDataTable();
-                                                    dtSarlCH.TableName = dsFinalData.Tables[arrRepeatOrstrCon1[w]].TableName;
+                                                    dtRepeatTableChild.TableName = dsFinalData.Tables[strArrRepeatWithChildTable[w]].TableName;
                                                     break;
 
                                                 case "VIA":
@@ -171,9 +171,9 @@ namespace eTdsWizard.CreateTextFile
                                                 case "VIA#########":
                                                 case "VIA##########":
                                                 case "VIA###########":
-                                                    dtSarlCH = dtSarlCH.AsEnumerable()
+                                                    dtRepeatTableChild = dtRepeatTableChild.AsEnumerable()
                                                         .OrderBy(r => int.Parse(r.Field<string>("SDChapVIADetailsRecordNo"))).CopyToDataTable();
-                                                    dtSarlCH.TableName = dsFinalData.Tables[arrRepeatOrstrCon1[w]].TableName;
+                                                    dtRepeatTableChild.TableName = dsFinalData.Tables[strArrRepeatWithChildTable[w]].TableName;
                                                     break;
                                             }
 
@@ -185,63 +185,63 @@ namespace eTdsWizard.CreateTextFile
                                 {
                                     // An empty table is used here so the Rows.Count test below
                                     // skips it.
-                                    dtSarlCH = new DataTable();
+                                    dtRepeatTableChild = new DataTable();
                                 }
-                                if (dtSarlCH != null && dtSarlCH.Rows.Count >= 1)
+                                if (dtRepeatTableChild != null && dtRepeatTableChild.Rows.Count >= 1)
                                 {
-                                    // dsittt5 collects the matched child tables for this one
+                                    // dsMatchedChildTables collects the matched child tables for this one
                                     // parent row. It is cleared with Reset() after the row is
                                     // written.
-                                    dsittt5.Tables.Add(dtSarlCH);
+                                    dsMatchedChildTables.Tables.Add(dtRepeatTableChild);
                                 }
 
                             }
-                            // dsittInt is taken before the fallback below, so tables copied in by
+                            // intLastMatchedChildTableIndex is taken before the fallback below, so tables copied in by
                             // that fallback stay at -1 and the emitting loop does not visit them.
-                            int dsittInt = dsittt5.Tables.Count - 1;
+                            int intLastMatchedChildTableIndex = dsMatchedChildTables.Tables.Count - 1;
                             // When no child table matched, every table from SalaryDetails onward
                             // is copied. This relies on dsFinalData holding more than four tables
                             // with SalaryDetails placed before its detail tables.
-                            if (dsittInt == -1 && dsFinalData.Tables.Count > 4)
+                            if (intLastMatchedChildTableIndex == -1 && dsFinalData.Tables.Count > 4)
                             {
-                                dsittt5 = new DataSet();
+                                dsMatchedChildTables = new DataSet();
                                 for (int y = dsFinalData.Tables.IndexOf("SalaryDetails"); y < dsFinalData.Tables.Count; y++)
                                 {
-                                    dsittt5.Tables.Add(dsFinalData.Tables[y].Copy());
-                                    dsittt5.AcceptChanges();
+                                    dsMatchedChildTables.Tables.Add(dsFinalData.Tables[y].Copy());
+                                    dsMatchedChildTables.AcceptChanges();
                                 }
                             }
 
                             int newI = 0, newJ = 0;
-                            for (int i1 = 0; i1 <= dsittInt; i1++)
+                            for (int i1 = 0; i1 <= intLastMatchedChildTableIndex; i1++)
                             {
-                                // SalaryDetailsTableName actually holds the ChallanDetails table
-                                // name and CHTableName holds DeducteeDetails, as assigned at the
+                                // strChallanDetailsTableName holds the ChallanDetails table
+                                // name and strDeducteeDetailsTableName holds DeducteeDetails, as assigned at the
                                 // top. This branch therefore writes challan rows, each followed by
                                 // its deductee rows.
-                                if (dsittt5.Tables[i1].TableName == SalaryDetailsTableName)
+                                if (dsMatchedChildTables.Tables[i1].TableName == strChallanDetailsTableName)
                                 {
 
-                                    for (int i2 = 0; i2 <= dsittt5.Tables[i1].Rows.Count - 1; i2++)
+                                    for (int i2 = 0; i2 <= dsMatchedChildTables.Tables[i1].Rows.Count - 1; i2++)
                                     {
                                         secondLevelTableData.Append(Environment.NewLine);
                                         rowIndex++;
 
-                                        for (int j = 0; j <= dsittt5.Tables[i1].Columns.Count - 1; j++)
+                                        for (int j = 0; j <= dsMatchedChildTables.Tables[i1].Columns.Count - 1; j++)
                                         {
                                             if (j == 0)
                                                 secondLevelTableData.Append(rowIndex);
                                             else
-                                                secondLevelTableData.Append(strSeparator + dsittt5.Tables[i1].Rows[i2][j].ToString());
+                                                secondLevelTableData.Append(strSeparator + dsMatchedChildTables.Tables[i1].Rows[i2][j].ToString());
                                         }
 
                                         // Deductee rows are written only when the table right
-                                        // after the challan table in dsittt5 is the deductee
+                                        // after the challan table in dsMatchedChildTables is the deductee
                                         // table. The order in which they were added therefore
                                         // matters.
-                                        if (i1 < dsittInt)
+                                        if (i1 < intLastMatchedChildTableIndex)
                                         {
-                                            if (dsittt5.Tables[i1 + 1].TableName == CHTableName)
+                                            if (dsMatchedChildTables.Tables[i1 + 1].TableName == strDeducteeDetailsTableName)
                                             {
                                                 newI++;
                                                 newJ = i1 + 1;
@@ -249,23 +249,23 @@ namespace eTdsWizard.CreateTextFile
                                                 // the deductee table's index. Each table in that
                                                 // range is joined by the second PK and second FK
                                                 // columns from config.
-                                                for (; newJ <= dsittt5.Tables.IndexOf(CHTableName); newJ++)
+                                                for (; newJ <= dsMatchedChildTables.Tables.IndexOf(strDeducteeDetailsTableName); newJ++)
                                                 {
 
                                                     CHPK = strPrimeryKey[1].ToString();
                                                     CHFK = strArrFK[1].ToString();
-                                                    for (int i3 = 0; i3 < dsittt5.Tables[newJ].Rows.Count; i3++)
+                                                    for (int i3 = 0; i3 < dsMatchedChildTables.Tables[newJ].Rows.Count; i3++)
                                                     {
-                                                        if (dsittt5.Tables[i1].Rows[i2][CHPK].ToString() == dsittt5.Tables[newJ].Rows[i3][CHFK].ToString())
+                                                        if (dsMatchedChildTables.Tables[i1].Rows[i2][CHPK].ToString() == dsMatchedChildTables.Tables[newJ].Rows[i3][CHFK].ToString())
                                                         {
                                                             secondLevelTableData.Append(Environment.NewLine);
                                                             rowIndex++;
-                                                            for (int j = 0; j <= dsittt5.Tables[newJ].Columns.Count - 1; j++)
+                                                            for (int j = 0; j <= dsMatchedChildTables.Tables[newJ].Columns.Count - 1; j++)
                                                             {
                                                                 if (j == 0)
                                                                     secondLevelTableData.Append(rowIndex);
                                                                 else
-                                                                    secondLevelTableData.Append(strSeparator + dsittt5.Tables[newJ].Rows[i3][j].ToString());
+                                                                    secondLevelTableData.Append(strSeparator + dsMatchedChildTables.Tables[newJ].Rows[i3][j].ToString());
                                                             }
                                                         }
                                                     }
@@ -281,62 +281,62 @@ namespace eTdsWizard.CreateTextFile
 
                                     // The SalaryDetails pass runs only once every collected table
                                     // has been consumed.
-                                    if (dsittt5.Tables.Contains("SalaryDetails") && dsittInt <= i1)
+                                    if (dsMatchedChildTables.Tables.Contains("SalaryDetails") && intLastMatchedChildTableIndex <= i1)
                                     {
                                         int count = 0;
-                                        i1 = dsittt5.Tables.IndexOf("SalaryDetails");
+                                        i1 = dsMatchedChildTables.Tables.IndexOf("SalaryDetails");
 
                                         if (i1 == -1)
                                             break;
                                         // A salary record is written with its children only when
                                         // more than two tables are present.
-                                        if (dsittt5.Tables.Count > 2)
+                                        if (dsMatchedChildTables.Tables.Count > 2)
                                         {
                                             count = 0;
-                                            for (int i3 = 0; i3 <= dsittt5.Tables[i1].Rows.Count - 1; i3++)
+                                            for (int i3 = 0; i3 <= dsMatchedChildTables.Tables[i1].Rows.Count - 1; i3++)
                                             {
                                                 secondLevelTableData.Append(Environment.NewLine);
                                                 rowIndex++;
 
-                                                for (int j = 0; j <= dsittt5.Tables[i1].Columns.Count - 1; j++)
+                                                for (int j = 0; j <= dsMatchedChildTables.Tables[i1].Columns.Count - 1; j++)
                                                 {
                                                     if (j == 0)
                                                         secondLevelTableData.Append(rowIndex);
                                                     else
-                                                        secondLevelTableData.Append(strSeparator + dsittt5.Tables[i1].Rows[i3][j].ToString());
+                                                        secondLevelTableData.Append(strSeparator + dsMatchedChildTables.Tables[i1].Rows[i3][j].ToString());
                                                 }
 
-                                                if (i1 == dsittInt)
+                                                if (i1 == intLastMatchedChildTableIndex)
                                                     newI++;
-                                                if (i1 < dsittInt)
+                                                if (i1 < intLastMatchedChildTableIndex)
                                                 {
                                                     newI++;
                                                     newJ = i1 + 1;
-                                                    for (; newJ <= dsittInt; newJ++)
+                                                    for (; newJ <= intLastMatchedChildTableIndex; newJ++)
                                                     {
                                                         // Salary children join on the third PK column.
                                                         // Chapter VI-A tables (names starting "Chap" or
                                                         // "VIA") match on the fifth FK column, and all other
                                                         // tables match on the fourth.
                                                         CHPK = strPrimeryKey[2].ToString();
-                                                        if (dsittt5.Tables[newJ].TableName.StartsWith("Chap") || dsittt5.Tables[newJ].TableName.StartsWith("VIA"))
+                                                        if (dsMatchedChildTables.Tables[newJ].TableName.StartsWith("Chap") || dsMatchedChildTables.Tables[newJ].TableName.StartsWith("VIA"))
                                                             CHFK = strArrFK[4].ToString();
                                                         else
                                                             CHFK = strArrFK[3].ToString();
                                                         int k = 0;
-                                                        for (int coun = 0; coun < dsittt5.Tables[newJ].Rows.Count; coun++)
+                                                        for (int coun = 0; coun < dsMatchedChildTables.Tables[newJ].Rows.Count; coun++)
                                                         {
-                                                            if (dsittt5.Tables[i1].Rows[i3][CHPK].ToString() == dsittt5.Tables[newJ].Rows[coun][CHFK].ToString())
+                                                            if (dsMatchedChildTables.Tables[i1].Rows[i3][CHPK].ToString() == dsMatchedChildTables.Tables[newJ].Rows[coun][CHFK].ToString())
                                                             {
                                                                 k++;
                                                                 secondLevelTableData.Append(Environment.NewLine);
                                                                 rowIndex++;
-                                                                for (int j = 0; j <= dsittt5.Tables[newJ].Columns.Count - 1; j++)
+                                                                for (int j = 0; j <= dsMatchedChildTables.Tables[newJ].Columns.Count - 1; j++)
                                                                 {
                                                                     if (j == 0)
                                                                         secondLevelTableData.Append(rowIndex);
                                                                     else
-                                                                        secondLevelTableData.Append(strSeparator + dsittt5.Tables[newJ].Rows[coun][j].ToString());
+                                                                        secondLevelTableData.Append(strSeparator + dsMatchedChildTables.Tables[newJ].Rows[coun][j].ToString());
                                                                 }
 
                                                             }
@@ -348,7 +348,7 @@ namespace eTdsWizard.CreateTextFile
                                                 }
                                             }
                                         }
-                                        i1 = dsittInt;
+                                        i1 = intLastMatchedChildTableIndex;
                                     }
 
                                 }
@@ -359,58 +359,58 @@ namespace eTdsWizard.CreateTextFile
                                     // the challan table, so SalaryDetails becomes the parent
                                     // directly. If it is absent, the outer loop stops.
                                     int count = 0;
-                                    i1 = dsittt5.Tables.IndexOf("SalaryDetails");
+                                    i1 = dsMatchedChildTables.Tables.IndexOf("SalaryDetails");
 
                                     if (i1 == -1)
                                         break;
-                                    if (dsittt5.Tables.Count > 2 || dsittt5.Tables.Contains("SalaryDetails"))
+                                    if (dsMatchedChildTables.Tables.Count > 2 || dsMatchedChildTables.Tables.Contains("SalaryDetails"))
                                     {
                                         count = 0;
-                                        for (int i3 = 0; i3 <= dsittt5.Tables[i1].Rows.Count - 1; i3++)
+                                        for (int i3 = 0; i3 <= dsMatchedChildTables.Tables[i1].Rows.Count - 1; i3++)
                                         {
                                             secondLevelTableData.Append(Environment.NewLine);
                                             rowIndex++;
 
-                                            for (int j = 0; j <= dsittt5.Tables[i1].Columns.Count - 1; j++)
+                                            for (int j = 0; j <= dsMatchedChildTables.Tables[i1].Columns.Count - 1; j++)
                                             {
                                                 if (j == 0)
                                                     secondLevelTableData.Append(rowIndex);
                                                 else
-                                                    secondLevelTableData.Append(strSeparator + dsittt5.Tables[i1].Rows[i3][j].ToString());
+                                                    secondLevelTableData.Append(strSeparator + dsMatchedChildTables.Tables[i1].Rows[i3][j].ToString());
                                             }
 
-                                            if (i1 == dsittInt)
+                                            if (i1 == intLastMatchedChildTableIndex)
                                                 newI++;
-                                            if (i1 < dsittInt)
+                                            if (i1 < intLastMatchedChildTableIndex)
                                             {
                                                 newI++;
                                                 newJ = i1 + 1;
-                                                for (; newJ <= dsittInt; newJ++)
+                                                for (; newJ <= intLastMatchedChildTableIndex; newJ++)
                                                 {
                                                     CHPK = strPrimeryKey[2].ToString();
-                                                    if (dsittt5.Tables[newJ].TableName.StartsWith("Chap") || dsittt5.Tables[newJ].TableName.StartsWith("VIA"))
+                                                    if (dsMatchedChildTables.Tables[newJ].TableName.StartsWith("Chap") || dsMatchedChildTables.Tables[newJ].TableName.StartsWith("VIA"))
                                                         CHFK = strArrFK[4].ToString();
                                                     else
                                                         CHFK = strArrFK[3].ToString();
                                                     int k = 0;
-                                                    for (int coun = 0; coun < dsittt5.Tables[newJ].Rows.Count; coun++)
+                                                    for (int coun = 0; coun < dsMatchedChildTables.Tables[newJ].Rows.Count; coun++)
                                                     {
-                                                        if (dsittt5.Tables[i1].Rows[i3][CHPK].ToString() == dsittt5.Tables[newJ].Rows[coun][CHFK].ToString())
+                                                        if (dsMatchedChildTables.Tables[i1].Rows[i3][CHPK].ToString() == dsMatchedChildTables.Tables[newJ].Rows[coun][CHFK].ToString())
                                                         {
                                                             // Child rows are skipped when the parent salary row
                                                             // has Mode "D". The salary row itself is still
                                                             // written.
-                                                            if (dsittt5.Tables[i1].Rows[i3]["Mode"].ToString() != "D")
+                                                            if (dsMatchedChildTables.Tables[i1].Rows[i3]["Mode"].ToString() != "D")
                                                             {
                                                                 k++;
                                                                 secondLevelTableData.Append(Environment.NewLine);
                                                                 rowIndex++;
-                                                                for (int j = 0; j <= dsittt5.Tables[newJ].Columns.Count - 1; j++)
+                                                                for (int j = 0; j <= dsMatchedChildTables.Tables[newJ].Columns.Count - 1; j++)
                                                                 {
                                                                     if (j == 0)
                                                                         secondLevelTableData.Append(rowIndex);
                                                                     else
-                                                                        secondLevelTableData.Append(strSeparator + dsittt5.Tables[newJ].Rows[coun][j].ToString());
+                                                                        secondLevelTableData.Append(strSeparator + dsMatchedChildTables.Tables[newJ].Rows[coun][j].ToString());
                                                                 }
                                                             }
                                                         }
@@ -434,7 +434,7 @@ namespace eTdsWizard.CreateTextFile
                             }
                             // Reset clears both tables and schema so the next parent starts with
                             // an empty set.
-                            dsittt5.Reset();
+                            dsMatchedChildTables.Reset();
                         }
                         else
                         {
@@ -448,43 +448,38 @@ namespace eTdsWizard.CreateTextFile
                 }
 
                 stb = new StringBuilder();
-                stb = secondLevelTableData;
-
-                secondLevelTableData = new StringBuilder();
-                secondLevelTableData = stb;
-                stb = new StringBuilder();
                 int count1 = 0;
                 // The built text is split back into lines so trailing marker and suffix characters
                 // can be trimmed from each record.
-                int sb6991a23Length = Convert.ToInt32(secondLevelTableData.ToString().Split(new string[] { Environment.NewLine }, StringSplitOptions.None).Count());
+                int intLineCount = secondLevelTableData.ToString().Split(new string[] { Environment.NewLine }, StringSplitOptions.None).Count();
 
-                for (count1 = 0; count1 < sb6991a23Length; count1++)
+                for (count1 = 0; count1 < intLineCount; count1++)
                 {
                     // Each element is already a single line, so this second split always yields
                     // one entry.
-                    string[] jai = secondLevelTableData.ToString().Split(new string[] { Environment.NewLine }, StringSplitOptions.None).ElementAt(count1).Split(new string[] { Environment.NewLine }, StringSplitOptions.None);
+                    string[] strArrLine = secondLevelTableData.ToString().Split(new string[] { Environment.NewLine }, StringSplitOptions.None).ElementAt(count1).Split(new string[] { Environment.NewLine }, StringSplitOptions.None);
                     try
                     {
-                        for (int i3 = 0; i3 < jai.Length; i3++)
+                        for (int i3 = 0; i3 < strArrLine.Length; i3++)
                         {
-                            char[] dasdc = jai[i3].ToCharArray();
+                            char[] chArrLine = strArrLine[i3].ToCharArray();
                             // On lines carrying ^BH^, the last character is removed first. If the
                             // line then ends in "C", two more characters are removed.
-                            if (jai[i3].Contains("^BH^"))
+                            if (strArrLine[i3].Contains("^BH^"))
                             {
-                                jai[i3] = String.Empty;
-                                for (int fd = 0; fd < dasdc.Length - 1; fd++)
+                                strArrLine[i3] = String.Empty;
+                                for (int fd = 0; fd < chArrLine.Length - 1; fd++)
                                 {
-                                    jai[i3] += dasdc[fd].ToString();
+                                    strArrLine[i3] += chArrLine[fd].ToString();
                                 }
 
-                                dasdc = jai[i3].ToCharArray();
-                                if (dasdc[dasdc.Length - 1].ToString() == "C")
+                                chArrLine = strArrLine[i3].ToCharArray();
+                                if (chArrLine[chArrLine.Length - 1].ToString() == "C")
                                 {
-                                    jai[i3] = String.Empty;
-                                    for (int fd = 0; fd < dasdc.Length - 2; fd++)
+                                    strArrLine[i3] = String.Empty;
+                                    for (int fd = 0; fd < chArrLine.Length - 2; fd++)
                                     {
-                                        jai[i3] += dasdc[fd].ToString();
+                                        strArrLine[i3] += chArrLine[fd].ToString();
                                     }
                                 }
                             }
@@ -492,30 +487,30 @@ namespace eTdsWizard.CreateTextFile
                             // characters removed when the third-from-last character is '^'. Lines
                             // of fewer than three characters throw here, and the catch logs the
                             // error and drops that line.
-                            if (dasdc[dasdc.Length - 3].ToString() == "^" && !(jai[i3].Contains("^FH^") || jai[i3].Contains("^BH^") || jai[i3].Contains("^SD^") || jai[i3].Contains("^S16^") || jai[i3].Contains("^C6A^")))
+                            if (chArrLine[chArrLine.Length - 3].ToString() == "^" && !(strArrLine[i3].Contains("^FH^") || strArrLine[i3].Contains("^BH^") || strArrLine[i3].Contains("^SD^") || strArrLine[i3].Contains("^S16^") || strArrLine[i3].Contains("^C6A^")))
                             {
-                                jai[i3] = String.Empty;
-                                for (int fd = 0; fd < dasdc.Length - 3; fd++)
+                                strArrLine[i3] = String.Empty;
+                                for (int fd = 0; fd < chArrLine.Length - 3; fd++)
                                 {
-                                    jai[i3] += dasdc[fd].ToString();
+                                    strArrLine[i3] += chArrLine[fd].ToString();
                                 }
                             }
 
                             // Lines carrying ^SD^, ^S16^ or ^C6A^ always lose their last three
-                            // characters. The dasdc array still holds the untrimmed line at this
+                            // characters. The chArrLine array still holds the untrimmed line at this
                             // point.
-                            if (jai[i3].Contains("^SD^") || jai[i3].Contains("^S16^") || jai[i3].Contains("^C6A^"))
+                            if (strArrLine[i3].Contains("^SD^") || strArrLine[i3].Contains("^S16^") || strArrLine[i3].Contains("^C6A^"))
                             {
-                                jai[i3] = String.Empty;
-                                for (int fd = 0; fd < dasdc.Length - 3; fd++)
+                                strArrLine[i3] = String.Empty;
+                                for (int fd = 0; fd < chArrLine.Length - 3; fd++)
                                 {
-                                    jai[i3] += dasdc[fd].ToString();
+                                    strArrLine[i3] += chArrLine[fd].ToString();
                                 }
                             }
 
                             // AppendLine adds a newline after every line, including the last, so
                             // the result ends with a line break.
-                            stb.AppendLine(jai[i3]);
+                            stb.AppendLine(strArrLine[i3]);
                         }
                     }
                     catch (Exception exm)
