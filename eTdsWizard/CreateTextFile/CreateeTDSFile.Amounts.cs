@@ -158,19 +158,19 @@ namespace eTdsWizard.CreateTextFile
                             // deleted 100.00, added 250.00, and modified 300.00 against 200.00 on
                             // the sheet gives -100 + 250 + 100 = 250.00. "F" writes two decimals
                             // in the current culture.
-                            string strValue1 = (((quDeleteDeducteeRecords.Count() == 0) ? 0 : quDeleteDeducteeRecords.FirstOrDefault().D_TotalTDS_TCS) * -1 + ((quAddDeducteeRecords.Count() == 0) ? 0 : quAddDeducteeRecords.FirstOrDefault().A_TotalTDS_TCS) + originalTotalTDS).ToString("F");
-                            string strValue2 = (((quDeleteDeducteeRecords.Count() == 0) ? 0 : quDeleteDeducteeRecords.FirstOrDefault().D_TotalSurcharge) * -1 + ((quAddDeducteeRecords.Count() == 0) ? 0 : quAddDeducteeRecords.FirstOrDefault().A_TotalSurcharge) + originalTotalSurcharge).ToString("F");
-                            string strValue3 = (((quDeleteDeducteeRecords.Count() == 0) ? 0 : quDeleteDeducteeRecords.FirstOrDefault().D_TotalEduCess) * -1 + ((quAddDeducteeRecords.Count() == 0) ? 0 : quAddDeducteeRecords.FirstOrDefault().A_TotalEduCess) + originalTotalEduCess).ToString("F");
-                            string strValue4 = (((quDeleteDeducteeRecords.Count() == 0) ? 0 : quDeleteDeducteeRecords.FirstOrDefault().D_TotalTDSDeducted) * -1 + ((quAddDeducteeRecords.Count() == 0) ? 0 : quAddDeducteeRecords.FirstOrDefault().A_TotalTDSDeducted) + originalTotalTDSDeducted).ToString("F");
-                            string strValue5 = (((quDeleteDeducteeRecords.Count() == 0) ? 0 : quDeleteDeducteeRecords.FirstOrDefault().D_TotalTaxDeposited) * -1 + ((quAddDeducteeRecords.Count() == 0) ? 0 : quAddDeducteeRecords.FirstOrDefault().A_TotalTaxDeposited) + originalTotalTaxDeposited).ToString("F");
+                            string strTotalTDS = (((quDeleteDeducteeRecords.Count() == 0) ? 0 : quDeleteDeducteeRecords.FirstOrDefault().D_TotalTDS_TCS) * -1 + ((quAddDeducteeRecords.Count() == 0) ? 0 : quAddDeducteeRecords.FirstOrDefault().A_TotalTDS_TCS) + originalTotalTDS).ToString("F");
+                            string strTotalSurcharge = (((quDeleteDeducteeRecords.Count() == 0) ? 0 : quDeleteDeducteeRecords.FirstOrDefault().D_TotalSurcharge) * -1 + ((quAddDeducteeRecords.Count() == 0) ? 0 : quAddDeducteeRecords.FirstOrDefault().A_TotalSurcharge) + originalTotalSurcharge).ToString("F");
+                            string strTotalEduCess = (((quDeleteDeducteeRecords.Count() == 0) ? 0 : quDeleteDeducteeRecords.FirstOrDefault().D_TotalEduCess) * -1 + ((quAddDeducteeRecords.Count() == 0) ? 0 : quAddDeducteeRecords.FirstOrDefault().A_TotalEduCess) + originalTotalEduCess).ToString("F");
+                            string strTotalTDSDeducted = (((quDeleteDeducteeRecords.Count() == 0) ? 0 : quDeleteDeducteeRecords.FirstOrDefault().D_TotalTDSDeducted) * -1 + ((quAddDeducteeRecords.Count() == 0) ? 0 : quAddDeducteeRecords.FirstOrDefault().A_TotalTDSDeducted) + originalTotalTDSDeducted).ToString("F");
+                            string strTotalTaxDeposited = (((quDeleteDeducteeRecords.Count() == 0) ? 0 : quDeleteDeducteeRecords.FirstOrDefault().D_TotalTaxDeposited) * -1 + ((quAddDeducteeRecords.Count() == 0) ? 0 : quAddDeducteeRecords.FirstOrDefault().A_TotalTaxDeposited) + originalTotalTaxDeposited).ToString("F");
 
                             // The recomputed totals overwrite the challan's existing values as
                             // strings.
-                            rowOfChallan[challanDetailsColumnNameTDS] = strValue1;
-                            rowOfChallan[challanDetailsColumnNameSC] = strValue2;
-                            rowOfChallan[challanDetailsColumnNameCess] = strValue3;
-                            rowOfChallan[challanDetailsColumnNameTotal] = strValue4;
-                            rowOfChallan[challanDetailsColumnNameTotalTax] = strValue5;
+                            rowOfChallan[challanDetailsColumnNameTDS] = strTotalTDS;
+                            rowOfChallan[challanDetailsColumnNameSC] = strTotalSurcharge;
+                            rowOfChallan[challanDetailsColumnNameCess] = strTotalEduCess;
+                            rowOfChallan[challanDetailsColumnNameTotal] = strTotalTDSDeducted;
+                            rowOfChallan[challanDetailsColumnNameTotalTax] = strTotalTaxDeposited;
                         }
                         else if (rowOfChallan[eTDSCorrectionModeColumnName].ToString().ToUpper() == "PAN_UPDATE")
                         {
