@@ -291,12 +291,12 @@ namespace eTDSWizard.GetExcelData
                                 }
                                 if (strTable == "VIA" && sheetName == "Salary" && (strColumnName == "TotalGrossunderChapterVIA" || strColumnName == "TotalQualifyingunderChapterVIA"))
                                 {
-                                    // Update4 writes StrRslt into colname on every output row, so
+                                    // UpdateColumnWithValue writes strColumnValue into colname on every output row, so
                                     // both fields must be set before the ForEach.
                                     var puttableValues = dsSchemaTable.Tables[table].AsEnumerable().Select(a => Tuple.Create(a));
                                     colname = strColumnName;
-                                    StrRslt = "";
-                                    System.Action<Tuple<DataRow>> action = Update4;
+                                    strColumnValue = "";
+                                    System.Action<Tuple<DataRow>> action = UpdateColumnWithValue;
                                     Array.ForEach(puttableValues.ToArray(), action);
                                 }
                                 else
@@ -320,10 +320,10 @@ namespace eTDSWizard.GetExcelData
                                                              join b in dsSchemaTable.Tables[table].AsEnumerable()
                                                              on dsAllSheet.Tables[tbl].Rows.IndexOf(a) equals dt.Rows.IndexOf(b)
                                                              select Tuple.Create(a, b);
-                                        // Update1 reads the target column from the shared colname
+                                        // UpdateColumnWithSheetValue reads the target column from the shared colname
                                         // field, so it is set just before the ForEach.
                                         colname = strColumnName.ToString();
-                                        System.Action<Tuple<DataRow, DataRow>> action = Update1;
+                                        System.Action<Tuple<DataRow, DataRow>> action = UpdateColumnWithSheetValue;
                                         Array.ForEach(puttableValues.ToArray(), action);
                                     }
                                     catch (Exception ex)
@@ -341,8 +341,8 @@ namespace eTDSWizard.GetExcelData
                                 colname = strColumnName;
                                 // Static detail fields copy the configured DefaultValue into every
                                 // output row.
-                                StrRslt = dr1["DefaultValue"].ToString();
-                                System.Action<Tuple<DataRow>> action = Update4;
+                                strColumnValue = dr1["DefaultValue"].ToString();
+                                System.Action<Tuple<DataRow>> action = UpdateColumnWithValue;
                                 Array.ForEach(puttableValues.ToArray(), action);
 
 
@@ -358,8 +358,8 @@ namespace eTDSWizard.GetExcelData
                                 {
                                     var puttableValues = dsSchemaTable.Tables[table].AsEnumerable().Select(a => Tuple.Create(a));
                                     colname = strColumnName;
-                                    StrRslt = "";
-                                    System.Action<Tuple<DataRow>> action = Update4;
+                                    strColumnValue = "";
+                                    System.Action<Tuple<DataRow>> action = UpdateColumnWithValue;
                                     Array.ForEach(puttableValues.ToArray(), action);
                                 }
                                 else
@@ -377,7 +377,7 @@ namespace eTDSWizard.GetExcelData
                                                          on dsAllSheet.Tables[tbl].Rows.IndexOf(a) equals dt.Rows.IndexOf(b)
                                                          select Tuple.Create(a, b);
                                     colname = strColumnName.ToString();
-                                    System.Action<Tuple<DataRow, DataRow>> action = Update1;
+                                    System.Action<Tuple<DataRow, DataRow>> action = UpdateColumnWithSheetValue;
                                     Array.ForEach(puttableValues.ToArray(), action);
                                 }
 
@@ -388,8 +388,8 @@ namespace eTDSWizard.GetExcelData
                             {
                                 var puttableValues = dsSchemaTable.Tables[table].AsEnumerable().Select(a => Tuple.Create(a));
                                 colname = strColumnName;
-                                StrRslt = dr1["DefaultValue"].ToString();
-                                System.Action<Tuple<DataRow>> action = Update4;
+                                strColumnValue = dr1["DefaultValue"].ToString();
+                                System.Action<Tuple<DataRow>> action = UpdateColumnWithValue;
                                 Array.ForEach(puttableValues.ToArray(), action);
 
 
@@ -400,8 +400,8 @@ namespace eTDSWizard.GetExcelData
                                 // Computed fields start empty in every row.
                                 var puttableValues = dsSchemaTable.Tables[table].AsEnumerable().Select(a => Tuple.Create(a));
                                 colname = strColumnName;
-                                StrRslt = "";
-                                System.Action<Tuple<DataRow>> action = Update4;
+                                strColumnValue = "";
+                                System.Action<Tuple<DataRow>> action = UpdateColumnWithValue;
                                 Array.ForEach(puttableValues.ToArray(), action);
                             }
 
@@ -515,7 +515,7 @@ namespace eTDSWizard.GetExcelData
         /// Copies the formatted Value of the paired sheet row into the output column named by
         /// colname.
         /// </summary>
-        private void Update1(Tuple<DataRow, DataRow> tuple)
+        private void UpdateColumnWithSheetValue(Tuple<DataRow, DataRow> tuple)
         {
             tuple.Item2[colname] = tuple.Item1["Value"].ToString();
         }

@@ -28,10 +28,10 @@ namespace eTDSWizard.GetExcelData
         string Provider = "Microsoft.Jet.OLEDB.4.0";
         string colname = string.Empty;
         int intIndex = 0;
-        string StrRslt = "";
+        string strColumnValue = "";
         Cls_Memory oCls_Memory = new Cls_Memory();
 
-        void Update2(Tuple<DataRow> tuple)
+        void UpdateColumnWithNextIndex(Tuple<DataRow> tuple)
         {
             // Pre-increment makes the first row 1 and then 2, 3, and so on. intIndex must be reset
             // before a new sequence.
@@ -54,7 +54,7 @@ namespace eTDSWizard.GetExcelData
             }
         }
 
-        private void Update3(Tuple<DataRow> tuple)
+        private void UpdateColumnWithCurrentIndex(Tuple<DataRow> tuple)
         {
 
             // This writes the current index without advancing it, so all rows get the same number.
@@ -62,10 +62,10 @@ namespace eTDSWizard.GetExcelData
 
         }
 
-        private void Update4(Tuple<DataRow> tuple)
+        private void UpdateColumnWithValue(Tuple<DataRow> tuple)
         {
 
-            tuple.Item1[colname] = StrRslt;
+            tuple.Item1[colname] = strColumnValue;
 
         }
 

@@ -349,7 +349,7 @@ namespace eTDSWizard.GetExcelData
 
                         // This is checked after the switch because @SrNoParentBased has no case
                         // there. intIndex and colname are set before each Array.ForEach so the
-                        // Update2 and Update3 callbacks read them.
+                        // UpdateColumnWithNextIndex and UpdateColumnWithCurrentIndex callbacks read them.
                         if (row["DefaultValue"].ToString() == "@SrNoParentBased")
                         {
                             DataTable dtTable1 = dsSchemaTable.Tables[row["ParentTable"].ToString()];
@@ -368,7 +368,7 @@ namespace eTDSWizard.GetExcelData
                                     intIndex = int.Parse(dsSchemaTable.Tables["SalaryDetails"].Rows[intRow]["CountOfSalaryDetails"].ToString()); //Count total No. of challan records per Depositor 
 
                                     colname = currentColumn;
-                                    Array.ForEach(groups, Update3);
+                                    Array.ForEach(groups, UpdateColumnWithCurrentIndex);
                                 }
 
                                 else
@@ -391,7 +391,7 @@ namespace eTDSWizard.GetExcelData
                                         intIndex = dRows.Length * wCnt;
                                     }
                                     colname = currentColumn;
-                                    Array.ForEach(groups, Update2);
+                                    Array.ForEach(groups, UpdateColumnWithNextIndex);
                                 }
                                 intRow++;
                             }

@@ -479,7 +479,7 @@ namespace eTDSWizard.GetExcelData
                                                             where childRow.Field<string>(row["ChildKey"].ToString()) == strPK
                                                             select new Tuple<DataRow>(childRow)).ToArray();
                                 // intIndex and colname are fields set here right before
-                                // Array.ForEach, so Update2 and Update3 read them for this parent
+                                // Array.ForEach, so UpdateColumnWithNextIndex and UpdateColumnWithCurrentIndex read them for this parent
                                 // only. They must be assigned before each call.
                                 intIndex = 0;
                                 if (table.Contains("Section16Details##"))
@@ -489,7 +489,7 @@ namespace eTDSWizard.GetExcelData
                                     // row or by the data.
                                     intIndex = int.Parse(dsSchemaTable.Tables["SalaryDetails"].Rows[intPlaceHolder]["CountOfSalaryDetails"].ToString());
                                     colname = strColumn;
-                                    Array.ForEach(uptDr2A, Update3);
+                                    Array.ForEach(uptDr2A, UpdateColumnWithCurrentIndex);
 
                                 }
                                 else
@@ -545,7 +545,7 @@ namespace eTDSWizard.GetExcelData
 
                                     }
                                     colname = strColumn;
-                                    Array.ForEach(uptDr2A, Update2);
+                                    Array.ForEach(uptDr2A, UpdateColumnWithNextIndex);
                                 }
 
 
