@@ -352,13 +352,13 @@ namespace eTDSWizard.GetExcelData
                         // UpdateColumnWithNextIndex and UpdateColumnWithCurrentIndex callbacks read them.
                         if (row["DefaultValue"].ToString() == "@SrNoParentBased")
                         {
-                            DataTable dtTable1 = dsSchemaTable.Tables[row["ParentTable"].ToString()];
-                            DataTable dtTable2 = dsSchemaTable.Tables[table];
+                            DataTable dtParentTable = dsSchemaTable.Tables[row["ParentTable"].ToString()];
+                            DataTable dtChildTable = dsSchemaTable.Tables[table];
                             int intRow = 0;
-                            foreach (DataRow currentRow1 in dtTable1.Rows)
+                            foreach (DataRow currentRow1 in dtParentTable.Rows)
                             {
                                 string strPK = (currentRow1[row["ParentKey"].ToString()]).ToString();
-                                var groups = (from a in dtTable2.AsEnumerable() where a.Field<string>(row["ChildKey"].ToString()) == strPK select new Tuple<DataRow>(a)).ToArray();
+                                var groups = (from a in dtChildTable.AsEnumerable() where a.Field<string>(row["ChildKey"].ToString()) == strPK select new Tuple<DataRow>(a)).ToArray();
                                 intIndex = 0;
                                 if (table.Contains("Section16Details##"))
                                 {

@@ -475,7 +475,7 @@ namespace eTDSWizard.GetExcelData
                                 string strPK = setValue[row["ParentKey"].ToString()].ToString();
                                 // Child rows are matched by comparing their ChildKey value, as a
                                 // string, with the parent's ParentKey value.
-                                Tuple<DataRow>[] uptDr2A = (from childRow in dsSchemaTable.Tables[table].AsEnumerable()
+                                Tuple<DataRow>[] arrChildRows = (from childRow in dsSchemaTable.Tables[table].AsEnumerable()
                                                             where childRow.Field<string>(row["ChildKey"].ToString()) == strPK
                                                             select new Tuple<DataRow>(childRow)).ToArray();
                                 // intIndex and colname are fields set here right before
@@ -489,7 +489,7 @@ namespace eTDSWizard.GetExcelData
                                     // row or by the data.
                                     intIndex = int.Parse(dsSchemaTable.Tables["SalaryDetails"].Rows[intPlaceHolder]["CountOfSalaryDetails"].ToString());
                                     colname = strColumn;
-                                    Array.ForEach(uptDr2A, UpdateColumnWithCurrentIndex);
+                                    Array.ForEach(arrChildRows, UpdateColumnWithCurrentIndex);
 
                                 }
                                 else
@@ -545,7 +545,7 @@ namespace eTDSWizard.GetExcelData
 
                                     }
                                     colname = strColumn;
-                                    Array.ForEach(uptDr2A, UpdateColumnWithNextIndex);
+                                    Array.ForEach(arrChildRows, UpdateColumnWithNextIndex);
                                 }
 
 
