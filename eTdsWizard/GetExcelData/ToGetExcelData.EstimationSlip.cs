@@ -53,10 +53,10 @@ namespace eTDSWizard.GetExcelData
                 foreach (var table in lstOfTableName)
                 {
                     blnvalidData = false;
-                    DataTable dtk = null;
+                    DataTable dtTableExcelFormatConfig = null;
                     DataRow dr = null;
 
-                    dtk = dtExcelformatConfig.AsEnumerable().Where(s => s.Field<string>("TableName") == table && s.Field<string>("FormNo") == selectedFormNo).CopyToDataTable();
+                    dtTableExcelFormatConfig = dtExcelformatConfig.AsEnumerable().Where(s => s.Field<string>("TableName") == table && s.Field<string>("FormNo") == selectedFormNo).CopyToDataTable();
 
                     int counter = 1;
                     // The loop bound starts at 1 so the mappings run at least once. The first
@@ -65,7 +65,7 @@ namespace eTDSWizard.GetExcelData
                     for (int i = 0; i < counter; i++)
                     {
                         dr = dsSchemaTable.Tables[table].NewRow();
-                        foreach (DataRow drow in dtk.Rows)
+                        foreach (DataRow drow in dtTableExcelFormatConfig.Rows)
                         {
                             string column = drow["Column"].ToString();
                             string sheetName = drow["SheetName"].ToString();

@@ -438,10 +438,10 @@ namespace eTDSWizard.GetExcelData
                     newDatSchemaTable = dsSchemaTable.Copy();
                     // Every table from index 8 onward is merged into table 8, including table 8
                     // into itself. This relies on positional table order from the created schema.
-                    int fchap = 8;
-                    for (; fchap <= newDatSchemaTable.Tables.Count - 1; fchap++)
+                    int intTableIndex = 8;
+                    for (; intTableIndex <= newDatSchemaTable.Tables.Count - 1; intTableIndex++)
                     {
-                        newDatSchemaTable.Tables[8].Merge(newDatSchemaTable.Tables[fchap]);
+                        newDatSchemaTable.Tables[8].Merge(newDatSchemaTable.Tables[intTableIndex]);
                     }
 
                     // Clear empties the old set's rows before the reference is replaced with the
