@@ -397,12 +397,12 @@ namespace eTDSWizard.PrintModule
             string reportDesignerXmlPath = string.Empty;
             DataTable dtWithTableMarge = new DataTable();
 
-            List<string> expr1 = new List<string>();
-            List<string> expr2 = new List<string>();
-            List<string> expr3 = new List<string>();
+            List<string> assessmentYears = new List<string>();
+            List<string> financialYears = new List<string>();
+            List<string> periods = new List<string>();
             List<string> certificateNumbers = new List<string>();
-            string batchNumberColumn = string.Empty;
-            batchNumberColumn = "ChallanDetailRecordNumber";
+            string challanRecordNumberColumn = string.Empty;
+            challanRecordNumberColumn = "ChallanDetailRecordNumber";
             string pathToShowForm27DPdf = @strAppPath + @"\Reports\Form27D";
             string pathToTemp = @strAppPath + @"\Reports\XmlFile\XmlTemp";
             pathReportDesignerXml = @strAppPath + @"\Reports\XmlFile";
@@ -411,20 +411,20 @@ namespace eTDSWizard.PrintModule
             {
                 CreateFolder(pathToShowForm27DPdf);
                 dtWithTableMarge = MergeTables(dsFinalWithData.Tables[1], dsFinalWithData.Tables[0], "");
-                dtWithTableMarge = MergeTables(dsFinalWithData.Tables[2], dtWithTableMarge, batchNumberColumn);
+                dtWithTableMarge = MergeTables(dsFinalWithData.Tables[2], dtWithTableMarge, challanRecordNumberColumn);
                 dtWithTableMarge.Columns.Add("TotalAmmountInWords");
                 dtWithTableMarge.Columns.Add("FromDate", typeof(string));
                 dtWithTableMarge.Columns.Add("ToDate", typeof(string));
 
-                expr1 = dtWithTableMarge.AsEnumerable().Select(s => s.Field<string>("AY")).ToList();
-                expr2 = dtWithTableMarge.AsEnumerable().Select(s => s.Field<string>("FY")).ToList();
-                expr3 = dtWithTableMarge.AsEnumerable().Select(s => s.Field<string>("Period")).ToList();
+                assessmentYears = dtWithTableMarge.AsEnumerable().Select(s => s.Field<string>("AY")).ToList();
+                financialYears = dtWithTableMarge.AsEnumerable().Select(s => s.Field<string>("FY")).ToList();
+                periods = dtWithTableMarge.AsEnumerable().Select(s => s.Field<string>("Period")).ToList();
 
-                for (int i = 0; i < expr1.Count; i++)
+                for (int i = 0; i < assessmentYears.Count; i++)
                 {
-                    assessmentYear = expr1[i].ToString();
+                    assessmentYear = assessmentYears[i].ToString();
                     dtWithTableMarge.Rows[i]["AY"] = assessmentYear.Substring(0, 4) + "-" + assessmentYear.Substring(4, 2);
-                    FindToAndFromDateFromQuater(expr3[i], expr2[i], out toDate, out fromDate);
+                    FindToAndFromDateFromQuater(periods[i], financialYears[i], out toDate, out fromDate);
                     dtWithTableMarge.Rows[i]["FromDate"] = fromDate;
                     dtWithTableMarge.Rows[i]["ToDate"] = toDate;
                 }
@@ -821,7 +821,7 @@ namespace eTDSWizard.PrintModule
             bool isValid = false;
             DataSet dsFinalWithData = null;
             List<string> expr = new List<string>();
-            List<string> expr1 = new List<string>();
+            List<string> assessmentYears = new List<string>();
             List<string> challanNumbers = new List<string>();
             string pathToShowForm281Pdf = @strAppPath + @"\Reports\Form281";
             CreateFolder(pathToShowForm281Pdf);
@@ -838,10 +838,10 @@ namespace eTDSWizard.PrintModule
                 if (isValid)
                 {
                     dtWithTableMarge = MergeTables(dsFinalWithData.Tables[2], dsFinalWithData.Tables[1], "");
-                    expr1 = dtWithTableMarge.AsEnumerable().Select(s => s.Field<string>("AY")).ToList();
-                    for (int i = 0; i < expr1.Count; i++)
+                    assessmentYears = dtWithTableMarge.AsEnumerable().Select(s => s.Field<string>("AY")).ToList();
+                    for (int i = 0; i < assessmentYears.Count; i++)
                     {
-                        assessmentYear = expr1[i].ToString();
+                        assessmentYear = assessmentYears[i].ToString();
                         dtWithTableMarge.Rows[i]["AY"] = assessmentYear.Substring(0, 4) + "-" + assessmentYear.Substring(4, 2);
                     }
 
@@ -1012,7 +1012,7 @@ namespace eTDSWizard.PrintModule
             bool isValid = false;
             strErrorMessage = "";
             List<string> expr = new List<string>();
-            List<string> expr1 = new List<string>();
+            List<string> assessmentYears = new List<string>();
             List<string> challanNumbers = new List<string>();
             string form28ITable1 = @table1;
             string form28ITable2 = @table2;
@@ -1028,12 +1028,12 @@ namespace eTDSWizard.PrintModule
             {
                 DataTable dtWithTableMarge_Address = loadConfigFiles.LoadingConfigFiles("EnumConfig.xml");
                 dtWithTableMarge = MergeTables(dsFinalWithData.Tables[form28ITable2], dsFinalWithData.Tables[form28ITable1], "");
-                expr1 = dtWithTableMarge.AsEnumerable().Select(s => s.Field<string>("AY")).ToList();
+                assessmentYears = dtWithTableMarge.AsEnumerable().Select(s => s.Field<string>("AY")).ToList();
                 string[] res = new string[] { };
 
-                for (int i = 0; i < expr1.Count; i++)
+                for (int i = 0; i < assessmentYears.Count; i++)
                 {
-                    assessmentYear = expr1[i].ToString();
+                    assessmentYear = assessmentYears[i].ToString();
                     dtWithTableMarge.Rows[i]["AY"] = assessmentYear.Substring(0, 4) + "-" + assessmentYear.Substring(4, 2);
                     res = dtWithTableMarge_Address.AsEnumerable().Where(s => s.Field<string>("EnumVal") == dtWithTableMarge.Rows[i]["DeductorState"].ToString()).Select(s => s.Field<string>("ComboVal")).FirstOrDefault().ToString().Split('-');
                     dtWithTableMarge.Rows[i]["DeductorState"] = res[1].ToString();
@@ -2040,21 +2040,21 @@ namespace eTDSWizard.PrintModule
 
             try
             {                
-                var strSheetMap = "";
+                var strApplicationPath = "";
                 var htSheet = new Hashtable();                
                 DataTable dtValidationErrorTrace = null;
                 var dataType = false;
 
                 GetExcelData.ToGetExcelData obj = new GetExcelData.ToGetExcelData();
 
-                Print obj2 = new Print(strSheetMap);
+                Print obj2 = new Print(strApplicationPath);
 
                 bool status = obj.PutExcelDataIntoReqDatasetSchema(strproductName, strSelectedYear, strSelectedFormNo, strSelectedQuarter, strExcelPath,
                                                             out dsFinalWithData, out htSheet, out strError);
 
                 if (status)
                 {
-                    eTdsWizard.DataValidation.DataValidation dataValidation = new eTdsWizard.DataValidation.DataValidation(strproductName, strSelectedYear, strSelectedQuarter, strSelectedFormNo, strSheetMap);
+                    eTdsWizard.DataValidation.DataValidation dataValidation = new eTdsWizard.DataValidation.DataValidation(strproductName, strSelectedYear, strSelectedQuarter, strSelectedFormNo, strApplicationPath);
 
                     bool staVal = dataValidation.Validate(dsFinalWithData, strExcelPath, out dtValidationErrorTrace, out dataType, out strError);
 
@@ -2222,11 +2222,11 @@ namespace eTDSWizard.PrintModule
                 #region For creating XML on BasisOf PAN Number
                 for (int empIndex = 0; empIndex < lstEmpCode.Count; empIndex++)
                 {
-                    DataTable unUsedTable1 = dtMerged.AsEnumerable().Where(s => s.Field<string>("EmployeeSerialNo") == lstEmpCode[empIndex].ToString()).CopyToDataTable<DataRow>();
+                    DataTable dtEmployeeData = dtMerged.AsEnumerable().Where(s => s.Field<string>("EmployeeSerialNo") == lstEmpCode[empIndex].ToString()).CopyToDataTable<DataRow>();
 
-                    unUsedTable1.Columns.Add("C1");
+                    dtEmployeeData.Columns.Add("C1");
 
-                    unUsedTable1.Columns.Add("MonthCalculation");
+                    dtEmployeeData.Columns.Add("MonthCalculation");
 
                     double taxLiab = 0;
                     double totTaxDeposited = 0;
@@ -2234,100 +2234,100 @@ namespace eTDSWizard.PrintModule
 
                     totTaxDeposited = 0;
 
-                    for (int cntRows = 0; cntRows < unUsedTable1.Rows.Count; cntRows++)
+                    for (int cntRows = 0; cntRows < dtEmployeeData.Rows.Count; cntRows++)
                     {
-                        totTaxDeposited = totTaxDeposited + Convert.ToDouble(unUsedTable1.Rows[cntRows]["TotalTaxDeposited"]);
+                        totTaxDeposited = totTaxDeposited + Convert.ToDouble(dtEmployeeData.Rows[cntRows]["TotalTaxDeposited"]);
 
                     }
 
-                    for (int cntRows = 0; cntRows < unUsedTable1.Rows.Count; cntRows++)
+                    for (int cntRows = 0; cntRows < dtEmployeeData.Rows.Count; cntRows++)
                     {
 
                         if (strSelectedMonth == "April")
                         {
-                            unUsedTable1.Rows[cntRows]["MonthCalculation"] = 12;
+                            dtEmployeeData.Rows[cntRows]["MonthCalculation"] = 12;
                         }
                         if (strSelectedMonth == "May")
                         {
-                            unUsedTable1.Rows[cntRows]["MonthCalculation"] = 11;
+                            dtEmployeeData.Rows[cntRows]["MonthCalculation"] = 11;
                         }
                         if (strSelectedMonth == "June")
                         {
-                            unUsedTable1.Rows[cntRows]["MonthCalculation"] = 10;
+                            dtEmployeeData.Rows[cntRows]["MonthCalculation"] = 10;
                         }
                         if (strSelectedMonth == "July")
                         {
-                            unUsedTable1.Rows[cntRows]["MonthCalculation"] = 9;
+                            dtEmployeeData.Rows[cntRows]["MonthCalculation"] = 9;
                         }
                         if (strSelectedMonth == "August")
                         {
-                            unUsedTable1.Rows[cntRows]["MonthCalculation"] = 8;
+                            dtEmployeeData.Rows[cntRows]["MonthCalculation"] = 8;
                         }
                         if (strSelectedMonth == "September")
                         {
-                            unUsedTable1.Rows[cntRows]["MonthCalculation"] = 7;
+                            dtEmployeeData.Rows[cntRows]["MonthCalculation"] = 7;
                         }
                         if (strSelectedMonth == "October")
                         {
-                            unUsedTable1.Rows[cntRows]["MonthCalculation"] = 6;
+                            dtEmployeeData.Rows[cntRows]["MonthCalculation"] = 6;
                         }
                         if (strSelectedMonth == "November")
                         {
-                            unUsedTable1.Rows[cntRows]["MonthCalculation"] = 5;
+                            dtEmployeeData.Rows[cntRows]["MonthCalculation"] = 5;
                         }
                         if (strSelectedMonth == "December")
                         {
-                            unUsedTable1.Rows[cntRows]["MonthCalculation"] = 4;
+                            dtEmployeeData.Rows[cntRows]["MonthCalculation"] = 4;
                         }
                         if (strSelectedMonth == "January")
                         {
-                            unUsedTable1.Rows[cntRows]["MonthCalculation"] = 3;
+                            dtEmployeeData.Rows[cntRows]["MonthCalculation"] = 3;
                         }
                         if (strSelectedMonth == "February")
                         {
-                            unUsedTable1.Rows[cntRows]["MonthCalculation"] = 2;
+                            dtEmployeeData.Rows[cntRows]["MonthCalculation"] = 2;
                         }
                         if (strSelectedMonth == "March")
                         {
-                            unUsedTable1.Rows[cntRows]["MonthCalculation"] = 1;
+                            dtEmployeeData.Rows[cntRows]["MonthCalculation"] = 1;
                         }
 
-                        taxLiab = Convert.ToDouble(unUsedTable1.Rows[cntRows]["TaxonTotalIncome"]) + Convert.ToDouble(unUsedTable1.Rows[cntRows]["Surcharge"]) +
-                                    Convert.ToDouble(unUsedTable1.Rows[cntRows]["EducationCess"]) - totTaxDeposited;
+                        taxLiab = Convert.ToDouble(dtEmployeeData.Rows[cntRows]["TaxonTotalIncome"]) + Convert.ToDouble(dtEmployeeData.Rows[cntRows]["Surcharge"]) +
+                                    Convert.ToDouble(dtEmployeeData.Rows[cntRows]["EducationCess"]) - totTaxDeposited;
 
-                        balTobepaid = taxLiab / Convert.ToDouble(unUsedTable1.Rows[cntRows]["MonthCalculation"]);
-                        unUsedTable1.Rows[cntRows]["C1"] = (balTobepaid > 0) ? balTobepaid : 0;
+                        balTobepaid = taxLiab / Convert.ToDouble(dtEmployeeData.Rows[cntRows]["MonthCalculation"]);
+                        dtEmployeeData.Rows[cntRows]["C1"] = (balTobepaid > 0) ? balTobepaid : 0;
                     }
                    
-                    unUsedTable1.TableName = "Form16Deductions";
+                    dtEmployeeData.TableName = "Form16Deductions";
 
                     empSerialNo = lstEmpCode[empIndex].ToString();
                     panNoFORDelete = lstEmpPan[empIndex].ToString();
 
-                    for (int temp = 0; temp < unUsedTable1.Rows.Count; temp++)
+                    for (int temp = 0; temp < dtEmployeeData.Rows.Count; temp++)
                     {
-                        panNoFORDelete = unUsedTable1.Rows[temp][indexOFPANnumber].ToString();
+                        panNoFORDelete = dtEmployeeData.Rows[temp][indexOFPANnumber].ToString();
 
                         if ((panNoFORDelete == "PANNOTAVBL") || (panNoFORDelete == "PANINVALID") || (panNoFORDelete == "PANAPPLIED"))
                         {
-                            panNoFORDelete = lstEmpCode[empIndex].ToString() + "-" + unUsedTable1.Rows[temp]["NameoftheEmployee"].ToString();
+                            panNoFORDelete = lstEmpCode[empIndex].ToString() + "-" + dtEmployeeData.Rows[temp]["NameoftheEmployee"].ToString();
 
                         }
 
-                        for (int col = 0; col < unUsedTable1.Columns.Count; col++)
+                        for (int col = 0; col < dtEmployeeData.Columns.Count; col++)
                         {
-                            if (unUsedTable1.Columns[col].ColumnName.StartsWith("80"))
-                                unUsedTable1.Columns[col].ColumnName = unUsedTable1.Columns[col].ColumnName.Replace("80", "Eighte");
+                            if (dtEmployeeData.Columns[col].ColumnName.StartsWith("80"))
+                                dtEmployeeData.Columns[col].ColumnName = dtEmployeeData.Columns[col].ColumnName.Replace("80", "Eighte");
 
-                            if (string.IsNullOrEmpty(unUsedTable1.Rows[temp][col].ToString()))
+                            if (string.IsNullOrEmpty(dtEmployeeData.Rows[temp][col].ToString()))
                             {
-                                unUsedTable1.Rows[temp][col] = "0";
+                                dtEmployeeData.Rows[temp][col] = "0";
                             }
                         }
                     }
                     pathDataSourceXml = finalprintIndivisualDirectory + "\\" + panNoFORDelete + "_" + empSerialNo + "_Data.xml";
 
-                    unUsedTable1.WriteXml(pathDataSourceXml);
+                    dtEmployeeData.WriteXml(pathDataSourceXml);
 
                     ChangingConnectionStringInXml_EstSlip(pathDataSourceXml, pathReportDesignerXml, out newpathReportDesignerXml, reportName);
                     ViewReport(reportViwerExePath, pathDataSourceXml, pathToSavePdf, newpathReportDesignerXml, isPreViewRequired);
@@ -2354,17 +2354,17 @@ namespace eTDSWizard.PrintModule
         {
             bool isValid = false;
 
-            DataTable unUsedTableMerge = new DataTable();
+            DataTable dtMerged = new DataTable();
 
             try
             {
-                unUsedTableMerge = MergeTables(dsFinalWithData.Tables[indexOFPrimaryTableTobemerged], dsFinalWithData.Tables[indexOFSecondaryTable2Tobemerged], commonColFordtMerge);
+                dtMerged = MergeTables(dsFinalWithData.Tables[indexOFPrimaryTableTobemerged], dsFinalWithData.Tables[indexOFSecondaryTable2Tobemerged], commonColFordtMerge);
 
                 if (pathToSavePdf.Contains("Form12BA"))
                 {
-                    dsFinalWithData.Tables[indexOFPrimaryTableTobemerged - 1].Columns[0].ColumnName = unUsedTableMerge.Columns[0].ColumnName;
-                    commonColFordtMerge = unUsedTableMerge.Columns[0].ColumnName;
-                    unUsedTableMerge = MergeTables(unUsedTableMerge, dsFinalWithData.Tables[indexOFPrimaryTableTobemerged - 1], commonColFordtMerge);
+                    dsFinalWithData.Tables[indexOFPrimaryTableTobemerged - 1].Columns[0].ColumnName = dtMerged.Columns[0].ColumnName;
+                    commonColFordtMerge = dtMerged.Columns[0].ColumnName;
+                    dtMerged = MergeTables(dtMerged, dsFinalWithData.Tables[indexOFPrimaryTableTobemerged - 1], commonColFordtMerge);
                 }
 
                 string finalprintIndivisualDirectory = @strAppPath + @"\Reports\XmlFile\XmlTemp";
@@ -2372,14 +2372,14 @@ namespace eTDSWizard.PrintModule
                 CreateFolder(finalprintIndivisualDirectory);
 
                 #region For creating XML on BasisOf PAN Number
-                foreach (DataRow dtRow in unUsedTableMerge.Rows)
+                foreach (DataRow dtRow in dtMerged.Rows)
                 {
-                    DataTable unUsedTableMerge2 = unUsedTableMerge.Clone();
-                    unUsedTableMerge2.Rows.Add(dtRow.ItemArray);
+                    DataTable dtMergedRowData = dtMerged.Clone();
+                    dtMergedRowData.Rows.Add(dtRow.ItemArray);
 
                     if(pathToSavePdf.Contains("Form12BA") && dsFinalWithData.Tables[1].Rows.Count > 0)
                     {
-                        unUsedTableMerge2.Columns.Add("TotalTaxDeposited", typeof(string));
+                        dtMergedRowData.Columns.Add("TotalTaxDeposited", typeof(string));
 
                         var result = from b in dsFinalWithData.Tables[1].AsEnumerable().Where(b => b.Field<string>(commonColFordtMerge).ToString() == dtRow[commonColFordtMerge].ToString())
                                      group b by (b.Field<string>(commonColFordtMerge)) into g
@@ -2388,27 +2388,27 @@ namespace eTDSWizard.PrintModule
                                          TotalTaxDeposited = g.Sum(item => Convert.ToDouble(String.IsNullOrEmpty(item.Field<string>("TotalTaxDeposited")) ? "0.0" : item.Field<string>("TotalTaxDeposited"))).ToString("F")
                                      };
                         if (result.Count() > 0)
-                            unUsedTableMerge2.Rows[0]["TotalTaxDeposited"] = result.FirstOrDefault().TotalTaxDeposited;
+                            dtMergedRowData.Rows[0]["TotalTaxDeposited"] = result.FirstOrDefault().TotalTaxDeposited;
                         else
-                            unUsedTableMerge2.Rows[0]["TotalTaxDeposited"] = "0";
+                            dtMergedRowData.Rows[0]["TotalTaxDeposited"] = "0";
                     }
 
-                    for (int temp = 0; temp < unUsedTableMerge2.Rows.Count; temp++)
+                    for (int temp = 0; temp < dtMergedRowData.Rows.Count; temp++)
                     {
-                        for (int col = 0; col < unUsedTableMerge2.Columns.Count; col++)
+                        for (int col = 0; col < dtMergedRowData.Columns.Count; col++)
                         {
-                            if (unUsedTableMerge2.Columns[col].ColumnName.StartsWith("80"))
-                                unUsedTableMerge2.Columns[col].ColumnName = unUsedTableMerge2.Columns[col].ColumnName.Replace("80", "Eighte");
+                            if (dtMergedRowData.Columns[col].ColumnName.StartsWith("80"))
+                                dtMergedRowData.Columns[col].ColumnName = dtMergedRowData.Columns[col].ColumnName.Replace("80", "Eighte");
 
-                            if (string.IsNullOrEmpty(unUsedTableMerge2.Rows[temp][col].ToString()))
+                            if (string.IsNullOrEmpty(dtMergedRowData.Rows[temp][col].ToString()))
                             {
-                                unUsedTableMerge2.Rows[temp][col] = "0";
+                                dtMergedRowData.Rows[temp][col] = "0";
                             }
                         }
                     }
 
                     pathDataSourceXml = finalprintIndivisualDirectory + "\\" + dtRow[indexOFPANnumber].ToString() + "_Data.xml";
-                    unUsedTableMerge2.WriteXml(pathDataSourceXml);
+                    dtMergedRowData.WriteXml(pathDataSourceXml);
 
                     string newpathReportDesignerXml;
                     ChangingConnectionStringInXml(pathDataSourceXml, pathReportDesignerXml, out newpathReportDesignerXml, "");
@@ -2739,7 +2739,7 @@ namespace eTDSWizard.PrintModule
 
             for (int i = 0; i < dsFinalWithData.Tables.Count; i++)
             {
-                var result11 = dtEnumConfig.AsEnumerable().Where(x => x.Field<string>("Enum") != null && x.Field<string>("TableName") == dsFinalWithData.Tables[i].TableName && x.Field<string>("FormNo") == formNumber)
+                var tableEnumColumns = dtEnumConfig.AsEnumerable().Where(x => x.Field<string>("Enum") != null && x.Field<string>("TableName") == dsFinalWithData.Tables[i].TableName && x.Field<string>("FormNo") == formNumber)
                                                             .Select(x => new Print
                                                             {
                                                                 EnumID = x.Field<string>("Enum").ToString(),
@@ -2766,7 +2766,7 @@ namespace eTDSWizard.PrintModule
                     }
                 }
 
-                if (result11.Count() > 1)
+                if (tableEnumColumns.Count() > 1)
                 {
 
                     try
@@ -2774,8 +2774,8 @@ namespace eTDSWizard.PrintModule
                         DataTable dtMultiValueEnum = loadConfigFiles.LoadingConfigFiles("EnumConfig.xml");
 
 
-                        strEnumVal = result11.Select(s => s.EnumID).ToList();
-                        strEnumColumnName = result11.Select(s => s.EnumColumn).ToList();
+                        strEnumVal = tableEnumColumns.Select(s => s.EnumID).ToList();
+                        strEnumColumnName = tableEnumColumns.Select(s => s.EnumColumn).ToList();
 
                         for (int cols = 0; cols < dsFinalWithData.Tables[i].Columns.Count; cols++)
                         {
