@@ -397,12 +397,11 @@ namespace eTDSWizard.PrintModule
             string reportDesignerXmlPath = string.Empty;
             DataTable dtWithTableMarge = new DataTable();
 
-            List<string> assessmentYears = new List<string>();
-            List<string> financialYears = new List<string>();
-            List<string> periods = new List<string>();
+            List<string> assessmentYears;
+            List<string> financialYears;
+            List<string> periods;
             List<string> certificateNumbers = new List<string>();
-            string challanRecordNumberColumn = string.Empty;
-            challanRecordNumberColumn = "ChallanDetailRecordNumber";
+            string challanRecordNumberColumn = "ChallanDetailRecordNumber";
             string pathToShowForm27DPdf = @strAppPath + @"\Reports\Form27D";
             string pathToTemp = @strAppPath + @"\Reports\XmlFile\XmlTemp";
             pathReportDesignerXml = @strAppPath + @"\Reports\XmlFile";
@@ -820,8 +819,7 @@ namespace eTDSWizard.PrintModule
         {
             bool isValid = false;
             DataSet dsFinalWithData = null;
-            List<string> expr = new List<string>();
-            List<string> assessmentYears = new List<string>();
+            List<string> assessmentYears;
             List<string> challanNumbers = new List<string>();
             string pathToShowForm281Pdf = @strAppPath + @"\Reports\Form281";
             CreateFolder(pathToShowForm281Pdf);
@@ -1011,8 +1009,7 @@ namespace eTDSWizard.PrintModule
         {          
             bool isValid = false;
             strErrorMessage = "";
-            List<string> expr = new List<string>();
-            List<string> assessmentYears = new List<string>();
+            List<string> assessmentYears;
             List<string> challanNumbers = new List<string>();
             string form28ITable1 = @table1;
             string form28ITable2 = @table2;
@@ -2056,9 +2053,7 @@ namespace eTDSWizard.PrintModule
                 {
                     eTdsWizard.DataValidation.DataValidation dataValidation = new eTdsWizard.DataValidation.DataValidation(strproductName, strSelectedYear, strSelectedQuarter, strSelectedFormNo, strApplicationPath);
 
-                    bool staVal = dataValidation.Validate(dsFinalWithData, strExcelPath, out dtValidationErrorTrace, out dataType, out strError);
-
-                    excelDataReadExtractDone = staVal;
+                    excelDataReadExtractDone = dataValidation.Validate(dsFinalWithData, strExcelPath, out dtValidationErrorTrace, out dataType, out strError);
                 }
 
             }
