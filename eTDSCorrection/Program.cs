@@ -22,11 +22,11 @@ namespace eTDSCorrection
         static void Main(string[] arg)
         {
            
-            bool IsDoNotRepeat;
+            bool blnIsFirstInstance;
              // The mutex is kept in a static field so it stays referenced for the whole run; the
              // flag is true only for the first process to create the named mutex on this session.
-             mutex = new System.Threading.Mutex(true, "eTdsCorrection", out IsDoNotRepeat);
-            if (!IsDoNotRepeat)
+             mutex = new System.Threading.Mutex(true, "eTdsCorrection", out blnIsFirstInstance);
+            if (!blnIsFirstInstance)
             { 
                 MessageBox.Show("eTdsCorrection is already running!", strMessageboxHeading, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
             }

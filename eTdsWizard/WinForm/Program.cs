@@ -96,10 +96,10 @@ namespace eTDSWizard.WinForm
         [STAThread]
         static void Main()
         {
-            bool IsDoNotRepeat;
+            bool blnIsFirstInstance;
             // Kept in a static field so the named mutex lives as long as the process.
-            mutex = new System.Threading.Mutex(true, "eTdsWizard", out IsDoNotRepeat);
-            if (!IsDoNotRepeat)
+            mutex = new System.Threading.Mutex(true, "eTdsWizard", out blnIsFirstInstance);
+            if (!blnIsFirstInstance)
             {
                 MessageBox.Show("eTdsWizard is already running!", strMessageboxHeading, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 return;
