@@ -675,16 +675,14 @@ namespace eTDSWizard.WinForm
         {
             string url = "https://www.downloads.example/beta/jre8/jre8.exe";
             string outpath = "jre8.exe";
-            string ur = string.Empty;
             // The flag is added to the process-wide protocol setting, and the protocols already
             // enabled stay on.
             ServicePointManager.SecurityProtocol |= SecurityProtocolType.Tls12;
             using (WebClient webClient = new WebClient())
             {
-                ur = url;
                 // A relative path writes into the current working directory. That folder may differ
                 // from the one checked through strjre8path.
-                webClient.DownloadFile(ur, outpath);
+                webClient.DownloadFile(url, outpath);
             }
         }
         /// <summary>

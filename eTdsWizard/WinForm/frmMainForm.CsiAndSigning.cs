@@ -398,11 +398,11 @@ namespace eTDSWizard.WinForm
             // only through the timeout return or the non-empty branch.
             while (Secret <= 2)
             {
-                FileInfo FinfoCSv = new FileInfo("" + strCSIDownloadFilePath);
+                FileInfo FinfoCSI = new FileInfo("" + strCSIDownloadFilePath);
 
                 // An empty file means the transfer has not written anything yet. Each empty pass
                 // counts one toward the 60000 limit, with no delay between passes.
-                if (FinfoCSv.Length <= 0)
+                if (FinfoCSI.Length <= 0)
                 {
                     if ((TimeoutCounter < 60000))
                     {
