@@ -60,7 +60,6 @@ namespace RveRecrdNtExist
             DataTable dtMasterConfig = new DataTable();
             string strErrMsg = string.Empty;
             List<string> objListString;
-            objListString = new List<string>();
             objListString = GetExcelSheetNames(strCorrectionFilePath.ToString());
             // The read runs through frmProcessing, whose modal dialog blocks until the action
             // completes.
@@ -923,7 +922,6 @@ namespace RveRecrdNtExist
             DataTable dtMasterConfig = new DataTable();
             string strErrMsg = string.Empty;
             List<string> objListString;
-            objListString = new List<string>();
             objListString = GetExcelSheetNames(txtTdsFileName.Text.ToString());
             ReadExcelToTable("Correction", txtTdsFileName.Text.ToString(), dtMasterConfig, objListString, out strErrMsg);
             if (!string.IsNullOrEmpty(strErrMsg))

@@ -392,7 +392,6 @@ namespace eTDSWizard.WinForm
                             cmbChallanNo.DataSource = challan;
                             // Leaves no challan preselected, so the user must pick one.
                             cmbChallanNo.SelectedIndex = -1;
-                            dsChallanPrint = new DataSet();
                             dsChallanPrint = ds.Copy();
                             grpChallanParameter.Enabled = true;
                             MessageBox.Show("Successfully validated.", strMessageboxHeading, MessageBoxButtons.OK, MessageBoxIcon.Information);
