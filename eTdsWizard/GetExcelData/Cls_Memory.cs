@@ -12,9 +12,6 @@ namespace eTDSWizard.GetExcelData
     {
         //flush memory method
         [DllImport("KERNEL32.dll", CallingConvention = CallingConvention.StdCall, SetLastError = true, EntryPoint = "SetProcessWorkingSetSize")]
-        public static extern bool SetProcessWorkingSetSize32Bit(IntPtr pProcess, int dwMinimumWorkingSetSize, int dwMaximumWorkingSetSize);
-
-        [DllImport("KERNEL32.dll", CallingConvention = CallingConvention.StdCall, SetLastError = true, EntryPoint = "SetProcessWorkingSetSize")]
         public static extern bool SetProcessWorkingSetSize64Bit(IntPtr pProcess, Int32 dwMinimumWorkingSetSize, long dwMaximumWorkingSetSize);
 
         [DllImport("KERNEL32.dll", CallingConvention = CallingConvention.StdCall, SetLastError = true, EntryPoint = "SetProcessWorkingSetSize")]
