@@ -401,7 +401,7 @@ namespace eTDSWizard.WinForm
                 FileInfo FinfoCSI = new FileInfo("" + strCSIDownloadFilePath);
 
                 // An empty file means the transfer has not written anything yet. Each empty pass
-                // counts one toward the 60000 limit, with no delay between passes.
+                // waits 100 ms and counts them toward the 60000 ms limit.
                 if (FinfoCSI.Length <= 0)
                 {
                     if ((TimeoutCounter < 60000))
@@ -416,7 +416,8 @@ namespace eTDSWizard.WinForm
                         // Timing out returns with blnPass still false and txtCSIFile unchanged.
                         return;
                     }
-                    TimeoutCounter = TimeoutCounter + 1;
+                    System.Threading.Thread.Sleep(100);
+                    TimeoutCounter = TimeoutCounter + 100;
                 }
                 else
                 {
