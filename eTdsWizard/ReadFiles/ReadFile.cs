@@ -916,25 +916,28 @@ namespace eTDSWizard.ReadFiles
         {
             while (cnt < dsReadTXT.Tables["SalaryDetails"].Rows.Count)
             {
+                bool blnLastDetailWritten = false;
                 excelSheet.Cells[(cnt + intStartRow), 1] = cnt + 1;
                 // Rows are matched by position: the detail row at intRowCounter is compared with
                 // the employee at cnt. Both tables must be in the same record order.
                 if (dsReadTXT.Tables[strTableName].Rows[intRowCounter]["SalaryDetailrecordNo"].ToString() == dsReadTXT.Tables["SalaryDetails"].Rows[cnt]["SerialNumberofEmployee"].ToString())
                 {
                     excelSheet.Cells[(cnt + intStartRow), intColNo] = dsReadTXT.Tables[strTableName].Rows[intRowCounterDatatable][strColumnName];
-                    if (cnt != dsReadTXT.Tables[strTableName].Rows.Count)
+                    if (intRowCounter != dsReadTXT.Tables[strTableName].Rows.Count - 1)
                     {
                         cnt = cnt + 1;
                         break;
                     }
+                    blnLastDetailWritten = true;
+                    cnt = cnt + 1;
                 }
                 else
                 {
                     excelSheet.Cells[(cnt + intStartRow), intColNo] = "0";
                 }
-                // Once cnt reaches the detail row count, every remaining employee row is padded
+                // Once the last detail row is written, every remaining employee row is padded
                 // with "0" and the loop ends.
-                if (cnt == dsReadTXT.Tables[strTableName].Rows.Count)
+                if (blnLastDetailWritten)
                 {
                     while (cnt < dsReadTXT.Tables["SalaryDetails"].Rows.Count)
                     {
