@@ -22,16 +22,32 @@ namespace eTDSWizard.WinForm
 {
     public partial class frmMainForm : System.Windows.Forms.Form
     {
+        /// <summary>
+        /// True when the process's command line names this program's folder, as the validator's
+        /// javaw command does (the jar and the batch file lie there).
+        /// </summary>
+        private bool RunsFromApplicationFolder(Process process)
+        {
+            using (System.Management.ManagementObjectSearcher searcher = new System.Management.ManagementObjectSearcher("SELECT CommandLine FROM Win32_Process WHERE ProcessId = " + process.Id))
+            {
+                foreach (System.Management.ManagementBaseObject processInfo in searcher.Get())
+                    return Convert.ToString(processInfo["CommandLine"]).IndexOf(strApplicationPath, StringComparison.OrdinalIgnoreCase) >= 0;
+            }
+            return false;
+        }
+
         private void btnCreateeTds_Click(object sender, EventArgs e)
         {
-            // Kills every running javaw process so that an earlier validation run does not hold
-            // the output files open. Failures, such as a process that has already exited or access
-            // being denied, are ignored one process at a time.
+            // Kills the running javaw processes started from this program's folder, as the
+            // validator is, so that an earlier validation run does not hold the output files open;
+            // other Java programs keep running. Failures, such as a process that has already exited
+            // or access being denied, are ignored one process at a time.
             Process[] runningProcess = Process.GetProcessesByName("javaw");
             foreach (Process process in runningProcess)
             {
                 try
                 {
+                    if (RunsFromApplicationFolder(process))
                     process.Kill();
                 }
                 catch (Exception)

@@ -17,12 +17,13 @@ namespace eTDSWizard.WinForm
 		{			
 			try
 			{
-				// Close running javaw tasks
+				// Close the running javaw tasks started from this program's folder
 				var oJava = Process.GetProcessesByName("javaw");
 				foreach (Process p in oJava)
 				{
 					try
 					{
+						if (RunsFromApplicationFolder(p))
 						p.Kill();
 					}
 					catch(Exception)
