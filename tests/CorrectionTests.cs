@@ -217,7 +217,8 @@ public class CorrectionTests
     // The salary records of a 24Q Q4 statement: employee 2's record deleted, employee 1's record
     // changed (its filed record deleted and the corrected one added under the next serial number,
     // as a C4 batch changes salary records) and a new employee added. The C4 batch carries the
-    // SD records, numbered after the batch before it; the Validate button passes the file.
+    // SD records, numbered after the batch before it, and the total of their gross total income,
+    // deleted and added records alike; the Validate button passes the file.
     [Fact]
     public void SalaryRecordsChangedAddedAndDeletedGiveC4Batch()
     {
@@ -234,11 +235,21 @@ public class CorrectionTests
         var batch = lines.Single(l => l[1] == "BH" && l[5] == "C4");
         Assert.Equal(lines.Count(l => l[1] == "BH").ToString(), batch[2]);     // the last batch
         Assert.Equal("4", batch[48]);                                           // its salary records
+        Assert.Equal("3895100.00", batch[49]);                                  // their gross total income
         var salary = lines.SkipWhile(l => l != batch).Skip(1).ToArray();
         Assert.Equal(new[] { "SD", "SD", "SD", "SD" }, salary.Select(l => l[1]));
         Assert.All(salary, l => Assert.Equal(batch[2], l[2]));
         Assert.Equal(new[] { "1^D^ABCPS1234K", "2^D^BCDPM4321R", "3^A^ABCPS1234K", "4^A^CDEPR5678T" }, salary.Select(l => string.Join("^", l[5], l[4], l[6])));
         Assert.Equal(new[] { "1147500.00", "847600.00", "1200000.00", "700000.00" }, salary.Select(l => l[32]));
+    }
+
+    // Only a new employee added: the C4 batch's gross total income is that of the added record.
+    [Fact]
+    public void AddedSalaryRecordAloneGivesItsGrossTotalIncome()
+    {
+        string workbook = Workbook24QSalary(corrected => FillRow(corrected, 2, "Add", 3, "CDEPR5678T", "Rahul Verma", From, To, 700000, 30000));
+        var batch = CreateCorrection("24Q", "Q4", workbook).Single(l => l[1] == "BH" && l[5] == "C4");
+        Assert.Equal(new[] { "1", "700000.00" }, new[] { batch[48], batch[49] });
     }
 
     // An added employee with a short PAN is marked on its row of Salary_Corrected; no file is written.

@@ -184,11 +184,11 @@ namespace eTdsWizard.CreateTextFile
 
                             if (cntRowSalaryMode >= 1)
                             {
-                                // Builds gross-income totals for every mode in the salary table,
-                                // not only the current one. The branches below pick the total they
-                                // need by mode.
+                                // Builds gross-income totals for every correction mode in the
+                                // salary table, not only the current one. The branches below pick
+                                // the total of their batch's mode.
                                 var OLTASRollUpSal = dsFinalData.Tables[salaryDetailsTableName].AsEnumerable()
-                                                 .GroupBy(p => p.Field<string>("Mode"))
+                                                 .GroupBy(p => p.Field<string>(eTDSCorrectionModeColumnName))
                                                  .Select(t => new
                                                  {
                                                      eTdsCorrMode = t.Key,
@@ -201,10 +201,11 @@ namespace eTdsWizard.CreateTextFile
 
                                     if (mode == dsFinalData.Tables[tableNameBatchHeader].Rows[i][tranTypeFromBatchHeader].ToString())
                                     {
-                                        // In C4 batches the salary rows are scanned until one has
-                                        // Mode "D". If any does, the D total is written and the
-                                        // challan count is cleared. Otherwise the E total is
-                                        // written. A mode missing from the totals gives 0.00.
+                                        // In C4 batches the total is the gross total income of all
+                                        // the batch's salary records, deleted and added alike. The
+                                        // salary rows are scanned until one has Mode "D"; if any
+                                        // does, the challan count is cleared as well (a C4 header
+                                        // holds no challans and its count starts blank).
                                         if (mode == "C4")
                                         {
 
@@ -216,12 +217,12 @@ namespace eTdsWizard.CreateTextFile
                                                 if (dsFinalData.Tables[salaryDetailsTableName].Rows[j]["Mode"].ToString() == "D")
                                                 {
                                                     dsFinalData.Tables[tableNameBatchHeader].Rows[i]["Challan_TfrVoucher_Count"] = "";
-                                                    dsFinalData.Tables[tableNameBatchHeader].Rows[i]["BatchTotal_GrossTotIncAsPerSalDetail"] = OLTASRollUpSal.Where(s => s.eTdsCorrMode == "D").Select(s => s.Total_OLTAS).FirstOrDefault().ToString("F");
+                                                    dsFinalData.Tables[tableNameBatchHeader].Rows[i]["BatchTotal_GrossTotIncAsPerSalDetail"] = OLTASRollUpSal.Where(s => s.eTdsCorrMode == mode).Select(s => s.Total_OLTAS).FirstOrDefault().ToString("F");
                                                     break;
                                                 }
                                                 else
                                                 {
-                                                    dsFinalData.Tables[tableNameBatchHeader].Rows[i]["BatchTotal_GrossTotIncAsPerSalDetail"] = OLTASRollUpSal.Where(s => s.eTdsCorrMode == "E").Select(s => s.Total_OLTAS).FirstOrDefault().ToString("F");
+                                                    dsFinalData.Tables[tableNameBatchHeader].Rows[i]["BatchTotal_GrossTotIncAsPerSalDetail"] = OLTASRollUpSal.Where(s => s.eTdsCorrMode == mode).Select(s => s.Total_OLTAS).FirstOrDefault().ToString("F");
 
                                                 }
                                             }
