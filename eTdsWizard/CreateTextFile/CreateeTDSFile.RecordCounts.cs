@@ -231,16 +231,15 @@ namespace eTdsWizard.CreateTextFile
                                         else
                                         {
                                             // An empty challan count, as left for C1, becomes "0".
-                                            // Any other value is replaced by the number of challan
-                                            // rows of this mode, which can differ from the number
-                                            // of distinct challans written earlier.
+                                            // Any other value is the number of distinct challans of
+                                            // this mode, as written earlier.
                                             if (dsFinalData.Tables[tableNameBatchHeader].Rows[i]["Challan_TfrVoucher_Count"].ToString() == "")
                                             {
                                                 dsFinalData.Tables[tableNameBatchHeader].Rows[i]["Challan_TfrVoucher_Count"] = "0";
                                             }
                                             else
                                             {
-                                                dsFinalData.Tables[tableNameBatchHeader].Rows[i]["Challan_TfrVoucher_Count"] = dsFinalData.Tables[tableNameChallanDetails].AsEnumerable().Where(s => s.Field<string>("eTdsCorrMode") == mode).Count();
+                                                dsFinalData.Tables[tableNameBatchHeader].Rows[i]["Challan_TfrVoucher_Count"] = eachModeRows.Count.ToString();
                                             }
 
                                             dsFinalData.Tables[tableNameBatchHeader].Rows[i]["BatchNumber"] = batchNo.ToString();
