@@ -32,8 +32,7 @@ namespace eTdsWizard.CreateTextFile
             List<string> batchHeadertranType = new List<string>();
 
             // Each lookup throws when its table or column is absent. These lines sit before the
-            // try, so such a failure reaches the caller rather than being swallowed like the later
-            // ones.
+            // try, so such a failure reaches the caller before any row is changed.
             string fileHeader = dsFinalData.Tables["FileHeader"].TableName;
             string batchheadertable = dsFinalData.Tables["BatchHeader"].TableName;
             string tableNameChallanDetails = dsFinalData.Tables["ChallanDetails"].TableName;
@@ -45,9 +44,8 @@ namespace eTdsWizard.CreateTextFile
 
             // BatchNumber Record Count Starts with 0 In String Start with 1
             int iStartBatchNo = 0;
-            // Any exception inside is caught and dropped with no message. Writes already made to
-            // the DataSet stay and every later step is skipped, so the caller can be left with a
-            // partly updated DataSet and no sign of the failure.
+            // Any exception inside is passed on to the caller, whose catch reports the failure
+            // instead of building the file from a partly updated DataSet.
             try
             {
                 //update BatchNumber               
@@ -365,6 +363,7 @@ namespace eTdsWizard.CreateTextFile
 
             catch (Exception)
             {
+                throw;
             }
         }
     }

@@ -30,9 +30,9 @@ namespace eTdsWizard.CreateTextFile
             string tranTypeFromBatchHeader = dsFinalData.Tables[tableNameBatchHeader].Columns["TransactionType"].ColumnName;
 
             int batchNo = 0;
-            // Any exception, such as a missing table or column, is logged and goes no further.
-            // Rows changed before the failure keep their new values, so the dataset can be left
-            // part-updated.
+            // Any exception, such as a missing table or column, is logged and passed on to the
+            // caller, which reports the failure instead of writing a file from a part-updated
+            // dataset.
             try
             {
 
@@ -364,6 +364,7 @@ namespace eTdsWizard.CreateTextFile
             catch (Exception ex)
             {
                 eTdsWizard.ErrorTracing.Logger.WriteLog(ex.Message + " " + GetType().FullName + " UpdateRecordCountInDataSet()");
+                throw;
             }
         }
 
