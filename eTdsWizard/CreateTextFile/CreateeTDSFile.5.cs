@@ -23,9 +23,9 @@ namespace eTdsWizard.CreateTextFile
         /// </summary>
         private DataSet UpdateAmountsInDataSet(DataSet dsFinalData, DataSet dsAllSheetData, string strSelectedYear)
         {
-            // Any exception ends the work silently. Examples are a missing table or column, an
-            // empty BatchHeader or a non-numeric amount string. Rows changed before the exception
-            // stay changed, and dsFinalData is still returned.
+            // Any exception ends the work and is passed on to the caller, whose catch reports the
+            // failure. Examples are a missing table or column, an empty BatchHeader or a
+            // non-numeric amount string.
             try
             {
                 #region Variable declaration
@@ -265,9 +265,9 @@ namespace eTdsWizard.CreateTextFile
             }
             catch (Exception objException)
             {
+                throw;
             }
-            // Returns the DataSet that was passed in, changed in place. This also happens after an
-            // exception, with whatever changes were made before it.
+            // Returns the DataSet that was passed in, changed in place.
             return dsFinalData;
         }
     }
