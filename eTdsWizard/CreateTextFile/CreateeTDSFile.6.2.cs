@@ -419,6 +419,7 @@ namespace eTdsWizard.CreateTextFile
             }
             catch (Exception)
             {
+                throw;
             }
         }
 
