@@ -1,8 +1,8 @@
 /*
  * Copies one source row's configured columns into row i of correction table j. Config column names
  * are matched to source column names once spaces are removed, and each value is written as a
- * string. It scans all source columns for each config name, and any exception ends the copy
- * and is logged.
+ * string. It scans all source columns for each config name, and any exception ends the copy,
+ * is logged and is passed on to the caller.
  */
 using System;
 using System.Data;
@@ -61,9 +61,10 @@ namespace eTdsWizard.CreateTextFile
             }
             catch (Exception ex)
             {
-                // A missing target column or a bad row index lands here and skips all remaining
-                // columns.
+                // A missing target column or a bad row index lands here, skips all remaining
+                // columns and reaches the caller.
                 ErrorTracing.Logger.WriteLog(ex.Message);
+                throw;
             }
         }
         #endregion

@@ -69,8 +69,10 @@ namespace eTdsWizard.CreateTextFile
             }
             catch (Exception ex)
             {
-                // Failures are only logged, so the caller may see table j partly filled.
+                // Failures are logged and passed on, so the caller does not go on with table j
+                // partly filled.
                 Logger.WriteLog(ex.Message);
+                throw;
 
             }
         }
