@@ -386,9 +386,10 @@ namespace eTdsWizard.CreateTextFile
                                             // DeducteePAN found in the matching pair.
                                             dr["DeducteePAN"] = (from s in new[] { dtInc.Rows[i], dtInc.Rows[j] } where !string.IsNullOrEmpty(s.Field<string>("DeducteePAN")) select s.Field<string>("DeducteePAN")).FirstOrDefault().ToString();
                                             // LastDeducteePAN is filled from the DeducteePAN of
-                                            // the first copied row whose LastDeducteePAN is
-                                            // non-empty, not from that row's LastDeducteePAN.
-                                            dr["LastDeducteePAN"] = (from s in dtInc.AsEnumerable() where s.Field<string>("LastDeducteePAN") != string.Empty select s.Field<string>("DeducteePAN")).FirstOrDefault().ToString();
+                                            // the row of the matching pair whose LastDeducteePAN
+                                            // is non-empty, not from that row's LastDeducteePAN;
+                                            // without one the row keeps its own.
+                                            dr["LastDeducteePAN"] = (from s in new[] { dtInc.Rows[i], dtInc.Rows[j] } where s.Field<string>("LastDeducteePAN") != string.Empty select s.Field<string>("DeducteePAN")).FirstOrDefault() ?? dr["LastDeducteePAN"];
                                         }
                                     }
                                 }
