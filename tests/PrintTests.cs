@@ -105,6 +105,7 @@ public class PrintTests
         Assert.Contains("FORM No. 24Q", text);
         Assert.Contains("Acme Industries Private Limited", text);
         Assert.Contains("March-2022", text);
+        Assert.Equal(new[] { "31/03/2022" }, Values(text, "Period to").Distinct());
         // The challans' totals (12000 + 480 cess; 3000 + 120 cess + 5 interest) on each deductee's line and summed once each.
         Assert.Equal(new[] { "12480.00", "12480.00", "3125.00" }, Values(text, "Total tax deposited"));
         Assert.Equal(new[] { "15605" }, Values(text, "Grand total deposited"));

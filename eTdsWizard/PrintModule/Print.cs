@@ -580,8 +580,8 @@ namespace eTDSWizard.PrintModule
             {
                 int yearSuffix = Convert.ToInt32(finYear.Substring(2, 2));
                 yearSuffix++;
-                fromDate = "01/01/" + finYear.Substring(0, 2) + yearSuffix;
-                toDate = "30/03/" + finYear.Substring(0, 2) + yearSuffix;
+                fromDate = "01/01/" + finYear.Substring(0, 2) + yearSuffix.ToString("00");
+                toDate = "31/03/" + finYear.Substring(0, 2) + yearSuffix.ToString("00");
             }
         }
 
