@@ -146,6 +146,29 @@ public class PrintTests
         Assert.Contains("116480.00", text);
     }
 
+    // The TDS estimation slips from the Form 16 workbook: one per employee, also when two employees have no PAN.
+    [Fact]
+    public void EstimationSlipsPrintEveryEmployeeWhenTwoShareAPlaceholderPan()
+    {
+        string folder = Path.Combine(AppPath, "TDSEstimationSlip_MUMA12345B_2021-22");
+        using (var form = Ui.OpenMainWindow(demo: false))
+        {
+            Ui.Select(Ui.Get<ComboBox>(form, "cmbEstFY"), "2021-22");
+            Ui.Select(Ui.Get<ComboBox>(form, "cmbEstMonth"), "January");
+            string workbook = CreateEtdsTests.CopyWorkbook("Form16_12BA_Sample.xlsx");
+            using (var wb = new XLWorkbook(workbook))
+            {
+                foreach (var cell in new[] { "PartA", "Salary" }.SelectMany(sheet => wb.Worksheet(sheet).Column("B").CellsUsed()).Where(c => c.GetString() == "BCDPM4321R" || c.GetString() == "CDEPR5678T").ToList())
+                    cell.Value = "PANNOTAVBL";
+                wb.Save();
+            }
+            Ui.Get<TextBox>(form, "txtEstimationSlip").Text = workbook;
+            var messages = Ui.Click(form, "btnExport_Click");
+            Assert.Contains(messages, m => m.Contains("Successfully Exported"));
+        }
+        Assert.Equal(3, Directory.GetFiles(folder, "*.pdf").Length);
+    }
+
     [Fact]
     public void TcsStatementPrintsForm27DFromThe27EQWorkbook()
     {

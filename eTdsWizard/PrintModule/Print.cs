@@ -2212,7 +2212,7 @@ namespace eTDSWizard.PrintModule
                 string newpathReportDesignerXml = string.Empty;
 
                 List<string> lstEmpCode = dtMerged.AsEnumerable().Select(s => s.Field<string>("EmployeeSerialNo")).Distinct().ToList();
-                List<string> lstEmpPan = dtMerged.AsEnumerable().Select(s => s.Field<string>("EmpPAN")).Distinct().ToList();
+                List<string> lstEmpPan = dtMerged.AsEnumerable().GroupBy(s => s.Field<string>("EmployeeSerialNo")).Select(g => g.First().Field<string>("EmpPAN")).ToList();
 
                 #region For creating XML on BasisOf PAN Number
                 for (int empIndex = 0; empIndex < lstEmpCode.Count; empIndex++)
