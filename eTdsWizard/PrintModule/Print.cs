@@ -999,6 +999,7 @@ namespace eTDSWizard.PrintModule
             {
                 string[] Params = { ex.Message, " ", System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.FullName.ToString(), " ", System.Reflection.MethodBase.GetCurrentMethod().Name.ToString(), "()" };
                 eTdsWizard.ErrorTracing.Logger.WriteLog(string.Concat(Params));
+                isValid = false;
             }
             return isValid;
         }
