@@ -1,4 +1,6 @@
 using System;
+using System.Collections;
+using System.Data;
 using System.Diagnostics;
 using System.IO;
 using System.IO.Compression;
@@ -6,6 +8,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using ClosedXML.Excel;
+using eTDSWizard.GetExcelData;
 using Xunit;
 
 // The Print Forms tab driven through its handlers: each report family from its workbook (or the
@@ -287,6 +290,27 @@ public class PrintTests
         Assert.Contains("FORM No. 12BA", text);
         Assert.Contains("Suresh Patel", text);
         Assert.Contains("116480.00", text);
+    }
+
+    // Print's report methods called as a program would: each says whether it made its report.
+    [Fact]
+    public void ReportMethodsTellTheirCallerTheReportWasMade()
+    {
+        var print = new eTDSWizard.PrintModule.Print(AppPath);
+        string pdf = Fresh("Reports", "Form27Q", "Form27QAnnexData.pdf");
+        Assert.True(print.GeneratingForm27QReport(CreateEtdsTests.CopyWorkbook("Form27Q_Sample.xlsx"), "27Q", "eTdsWizard", "2021-22", "Q3", true, "N"));
+        Assert.Contains("Annexure", PdfText(pdf));
+        // The same Print converts a TRACES download after reading that workbook.
+        string error;
+        Assert.True(print.GeneratingTracesForm16A(TracesZip(), "MUMA12345B", "2021-2022", false, "N", "TRACES-PDF-CONVERTERV1.4L.jar", "pdftk.exe", "Q3", out error), error);
+
+        Hashtable references;
+        Assert.True(print.GeneratingForm24QReport(CreateEtdsTests.ReadWorkbook("24Q", "Q4", CreateEtdsTests.CopyWorkbook("Form24Q_Sample.xlsx"), out references), "", "24Q", "eTdsWizard", "2021-22", "Q4", false, "N"));
+
+        bool protectedWorkbook = false;
+        DataSet ds;
+        Assert.True(new ToGetExcelData().PutExcelDataIntoReqDatasetSchema("PrintModuleForm16A", "2021-22", "Form16A26Q", "Q3", CreateEtdsTests.CopyWorkbook("Form26Q_Sample.xlsx"), out ds, out references, out error, ref protectedWorkbook), error);
+        Assert.True(print.Form16A26Q(ds, "", "Form16A26Q", "PrintModuleForm16A", "2021-22", "Q3", "N"));
     }
 
     [Fact]

@@ -1273,6 +1273,7 @@ namespace eTDSWizard.PrintModule
                     }
                     
                     ViewReport(reportViwerExePath, pathDataSourceXml, pathToSavePdfFile, reportDesignerXmlPath, isPreViewRequired);
+                    isValid = true;
                 }
                 else
                 {
@@ -1525,6 +1526,9 @@ namespace eTDSWizard.PrintModule
                 CreateFolder(pathXmlTemp);
             }
 
+            isValid = GetExcelDataFromCom1and2(out dsFinalWithData, strproductName, strSelectedYear, strSelectedFormNo, strSelectedQuarter, strExcelfilePath);
+            if (!isValid)
+                return isValid;
             CreateFolder(pathToSavePdfFile);
 
             DataTable dtWithTableMarge = null;
@@ -1540,7 +1544,7 @@ namespace eTDSWizard.PrintModule
             }
             else if (isAnnexureRequred)
             {
-                dtWithTableMarge_Annex = MergeTables(dsFinalWithData.Tables[3], dtWithTableMarge, "ChallanDetailRecordNumber");
+                dtWithTableMarge_Annex = MergeTables(dsFinalWithData.Tables[3], MergeTables(dsFinalWithData.Tables[2], dsFinalWithData.Tables[1], "BatchNumber"), "ChallanDetailRecordNumber");
                 dtWithTableMarge_Annex.TableName = "Form27QAnnexData";
                 pathDataSourceXml = pathXmlTemp + "\\" + dtWithTableMarge_Annex.TableName + "_Data.xml";
                 dtWithTableMarge_Annex.WriteXml(pathDataSourceXml);
@@ -2038,7 +2042,7 @@ namespace eTDSWizard.PrintModule
 
             try
             {                
-                var strApplicationPath = "";
+                var strApplicationPath = strAppPath;
                 var htSheet = new Hashtable();                
                 DataTable dtValidationErrorTrace = null;
                 var dataType = false;
@@ -2835,12 +2839,13 @@ namespace eTDSWizard.PrintModule
             }
             CreateFolder(pathToSavePdfFile);
             dtWithTableMarge = MergeTables(dsFinalWithData.Tables[1], dsFinalWithData.Tables[0], "BatchNumber");         
-            dtWithTableMarge = MergeTables(dsFinalWithData.Tables[2], dtWithTableMarge, "ChallanDetailRecordNumber");
+            dtWithTableMarge = MergeTables(dsFinalWithData.Tables[2], dtWithTableMarge, "BatchNumber");
                 dtWithTableMarge.TableName = "Form16AData";
                 pathDataSourceXml = pathXmlTemp + "\\" + dtWithTableMarge.TableName + "_Data.xml";
                 dtWithTableMarge.WriteXml(pathDataSourceXml);
                 ChangingConnectionStringInXml(pathDataSourceXml, pathReportDesignerXml, out reportDesignerXmlFilteredPath, "*Form16A26Q.xml");
                 ViewReport(reportViwerExePath, pathDataSourceXml, pathToSavePdfFile, reportDesignerXmlFilteredPath, isPreViewRequired);
+                isValid = true;
 
             return isValid;
         }
