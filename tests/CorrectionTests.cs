@@ -267,6 +267,22 @@ public class CorrectionTests
             Assert.Contains("Invalid PAN", wb.Worksheet("Salary_Corrected").Cell(2, 9).GetString());
     }
 
+    // No salary record was filed, so deleting employee 1's record (beside the sample's deductee
+    // correction) is an invalid record: listed in InvalidRecord.txt, and no file is written.
+    [Fact]
+    public void DeletingSalaryRecordThatWasNeverFiledIsRefused()
+    {
+        string workbook = CreateEtdsTests.CopyWorkbook("Form24Q_Correction_Sample.xlsx");
+        using (var wb = new XLWorkbook(workbook))
+        {
+            FillRow(wb.Worksheet("Salary_Corrected"), 2, "Delete", 1, "ABCPS1234K", "Suresh Patel", From, To, 1147500, 111280);
+            wb.Save();
+        }
+        string error;
+        Assert.False(new Correction().CreateCorrectionFile("2021-22", "24Q", "Q4", workbook, out error), error);
+        Assert.Contains("{ SalaryCount = 1 }", File.ReadAllText(Path.Combine(CreateEtdsTests.AppPath, "InvalidRecord.txt")));
+    }
+
     // Challan_Submitted lists the filed challans as 2, then 1. Challan 2 was filed, so its
     // correction (100 of its TDS was interest) needs no Add and the correction file is written.
     [Fact]

@@ -20,7 +20,7 @@ namespace eTDSWizard.GetExcelData
         /// Compares the corrected workbook with the filed data in dsCorrectionData. Returns one "
         /// SheetName=&lt;table&gt;" entry for each check that finds rows, and fills
         /// arrayListWithData with anonymous objects that hold those rows' keys. Any exception is
-        /// logged and swallowed, so the caller gets whatever was found before the failure.
+        /// logged and passed on to the caller.
         /// </summary>
         private StringBuilder ValidateCorrectedDataWithSubmitted(   DataSet dsCorrectionData,
                                                                     #region Challan_Deductee
@@ -159,8 +159,9 @@ namespace eTDSWizard.GetExcelData
                 {
                     // Salary rows use the same rule as challans: a serial number above the filed
                     // maximum needs mode ADD. For example, with a filed maximum of 120, serial 121
-                    // with mode "UPDATE" is flagged.
-                    int maxSalaryRecordSubmitted = dsCorrectionData.Tables[tableSalarySubmitted].AsEnumerable().Max(s => System.Convert.ToInt32(s.Field<object>(nameOfColumnSerialNoOfEmpSubmitted)));
+                    // with mode "UPDATE" is flagged. With no filed salary rows (as in Q1 to Q3) the
+                    // filed maximum is 0.
+                    int maxSalaryRecordSubmitted = dsCorrectionData.Tables[tableSalarySubmitted].AsEnumerable().Select(s => System.Convert.ToInt32(s.Field<object>(nameOfColumnSerialNoOfEmpSubmitted))).DefaultIfEmpty().Max();
                     var salaryListInCorrected = dsCorrectionData.Tables[tableSalaryCorrected].AsEnumerable()
                         .Where(s => ((  System.Convert.ToInt32(s.Field<dynamic>(nameOfColumnSerialNoOfEmpCorrected)) > maxSalaryRecordSubmitted) &&
                                 s.Field<dynamic>(nameOfColumnModeOfCorrectionFromCorrected).Trim().ToUpper() != "ADD"))
@@ -183,9 +184,10 @@ namespace eTDSWizard.GetExcelData
             }
             catch (Exception ex)
             {
-                // Only the message is logged. The partial report is still returned, so a failed
-                // check can look like no errors found.
+                // The message is logged and the exception is passed on, so a failed check is not
+                // taken for no errors found.
                 eTdsWizard.ErrorTracing.Logger.WriteLog("Inside ValidateCorrectedDataWithSubmitted() function" + ex.Message);
+                throw;
             }
             return strErrReport;
         }
