@@ -673,9 +673,9 @@ namespace eTDSWizard.GetExcelData
             }
             catch(Exception Ex)
             {
-                // Only the message is logged; the schema table may be left with the rows added
-                // before the failure.
+                // The message is logged and the exception is passed on to the caller.
                 eTdsWizard.ErrorTracing.Logger.WriteLog(Ex.Message);
+                throw;
             }
         }
 
