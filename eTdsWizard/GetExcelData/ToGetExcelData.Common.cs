@@ -82,8 +82,9 @@ namespace eTDSWizard.GetExcelData
             }
             catch (Exception xc)
             {
-                // Only this exact Office message sets the flag. Any other failure leaves it false
-                // and may leave the workbook or worksheet unset.
+                // Only this exact Office message sets the flag. Any other failure leaves it false.
+                // The failure is then passed on, so no caller goes on with an unset workbook or
+                // worksheet.
                 if (xc.Message.Contains("Office has detected a problem with this file. To help protect your computer this file cannot be opened."))
                 {
                     blnErrMsgProtected = true;
@@ -92,6 +93,7 @@ namespace eTDSWizard.GetExcelData
                 {
                     blnErrMsgProtected = false;
                 }
+                throw;
             }
         }
 
