@@ -323,6 +323,23 @@ public class CorrectionTests
         Assert.Equal(new[] { "10", "D", "700000.00" }, new[] { salary[5], salary[4], salary[32] });
     }
 
+    // Employee 1's number is taken in mode A (so its filed details are not copied), and the
+    // records of filed employees 2 and 3 are deleted: each deletion carries its own filed details.
+    [Fact]
+    public void SalaryDeletionsAfterModeARowKeepTheirOwnFiledDetails()
+    {
+        string workbook = Workbook24QSalary(corrected =>
+        {
+            FillRow(corrected.Workbook.Worksheet("Salary_Submitted"), 4, 3, "CDEPR5678T", "Rahul Verma", From, To, 700000, 30000, "Y");
+            FillRow(corrected, 2, "A", 1, "ABCPS1234K", "Suresh Patel", From, To, 1147500, 111280);
+            FillRow(corrected, 3, "Delete", 2);
+            FillRow(corrected, 4, "Delete", 3);
+        });
+        var lines = CreateCorrection("24Q", "Q4", workbook);
+
+        Assert.Equal(new[] { "2^D^BCDPM4321R^847600.00", "3^D^CDEPR5678T^700000.00" }, lines.Where(l => l[1] == "SD").Select(l => string.Join("^", l[5], l[4], l[6], l[32])));
+    }
+
     // Deductee 1 of challan 1 deleted and added again with TDS 4000, while deductee 2 of the same
     // challan has its PAN updated: a C5 batch for the PAN update and a C3 batch for the two lines
     // of deductee 1.

@@ -40,10 +40,12 @@ namespace eTDSWizard.GetExcelData
             List<string> listOfPreviousChallanNo = new List<string>();
             List<string> listOfPreviousModeDeductee = new List<string>();
             // Salary numbers whose submitted details are copied into the corrected salary sheet,
-            // with the mode of the corrected row at the same index in modeOfChangedSalaryNo.
+            // with the mode of the corrected row at the same index in modeOfChangedSalaryNo and
+            // that row's position in rowOfChangedSalaryNo.
             List<string> listOfModesOfSalary = new List<string>();
             List<string> correctedSalaryNo = new List<string>();
             List<string> modeOfChangedSalaryNo = new List<string>();
+            List<int> rowOfChangedSalaryNo = new List<int>();
             string correctedDeducteeTableName = string.Empty, correctedChallanTableName = string.Empty, correctedSalaryTableName = string.Empty,
                    submittedSalaryTableName = string.Empty, submittedChallanTableName = string.Empty, submittedDeducteeTableName = string.Empty;
             // Names the sheet reported when a blank serial number makes a dynamic call fail; it is
@@ -337,6 +339,7 @@ namespace eTDSWizard.GetExcelData
                                 }
                                 listOfModesOfSalary.Add(correctedSalaryNo[i].ToString());
                                 modeOfChangedSalaryNo.Add(dsCorrectionData.Tables[correctedSalaryTableName].Rows[i][modeColumnInSalaryCorrected].ToString());
+                                rowOfChangedSalaryNo.Add(i);
                             }
                         }
                         // These two submitted-only columns are removed so the copy below maps
@@ -358,9 +361,9 @@ namespace eTDSWizard.GetExcelData
                                 {
                                     for (int l = 1; l < dsCorrectionData.Tables[submittedSalaryTableName].Columns.Count; l++)
                                     {
-                                        // The target is the corrected salary row at position i of
-                                        // the recorded list.
-                                        dsCorrectionData.Tables[correctedSalaryTableName].Rows[i][l + 1] =
+                                        // The target is the corrected salary row the number was
+                                        // recorded from, whatever rows were left out before it.
+                                        dsCorrectionData.Tables[correctedSalaryTableName].Rows[rowOfChangedSalaryNo[i]][l + 1] =
                                             dsCorrectionData.Tables[submittedSalaryTableName].Rows[j][l].ToString();
                                     }
                                     // Only the first submitted row with that number is copied.
