@@ -39,9 +39,8 @@ namespace eTDSWizard.GetExcelData
         /// <param name="dsSchemaTable"></param>
         public void GetDataInAscendingOrder(DataSet dsSchemaTable)
         {
-            // Any exception is caught below and only logged, including the one CopyToDataTable
-            // raises for an empty sequence, so the DataSet can be left with some tables sorted and
-            // others untouched.
+            // Any exception is logged below and passed on to the caller. An empty sequence is not
+            // copied, since CopyToDataTable throws on one.
             try
             { 
             for (int i = 0; i < dsSchemaTable.Tables.Count; i++)
@@ -67,6 +66,7 @@ namespace eTDSWizard.GetExcelData
                     // separate handling of C2 rows.
                     if (dsSchemaTable.Tables[i].Columns[1].DataType.Name.ToUpper() == "STRING")
                     {
+                        if (dsSchemaTable.Tables[i].Rows.Count > 0)
                         dtStatic =
                         (from s in dsSchemaTable.Tables[i].AsEnumerable()
                          orderby s.Field<string>(strColumnName)
@@ -79,12 +79,14 @@ namespace eTDSWizard.GetExcelData
                          // Consecutive orderby clauses become two OrderBy calls, and the second
                          // re-sorts the whole sequence by the key. Because OrderBy is stable, rows
                          // with equal keys stay in challan order: keys B, A, A with challans 7, 9,
-                         // 3 come out as A/3, A/9, B/7.
+                         // 3 come out as A/3, A/9, B/7. Key and challan are read as the type their
+                         // columns hold.
+                         if (dsSchemaTable.Tables[i].AsEnumerable().Any(s => s.Field<string>(strColumNameMode) != "C2"))
                          dtStatic =
                         (from s in dsSchemaTable.Tables[i].AsEnumerable()
                          where s.Field<string>(strColumNameMode) != "C2"
-                         orderby s.Field<Int32?>(strColumnNameChallan) ascending
-                         orderby s.Field<string>(strColumnName)
+                         orderby s.Field<object>(strColumnNameChallan) ascending
+                         orderby s.Field<object>(strColumnName)
                             ascending
                          select s).CopyToDataTable();
 
@@ -94,7 +96,7 @@ namespace eTDSWizard.GetExcelData
                         // by key.
                         OrderedEnumerableRowCollection<DataRow> forderc2 = (from s in dsSchemaTable.Tables[i].AsEnumerable()
                                      where s.Field<string>(strColumNameMode) == "C2"
-                                     orderby s.Field<Int32?>(strColumnNameChallan) ascending
+                                     orderby s.Field<object>(strColumnNameChallan) ascending
                                      select s);
                          // CopyToDataTable throws on an empty sequence, so the C2 copy is made
                          // only when at least one such row exists.
@@ -103,7 +105,7 @@ namespace eTDSWizard.GetExcelData
                              dtTemp =
                              (from s in dsSchemaTable.Tables[i].AsEnumerable()
                           where s.Field<string>(strColumNameMode) == "C2"
-                          orderby s.Field<Int32?>(strColumnNameChallan) ascending
+                          orderby s.Field<object>(strColumnNameChallan) ascending
                           select s).CopyToDataTable();
                          }
                         // Merge adds the challan-ordered C2 rows after the key-ordered rows, since
@@ -132,9 +134,9 @@ namespace eTDSWizard.GetExcelData
         }
             catch (Exception ex)
             {
-                // Only the message is written to the log, and the exception does not reach the
-                // caller.
+                // The message is written to the log and the exception is passed on to the caller.
                 Logger.WriteLog(ex.Message);
+                throw;
             }
 
         }
