@@ -7,7 +7,7 @@
  * default, a computed value from corrected or submitted data, a per-row detail cell, or a single
  * fixed cell. htSheetStartRow comes from the caller and caches each sheet's configured start row,
  * which turns sheet row numbers into table indexes and positions the detail loop. Any exception is
- * logged and ends the method, keeping the rows added so far.
+ * logged and ends the method, keeping the rows added so far; the challan method also passes it on.
  */
 using System;
 using System.Windows.Forms;
@@ -64,7 +64,7 @@ namespace eTDSWizard.GetExcelData
                 DataTable dtExcelMapConfigCol;
 
                 // CopyToDataTable throws when no mapping row matches, so a table with no mapping
-                // for this form ends in the catch and gets no rows.
+                // for this form ends in the catch, which passes the failure on.
                 dtExcelMapConfigCol = dtExcelMapConfig.AsEnumerable().Where(s => s.Field<string>("DBTable") == table && s.Field<string>("FormNo") == selectedFormNo).CopyToDataTable();
 
                 // Correction runs need eTdsCorrMode on every table except FileHeader, because the
@@ -333,9 +333,9 @@ namespace eTDSWizard.GetExcelData
             }
             catch (Exception ex)
             {
-                // Only the message is logged. Rows already added stay in the schema table, and the
-                // remaining passes are skipped.
+                // The message is logged and the exception is passed on to the caller.
                 Logger.WriteLog(ex.Message);
+                throw;
             }
         }
 
