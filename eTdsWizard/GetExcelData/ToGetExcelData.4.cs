@@ -610,9 +610,9 @@ namespace eTDSWizard.GetExcelData
             }
             catch (Exception ex)
             {
-                // Only the message is logged; rows added in earlier passes remain in the schema
-                // table.
+                // The message is logged and the exception is passed on to the caller.
                 Logger.WriteLog(ex.Message);
+                throw;
             }
         }
     }

@@ -35,7 +35,7 @@ namespace eTDSWizard.GetExcelData
             try
             {
                 // CopyToDataTable throws when no mapping row matches this table and form. The
-                // outer catch then logs the error and no rows are added.
+                // outer catch then logs the error and passes it on.
                 DataTable dtConfigTextFormat = dtExcelMapConfig.AsEnumerable().Where(s => s.Field<string>("TableName") == table && s.Field<string>("FormNo") == selectedFormNo).CopyToDataTable();
 
                 // Every DETAILS mapping writes the correction mode into eTdsCorrMode, so the
@@ -346,9 +346,10 @@ namespace eTDSWizard.GetExcelData
             }
             catch (Exception ex)
             {
-                // Any failure ends the build. Only the message is logged, and rows added so far
-                // stay in the table.
+                // Any failure ends the build. The message is logged and the exception is passed
+                // on to the caller.
                 eTdsWizard.ErrorTracing.Logger.WriteLog(ex.Message);
+                throw;
             }
            
         }
