@@ -7,7 +7,7 @@
  * default, a computed value from corrected or submitted data, a per-row detail cell, or a single
  * fixed cell. htSheetStartRow comes from the caller and caches each sheet's configured start row,
  * which turns sheet row numbers into table indexes and positions the detail loop. Any exception is
- * logged and ends the method, keeping the rows added so far; the challan method also passes it on.
+ * logged, ends the method and is passed on to the caller.
  */
 using System;
 using System.Windows.Forms;
